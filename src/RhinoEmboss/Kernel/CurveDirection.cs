@@ -1,0 +1,9 @@
+namespace RhinoEmboss.Kernel
+{
+    public enum CurveDirection
+    {
+        Outside = 0,
+        Inside = 1,
+        None = 2,
+    }
+}

@@ -1,0 +1,10 @@
+namespace RhinoEmboss.Kernel.License
+{
+    public enum LicenseProblems
+    {
+        Unset = 0,
+        LicenseExpired = 1,
+        LicenseInvalidProductKey = 2,
+        LicenseNeedsToBeActivated = 3,
+    }
+}

@@ -1,0 +1,15 @@
+namespace RhinoEmboss.UI.Selectors
+{
+    public enum CurveType
+    {
+        Any = 0,
+        Open = 1,
+        Closed = 2,
+        Plannar = 3,
+        NonPlanar = 4,
+        OpenPlanar = 5,
+        ClosedPlanar = 6,
+        OpenNonPlanar = 7,
+        ClosedNonPlanar = 8,
+    }
+}
