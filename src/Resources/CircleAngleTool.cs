@@ -4,7 +4,6 @@ using Rhino.Commands;
 using Rhino.Display;
 using Rhino.Geometry;
 using Rhino.Geometry.Intersect;
-using Rhino.Input.Custom;
 using Rhino.UI;
 
 namespace Resources

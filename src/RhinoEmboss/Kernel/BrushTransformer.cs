@@ -1,7 +1,6 @@
 using System;
 using Rhino.Geometry;
 using Rhino.DocObjects;
-using Rhino.Input.Custom;
 using Rhino;
 using RhinoEmboss.Kernel.Operations;
 

@@ -6,7 +6,6 @@ using Rhino.Commands;
 using Rhino.Display;
 using Rhino.Geometry;
 using Rhino.Input;
-using Rhino.Input.Custom;
 using Rhino.Render;
 using RhinoEmboss.Kernel.Operations;
 using RhinoEmboss.Kernel;

@@ -3,7 +3,6 @@ using Rhino;
 using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.Input;
-using Rhino.Input.Custom;
 using RhinoEmboss.Kernel.Operations;
 using RhinoEmboss.Kernel.Tools;
 using RhinoEmboss.UI.Controls;

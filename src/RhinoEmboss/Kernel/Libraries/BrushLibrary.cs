@@ -6,12 +6,10 @@ using RhinoEmboss.Alphabets;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;
-using Rhino.DocObjects.Custom;
 using Rhino.DocObjects.Tables;
 using Rhino.Geometry;
 using Rhino.PlugIns;
 using Rhino.Input;
-using Rhino.Input.Custom;
 using Rhino.UI;
 
 namespace RhinoEmboss.Kernel.Libraries

@@ -6,7 +6,6 @@ using Rhino;
 using Rhino.DocObjects;
 using Rhino.Display;
 using Rhino.Geometry;
-using Rhino.Input.Custom;
 using RhinoEmboss.Kernel.Properties;
 
 namespace RhinoEmboss.Kernel.Operations

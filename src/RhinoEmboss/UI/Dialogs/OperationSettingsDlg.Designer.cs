@@ -18,7 +18,6 @@ using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar;
 using DevComponents.Editors;
 using QlmLicenseLib;
-using Rhino.DocObjects.Custom;
 using Tao.OpenGl;
 
 namespace RhinoEmboss.UI.Dialogs

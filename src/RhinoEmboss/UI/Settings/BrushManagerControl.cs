@@ -16,7 +16,6 @@ using Rhino.UI;
 using Rhino.Geometry;
 using Rhino.DocObjects;
 using Rhino.Input;
-using Rhino.Input.Custom;
 using RhinoEmboss.UI.Dialogs;
 
 namespace RhinoEmboss.UI.Settings

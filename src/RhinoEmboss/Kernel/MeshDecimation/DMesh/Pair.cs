@@ -6,7 +6,6 @@ using Rhino.Display;
 using Rhino.DocObjects;
 using Rhino.Commands;
 using Rhino.Input;
-using Rhino.Input.Custom;
 using Rhino.UI;
 using Rhino.Geometry;
 using System.Runtime.Serialization;
