@@ -64,7 +64,7 @@ namespace Rhino.Geometry
     public Curve DuplicateCurve() => (Curve)Duplicate();
 
     public Interval Domain { get => _domain; set => _domain = value; }
-    public bool IsClosed => P.Count > 2 && P[0].DistanceTo(P[P.Count - 1]) < 1e-9;
+    public bool IsClosed => P.Count > 3 && P[0].DistanceTo(P[P.Count - 1]) < 1e-9;
     public Point3d PointAtStart => P[0];
     public Point3d PointAtEnd => P[P.Count - 1];
     public Vector3d TangentAtStart => Unit(P[1] - P[0]);

@@ -205,7 +205,7 @@ namespace Rhino.DocObjects.Tables
     public IEnumerable<RhinoObject> GetSelectedObjects(bool includeLights, bool includeGrips) => List.Where(o => o.Selected).ToList();
     public IEnumerable<RhinoObject> GetObjectList(ObjectType typeFilter) => GetObjectList(new ObjectEnumeratorSettings { ObjectTypeFilter = typeFilter });
     public IEnumerable<RhinoObject> GetObjectList(ObjectEnumeratorSettings settings) =>
-      List.Where(o => (settings.HiddenObjects || o.Visible) && (o.ObjectType & settings.ObjectTypeFilter) != 0).ToList();
+      List.Where(o => (o.Visible || settings.HiddenObjects && !settings.VisibleFilter) && (o.ObjectType & settings.ObjectTypeFilter) != 0).ToList();
 
     /// <summary>Meshes as v/f, curves as v/l and surfaces as the faces of their grids, in OBJ text.</summary>
     internal string ToObj(IEnumerable<RhinoObject> objects)
