@@ -1,10 +1,7 @@
 namespace RhinoEmboss.Commandos._8_General.License {
     using DevComponents.DotNetBar;
     using DevComponents.DotNetBar.Controls;
-    using DevComponents.DotNetBar.SuperGrid;
-    using DevComponents.DotNetBar.SuperGrid.Style;
     using DevComponents.Editors;
-    using DevComponents.Editors.DateTimeAdv;
     partial class OffLineDlg : System.Windows.Forms.Form
     {
         private System.ComponentModel.IContainer components;
