@@ -57,7 +57,7 @@ namespace RhinoEmboss
     public DisplayMaterial ShadedMaterial;
     #endregion
 
-    private License _license;
+    private Kernel.License.License _license;
 
     public bool IsNewVersionAvailable;
     public bool IsServerThere;
@@ -90,7 +90,7 @@ namespace RhinoEmboss
         _applicationVersion = value;
       }
     }
-    public License License
+    public Kernel.License.License License
     {
       get
       {
@@ -588,7 +588,7 @@ namespace RhinoEmboss
       RhinoApp.Initialized += RhinoApp_Initialized;
 
       // verify license
-      _license = new License();
+      _license = new Kernel.License.License();
 
       RhinoApp.WriteLine(StringResources.sWelcome_to_RhinoEmboss + @" [Version {0}]", _thePlugIn.Version);
 

@@ -2,7 +2,7 @@ namespace RhinoEmboss.Kernel.License
 {
     public enum LicenseProblems
     {
-        Unset = 0,
+        LicenseOk = 0,
         LicenseExpired = 1,
         LicenseInvalidProductKey = 2,
         LicenseNeedsToBeActivated = 3,
