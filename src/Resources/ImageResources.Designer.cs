@@ -769,6 +769,16 @@ namespace Resources {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static global::System.Drawing.Bitmap Relief_NewProjectIco {
+            get {
+                object obj = ResourceManager.GetObject("Relief_NewProjectIco", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static global::System.Drawing.Bitmap Relief_ToolsMore {
             get {
                 object obj = ResourceManager.GetObject("Relief_ToolsMore", resourceCulture);

@@ -47,6 +47,30 @@ namespace Resources
             }
         }
         
+        internal static string bGenerateNURBSCurve {
+            get {
+                return ResourceManager.GetString("bGenerateNURBSCurve", resourceCulture);
+            }
+        }
+        
+        internal static string bLastDeleteBase {
+            get {
+                return ResourceManager.GetString("bLastDeleteBase", resourceCulture);
+            }
+        }
+        
+        internal static string bShowBoundingBox {
+            get {
+                return ResourceManager.GetString("bShowBoundingBox", resourceCulture);
+            }
+        }
+        
+        internal static string bVisualAssistant {
+            get {
+                return ResourceManager.GetString("bVisualAssistant", resourceCulture);
+            }
+        }
+        
         internal static string comRhinoEmboss {
             get {
                 return ResourceManager.GetString("comRhinoEmboss", resourceCulture);
@@ -110,6 +134,60 @@ namespace Resources
         internal static string comRhinoEmbossUpdate {
             get {
                 return ResourceManager.GetString("comRhinoEmbossUpdate", resourceCulture);
+            }
+        }
+        
+        internal static string fLastFactorResolution {
+            get {
+                return ResourceManager.GetString("fLastFactorResolution", resourceCulture);
+            }
+        }
+        
+        internal static string fLastMeshThickness {
+            get {
+                return ResourceManager.GetString("fLastMeshThickness", resourceCulture);
+            }
+        }
+        
+        internal static string fLastZDistance {
+            get {
+                return ResourceManager.GetString("fLastZDistance", resourceCulture);
+            }
+        }
+        
+        internal static string fXMaxSize {
+            get {
+                return ResourceManager.GetString("fXMaxSize", resourceCulture);
+            }
+        }
+        
+        internal static string fYMaxSize {
+            get {
+                return ResourceManager.GetString("fYMaxSize", resourceCulture);
+            }
+        }
+        
+        internal static string iLastCapType {
+            get {
+                return ResourceManager.GetString("iLastCapType", resourceCulture);
+            }
+        }
+        
+        internal static string iLastMaterial {
+            get {
+                return ResourceManager.GetString("iLastMaterial", resourceCulture);
+            }
+        }
+        
+        internal static string iLastProjectPosition {
+            get {
+                return ResourceManager.GetString("iLastProjectPosition", resourceCulture);
+            }
+        }
+        
+        internal static string s9_IXVANOR_Solutions___Home_Page {
+            get {
+                return ResourceManager.GetString("s9_IXVANOR_Solutions___Home_Page", resourceCulture);
             }
         }
         
@@ -195,6 +273,12 @@ namespace Resources
         internal static string sAll_the_files_are_added_except {
             get {
                 return ResourceManager.GetString("sAll_the_files_are_added_except", resourceCulture);
+            }
+        }
+        
+        internal static string sAllFiles {
+            get {
+                return ResourceManager.GetString("sAllFiles", resourceCulture);
             }
         }
         
@@ -395,6 +479,12 @@ namespace Resources
         internal static string sCleaning {
             get {
                 return ResourceManager.GetString("sCleaning", resourceCulture);
+            }
+        }
+        
+        internal static string sCommand_Help {
+            get {
+                return ResourceManager.GetString("sCommand_Help", resourceCulture);
             }
         }
         
@@ -864,6 +954,12 @@ namespace Resources
             }
         }
         
+        internal static string sLocal_tted {
+            get {
+                return ResourceManager.GetString("sLocal_tted", resourceCulture);
+            }
+        }
+        
         internal static string sLowest_Union {
             get {
                 return ResourceManager.GetString("sLowest_Union", resourceCulture);
@@ -1221,6 +1317,12 @@ namespace Resources
         internal static string sPlease_type_your_Product_Key_here___ {
             get {
                 return ResourceManager.GetString("sPlease_type_your_Product_Key_here___", resourceCulture);
+            }
+        }
+        
+        internal static string sPng {
+            get {
+                return ResourceManager.GetString("sPng", resourceCulture);
             }
         }
         

@@ -48,7 +48,7 @@ namespace RhinoEmboss.Commands
 
         public override string EnglishName
         {
-            get { return EmbossStrings.comRhinoEmbossAbout; }
+            get { return StringResources.comRhinoEmbossAbout; }
         }
 
         public override string LocalName

@@ -26,7 +26,7 @@ namespace RhinoEmboss.Commands
 
         public override string EnglishName
         {
-            get { return global::Resources.EmbossStrings.comRhinoEmbossCreateBrushByCurve; }
+            get { return global::Resources.StringResources.comRhinoEmbossCreateBrushByCurve; }
         }
 
         public override string LocalName

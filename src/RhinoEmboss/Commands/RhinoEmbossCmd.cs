@@ -49,7 +49,7 @@ namespace RhinoEmboss.Commands
         ///<summary>The command name as it appears on the Rhino command line.</summary>
         public override string EnglishName
         {
-            get { return EmbossStrings.comRhinoEmboss; }
+            get { return StringResources.comRhinoEmboss; }
         }
 
         public override string LocalName

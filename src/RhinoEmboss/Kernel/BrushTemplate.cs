@@ -32,7 +32,7 @@ namespace RhinoEmboss.Kernel
         public BrushTemplate(Curve c, string name)
         {
             if (c == null)
-                throw new NullReferenceException(RhinoEmboss.Kernel.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
+                throw new NullReferenceException(Properties.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
 
             // Get a local and flattened version of the curve
             Curve = c.DuplicateCurve().ToNurbsCurve();
@@ -118,7 +118,7 @@ namespace RhinoEmboss.Kernel
             set
             {
                 if (value == null)
-                    throw new NullReferenceException(RhinoEmboss.Kernel.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
+                    throw new NullReferenceException(Properties.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
                 _curve = value.DuplicateCurve().ToNurbsCurve();
             }
         }

@@ -20,7 +20,7 @@ namespace RhinoEmboss.License
 
         public override string EnglishName
         {
-            get { return global::Resources.EmbossStrings.comRhinoEmbossLicense; }
+            get { return global::Resources.StringResources.comRhinoEmbossLicense; }
         }
 
         public override string LocalName

@@ -25,7 +25,7 @@ namespace RhinoEmboss.Commands.EmbossControls
         {
             // The new-project entry is always first. Its resource string serves as both image key
             // and text, and the double-click handler recognises it by that text.
-            imageListPreview.Images.Add(StringResources.sNewProject, ImageResources2.Relief_NewProjectIco);
+            imageListPreview.Images.Add(StringResources.sNewProject, ImageResources.Relief_NewProjectIco);
             ListViewItem item = listViewProjects.Items.Add(string.Empty, StringResources.sNewProject, StringResources.sNewProject);
 
             for (int i = 0; i < _meshes.Count; i++)

@@ -27,7 +27,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
 
         public override string EnglishName
         {
-            get { return EmbossStrings.comRhinoEmbossRaster2Vector;}
+            get { return StringResources.comRhinoEmbossRaster2Vector;}
         }
 
         public override string LocalName

@@ -27,7 +27,7 @@ namespace RhinoEmboss.Commands.TextOnCurve
             theCommand = this;
         }
         public static RhinoEmbossTextOnCurve TheCommand => theCommand;/// <returns>The command name as it appears on the Rhino command line.</returns>
-        public override string EnglishName => EmbossStrings.comRhinoEmbossTextOnCurve;
+        public override string EnglishName => StringResources.comRhinoEmbossTextOnCurve;
         public override string LocalName => StringResources.comRhinoEmbossTextOnCurve;
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace RhinoEmboss.Commands.Update
 
         public override string EnglishName
         {
-            get { return EmbossStrings.comRhinoEmbossUpdate; }
+            get { return StringResources.comRhinoEmbossUpdate; }
         }
 
         public override string LocalName

@@ -44,7 +44,7 @@ namespace RhinoEmboss.UI.Selectors
             Text = StringResources.sProjects;
             // Initial setup of larege icons view
             // The first one is adding new project icon
-            imageListPreview.Images.Add(StringResources.sNewProject, ImageResources2.Relief_NewProjectIco);
+            imageListPreview.Images.Add(StringResources.sNewProject, ImageResources.Relief_NewProjectIco);
             // The New Project tile uses its text as image key; OnDoubleClick recognises it by that
             // text.
             listViewProjects.Items.Add(string.Empty, StringResources.sNewProject, StringResources.sNewProject);

@@ -30,7 +30,7 @@ namespace RhinoEmboss.UI.Dialogs.ResourceManager
 
         public override string EnglishName
         {
-            get { return global::Resources.EmbossStrings.comRhinoEmbossResources; }
+            get { return global::Resources.StringResources.comRhinoEmbossResources; }
         }
 
         public override string LocalName
