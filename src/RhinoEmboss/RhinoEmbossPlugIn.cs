@@ -26,7 +26,6 @@ using RhinoEmboss.Kernel.License;
 using RhinoEmboss.Kernel.Options;
 using RhinoEmboss.Kernel.OpenGL;
 using RhinoEmboss.Kernel.Tools;
-using RhinoEmboss.Kernel.Viewport;
 using RhinoEmboss.UI.Controls;
 using Rhino.DocObjects.Tables;
 using RhinoEmboss.Commands.EmbossControls;
@@ -57,7 +56,7 @@ namespace RhinoEmboss
     public DisplayMaterial ShadedMaterial;
     #endregion
 
-    private License _license;
+    private Kernel.License.License _license;
 
     public bool IsNewVersionAvailable;
     public bool IsServerThere;
@@ -90,7 +89,7 @@ namespace RhinoEmboss
         _applicationVersion = value;
       }
     }
-    public License License
+    public Kernel.License.License License
     {
       get
       {
@@ -273,7 +272,8 @@ namespace RhinoEmboss
         _updaterNewVersion = string.Empty;
         _updateLinkDownload = string.Empty;
 
-        const string url = @"http://updates.example/server/rh5/app/rhinoemboss.app";
+        string url = Register.LoadOnCu(@"UpdateUrl");
+        if (string.IsNullOrEmpty(url)) url = @"http://updates.example/server/rh5/app/rhinoemboss.app";
         bool bIsThereServer = IsServerAvalible(url);
         WriteLog(bIsThereServer ? "Sussecc: Conect to server." : "Failure: Can not connect to server.");
 
@@ -403,6 +403,9 @@ namespace RhinoEmboss
     {
       LicenseInfoPage panels = new LicenseInfoPage();
       pages.Add(panels);
+      pages.Add(new SettingsPage());
+      pages.Add(new BrushManagerPage());
+      pages.Add(new TextureOptionsPage());
       base.OptionsDialogPages(pages);
     }
     #endregion
@@ -588,7 +591,7 @@ namespace RhinoEmboss
       RhinoApp.Initialized += RhinoApp_Initialized;
 
       // verify license
-      _license = new License();
+      _license = new Kernel.License.License();
 
       RhinoApp.WriteLine(StringResources.sWelcome_to_RhinoEmboss + @" [Version {0}]", _thePlugIn.Version);
 
@@ -639,7 +642,7 @@ namespace RhinoEmboss
       LoadMaterials();
 
       // check for updates
-      if (Register.LoadOnCu(@"CheckForUpdate") != @"false")
+      if (Register.LoadOnCu(@"RegCheckForUpdate") != @"NO")
       {
         try
         {
