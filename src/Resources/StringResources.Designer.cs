@@ -777,6 +777,12 @@ namespace Resources
             }
         }
         
+        internal static string sFont {
+            get {
+                return ResourceManager.GetString("sFont", resourceCulture);
+            }
+        }
+        
         internal static string sFront {
             get {
                 return ResourceManager.GetString("sFront", resourceCulture);
@@ -884,6 +890,12 @@ namespace Resources
         internal static string sJade {
             get {
                 return ResourceManager.GetString("sJade", resourceCulture);
+            }
+        }
+        
+        internal static string sJustify {
+            get {
+                return ResourceManager.GetString("sJustify", resourceCulture);
             }
         }
         

@@ -6,7 +6,6 @@ using Rhino.Input;
 using RhinoEmboss.Kernel.Operations;
 using RhinoEmboss.Kernel.Tools;
 using RhinoEmboss.UI.Controls;
-using RhinoEmbossPlugIn;
 using Resources;
 
 namespace RhinoEmboss.Commands.TextOnCurve
@@ -34,7 +33,7 @@ namespace RhinoEmboss.Commands.TextOnCurve
         /// </summary>
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
-            RhinoEmbossPlugIn.RhinoEmbossPlugIn _plug = RhinoEmbossPlugIn.RhinoEmbossPlugIn.ThePlugIn;
+            RhinoEmbossPlugIn _plug = RhinoEmbossPlugIn.ThePlugIn;
 
             // An unlicensed run shows activation and reports Success, so it is not treated as a
             // failed command.
@@ -44,7 +43,7 @@ namespace RhinoEmboss.Commands.TextOnCurve
                 return Result.Success;
             }
 
-            RhinoEmbossPlugIn.RhinoEmbossPlugIn.OpenPanel();
+            RhinoEmbossPlugIn.OpenPanel();
 
             RhinoEmbossControl _currentControl = RhinoEmbossControl.GetCurrentControl();
             if (_currentControl == null) return Result.Failure;
