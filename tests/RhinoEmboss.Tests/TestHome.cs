@@ -12,18 +12,18 @@ namespace System.Runtime.CompilerServices
 namespace RhinoEmboss.Tests
 {
     /// <summary>
-    /// Every test run gets a fresh HOME: the plug-in writes Mono's registry and its user folder there.
+    /// test.runsettings starts the tests with HOME in a folder of their own (Mono reads HOME once, at
+    /// start); it is emptied here, so every run begins with a fresh registry and user folder.
     /// </summary>
     internal static class TestHome
     {
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Initialize()
         {
-            string home = Path.Combine(Path.GetTempPath(), "RhinoEmbossTests-" + Guid.NewGuid().ToString("N"));
+            string home = Environment.GetEnvironmentVariable("HOME");
+            if (!home.StartsWith("/tmp/RhinoEmbossTests")) throw new InvalidOperationException("HOME is not the tests' own: " + home);
+            if (Directory.Exists(home)) Directory.Delete(home, true);
             Directory.CreateDirectory(home);
-            Environment.SetEnvironmentVariable("HOME", home);
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
-            Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
         }
     }
 }
