@@ -671,11 +671,11 @@ namespace Resources
           double offset)
         {
             // On the clamp path, indices are not range-checked. An out-of-range index throws from
-            // the list, while the Message path returns false through TranslateTile.
+            // the list, while the Add path returns false through TranslateTile.
             foreach (int index1 in indices)
             {
-                // For Message, offset is a Z shift. Otherwise it is a floor height.
-                if (operationType == RhinoEmboss.Kernel.Operations.OperationType.Message)
+                // For Add, offset is a Z shift. Otherwise it is a floor height.
+                if (operationType == RhinoEmboss.Kernel.Operations.OperationType.Add)
                 {
                     bool flag = this.TranslateTile(index1, offset);
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Rhino.Geometry;
-using RhinoEmboss.Core;
 using RhinoEmboss.Kernel.Interfaces;
 using RhinoEmboss.Kernel.Operations;
 using RhinoEmboss.Kernel.Tools;

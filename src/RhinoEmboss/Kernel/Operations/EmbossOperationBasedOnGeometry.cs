@@ -4,7 +4,6 @@ using System.Linq;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
-using RhinoEmboss.Kernel.Documents;
 using RhinoEmboss.Kernel.Interfaces;
 
 namespace RhinoEmboss.Kernel.Operations

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using RhinoEmboss.ConverterAPI;
-using RhinoEmboss.Sculptor;
 using Resources;
 
 namespace RhinoEmboss.Kernel.Operations

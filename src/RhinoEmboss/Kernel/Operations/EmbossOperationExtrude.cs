@@ -4,8 +4,6 @@ using System.Drawing;
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.Geometry;
-using RhinoEmboss.Color;
-using RhinoEmboss.Properties;
 using Resources;
 
 namespace RhinoEmboss.Kernel.Operations

@@ -7,7 +7,6 @@ using Rhino.DocObjects;
 using Rhino.Display;
 using Rhino.Geometry;
 using Rhino.Input.Custom;
-using RhinoEmboss.Kernel.Properties;
 
 namespace RhinoEmboss.Kernel.Operations
 {
