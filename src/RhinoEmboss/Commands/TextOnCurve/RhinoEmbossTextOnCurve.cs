@@ -3,7 +3,6 @@ using Rhino;
 using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.Input;
-using Rhino.Input.Custom;
 using RhinoEmboss.Kernel.Operations;
 using RhinoEmboss.Kernel.Tools;
 using RhinoEmboss.UI.Controls;
@@ -27,7 +26,7 @@ namespace RhinoEmboss.Commands.TextOnCurve
             theCommand = this;
         }
         public static RhinoEmbossTextOnCurve TheCommand => theCommand;/// <returns>The command name as it appears on the Rhino command line.</returns>
-        public override string EnglishName => EmbossStrings.comRhinoEmbossTextOnCurve;
+        public override string EnglishName => StringResources.comRhinoEmbossTextOnCurve;
         public override string LocalName => StringResources.comRhinoEmbossTextOnCurve;
 
         /// <summary>
