@@ -313,7 +313,7 @@ namespace RhinoEmboss.Kernel
             switch (ProjectCapType)
             {
                 case ProjectCapType.Thickness:
-                    e.Result = new object[] { heights, Solid(top, k => heights[k] - thickness), null };
+                    e.Result = new object[] { heights, Solid(top, k => floor - thickness), null };
                     break;
                 case ProjectCapType.Core:
                     e.Result = new object[] { heights, Solid(top, k => floor), null };

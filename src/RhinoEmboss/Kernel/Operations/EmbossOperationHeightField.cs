@@ -18,6 +18,10 @@ namespace RhinoEmboss.Kernel.Operations
         #region Variables
 
         private double _height;
+        /// <summary>
+        /// The display material reads its texture from this file.
+        /// </summary>
+        private readonly string _textureFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
         #endregion
 
         public EmbossOperationHeightField()
@@ -82,11 +86,9 @@ namespace RhinoEmboss.Kernel.Operations
                 double angle = Angle * Math.PI / 180;
                 mesh.Transform(Transform.PlaneToPlane(Plane.WorldXY, Plane) * Transform.Rotation(Vector3d.XAxis, new Vector3d(Math.Cos(angle), Math.Sin(angle), 0), Point3d.Origin));
                 Mesh = mesh;
-                // The display material reads its texture from a file.
-                string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
-                BitmapInput.Save(file);
+                BitmapInput.Save(_textureFile);
                 DisplayMaterial = new DisplayMaterial();
-                DisplayMaterial.SetBitmapTexture(file, true);
+                DisplayMaterial.SetBitmapTexture(_textureFile, true);
             }
             if (updateOperations)
             {
