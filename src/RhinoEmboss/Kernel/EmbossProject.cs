@@ -242,7 +242,7 @@ namespace RhinoEmboss.Kernel
         public void SmoothHeight(EmbossOperationSmooth operation, Point3d point)
         {
             operation.SaveStep(point, (float)operation.SizeMid);
-            for (int pass = 0; pass < Math.Max(1, operation.Strength); pass++)
+            for (int pass = 0; pass < operation.Strength; pass++)
             {
                 Stroke(operation, point, point, (k, d) => SmoothDelta(k));
             }
