@@ -1314,6 +1314,12 @@ namespace Resources
             }
         }
         
+        internal static string sReduction_factor {
+            get {
+                return ResourceManager.GetString("sReduction_factor", resourceCulture);
+            }
+        }
+        
         internal static string sRefresh {
             get {
                 return ResourceManager.GetString("sRefresh", resourceCulture);

@@ -51,6 +51,11 @@ namespace RhinoEmboss.Commands.MeshDecimation
             if (meshRef == null)
                 return Result.Failure;
 
+            double factor = 0.5;
+            rc = RhinoGet.GetNumber(Resources.StringResources.sReduction_factor, false, ref factor, 0, 1);
+            if (rc != Result.Success)
+                return rc;
+            new Kernel.MeshDecimation.MeshDecimation2(meshRef.Mesh().DuplicateMesh(), factor);
             return Result.Success;
         }
     }

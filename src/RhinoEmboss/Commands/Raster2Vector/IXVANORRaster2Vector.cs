@@ -315,7 +315,8 @@ namespace RhinoEmboss.Commands.Raster2Vector
             }
             List<Curve> curvesCentered = new List<Curve>();
             List<Curve> scaleCurves = new List<Curve>();
-            BoundingBox bbox = BoundingBox.Empty;
+            // The box starts as the mirrored image, so the curves keep their place on the image.
+            BoundingBox bbox = new BoundingBox(new Point3d(0, -_bitmapObject.Height * _smoothFactor, 0), new Point3d(_bitmapObject.Width * _smoothFactor, 0, 0));
 
             if (_originalCurves != null)
             {
@@ -327,7 +328,6 @@ namespace RhinoEmboss.Commands.Raster2Vector
                 {
                     Curve crv = item.DuplicateCurve();
                     bool ok = crv.Transform(fScale);
-                    // The box starts empty and grows with each mirrored curve.
                     bbox.Union(crv.GetBoundingBox(true));
                     curvesCentered.Add(crv);
                 }
