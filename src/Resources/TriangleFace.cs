@@ -13,7 +13,7 @@ namespace Resources
 {
     //Triangle face holding its three vertex indices and its normalized plane equation.
 
-    class TriangleFace
+    public class TriangleFace
     {
         public int[] VertexIndices;
         public double[] PlaneEquation;

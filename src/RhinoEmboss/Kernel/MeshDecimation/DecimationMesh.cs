@@ -7,7 +7,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
     /// <summary>
     /// Triangle mesh being decimated: its faces, and its vertices with their error quadrics.
     /// </summary>
-    class DecimationMesh
+    public class DecimationMesh
     {
         public List<TriangleFace> Faces = new List<TriangleFace>();
         public Vertex[] vertices;

@@ -1,0 +1,45 @@
+using System.Linq;
+using Rhino;
+using Rhino.DocObjects;
+using Rhino.Geometry;
+using RhinoEmboss.Kernel.MeshDecimation;
+using Xunit;
+
+namespace RhinoEmboss.Tests
+{
+    public class DecimationTests
+    {
+        private static Mesh Grid(int count)
+        {
+            return Mesh.CreateFromPlane(Plane.WorldXY, new Interval(-10, 10), new Interval(-10, 10), count, count);
+        }
+
+        [Fact]
+        public void HalvesAGridAndKeepsItsOutline()
+        {
+            new MeshDecimation2(Grid(20), 0.5);
+
+            Mesh result = RhinoDoc.ActiveDoc.Objects.GetObjectList(ObjectType.Mesh).Last().Geometry as Mesh;
+            Assert.InRange(result.Faces.Count, 390, 400);
+            BoundingBox box = result.GetBoundingBox(true);
+            Assert.Equal(new Point3d(-10, -10, 0), box.Min);
+            Assert.Equal(new Point3d(10, 10, 0), box.Max);
+        }
+
+        [Fact]
+        public void AFlatPatchCostsOnlyOffItsPlaneAndOutline()
+        {
+            var mesh = new DecimationMesh(Grid(2));
+            Assert.Equal(8, mesh.Faces.Count);
+
+            Matrix inner = mesh.vertices.Single(v => v.X == 0 && v.Y == 0).Quadric;
+            for (int i = 0; i < 16; i++)
+                Assert.True(i == 10 ? inner[i] > 0 : inner[i] == 0);
+
+            Matrix corner = mesh.vertices.Single(v => v.X == 10 && v.Y == 10).Quadric;
+            Assert.True(corner[0] > 0 && corner[5] > 0 && corner[10] > 0);
+            double[] at = { 10, 10, 0, 1 };
+            Assert.Equal(0, Enumerable.Range(0, 16).Sum(i => corner[i] * at[i / 4] * at[i % 4]), 9);
+        }
+    }
+}
