@@ -32,7 +32,7 @@ namespace RhinoEmboss.Kernel
         public BrushTemplate(Curve c, string name)
         {
             if (c == null)
-                throw new NullReferenceException(RhinoEmboss.Kernel.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
+                throw new NullReferenceException(Properties.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
 
             // Get a local and flattened version of the curve
             Curve = c.DuplicateCurve().ToNurbsCurve();
@@ -84,7 +84,7 @@ namespace RhinoEmboss.Kernel
         /// <summary>
         /// BrushTemplate constructor from a file
         /// </summary>
-        /// <param name="fileName">  Brush template file (.eba) to read from </param>
+        /// <param name="fileName">  Brush template file (.zBRUSH) to read from </param>
         public BrushTemplate(string fileName)
         {
             // Default value
@@ -118,7 +118,7 @@ namespace RhinoEmboss.Kernel
             set
             {
                 if (value == null)
-                    throw new NullReferenceException(RhinoEmboss.Kernel.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
+                    throw new NullReferenceException(Properties.Resources.RhinoEmboss_ExceptionMessage_CurveNotNull);
                 _curve = value.DuplicateCurve().ToNurbsCurve();
             }
         }
@@ -220,7 +220,7 @@ namespace RhinoEmboss.Kernel
                 if (string.IsNullOrEmpty(Name))
                     return false;
 
-                string sbrh = Name + ".eba";
+                string sbrh = Name + ".zBRUSH";
                 string pathFile = Path.Combine(RhinoEmbossPlugIn.ThePlugIn.BrushesFolder, sbrh);
                 IFormatter formatter = new BinaryFormatter();
                 Stream stream = new FileStream(pathFile, FileMode.Create, FileAccess.Write, FileShare.None);
