@@ -1,6 +1,6 @@
-// Stand-in for the Rhino host's library (RhinoCommon): object prompts. They take the current
-// selection when there is one, else read the next typed line: object ids; an empty line or Esc
-// cancels.
+// Stand-in for the Rhino host's library (RhinoCommon): object and number prompts. An object prompt
+// takes the current selection when there is one; else the next typed line is read (object ids, or a
+// number); an empty line or Esc cancels.
 using System;
 using System.Linq;
 using Rhino.Commands;
@@ -33,6 +33,20 @@ namespace Rhino.Input
       var r = Get(prompt, false, filter, out ObjRef[] refs);
       rhObject = refs?[0];
       return r;
+    }
+    public static Result GetNumber(string prompt, bool acceptNothing, ref double outputNumber, double lowerLimit, double upperLimit)
+    {
+      while (true)
+      {
+        string line = RhinoApp.ReadLine?.Invoke(prompt)?.Trim();
+        if (string.IsNullOrEmpty(line) || line.Equals("Esc", StringComparison.OrdinalIgnoreCase)) return Result.Cancel;
+        if (double.TryParse(line, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double value) && value >= lowerLimit && value <= upperLimit)
+        {
+          outputNumber = value;
+          return Result.Success;
+        }
+        RhinoApp.WriteLine("A number from " + lowerLimit + " to " + upperLimit + " is asked for.");
+      }
     }
     public static Result GetMultipleObjects(string prompt, bool acceptNothing, ObjectType filter, out ObjRef[] rhObjects) => Get(prompt, true, filter, out rhObjects);
   }

@@ -220,6 +220,9 @@ namespace Rhino.Geometry.Collections
   {
     readonly Mesh _m;
     internal MeshFaceList(Mesh m) { _m = m; }
+    public int Count => _m.F.Count;
+    public MeshFace this[int index] => _m.F[index];
+    public int AddFace(int vertex1, int vertex2, int vertex3) => AddFace(vertex1, vertex2, vertex3, vertex3);
     public int AddFace(int vertex1, int vertex2, int vertex3, int vertex4)
     {
       _m.F.Add(new MeshFace { A = vertex1, B = vertex2, C = vertex3, D = vertex4 });
