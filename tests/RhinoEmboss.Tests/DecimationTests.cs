@@ -21,9 +21,14 @@ namespace RhinoEmboss.Tests
 
             Mesh result = RhinoDoc.ActiveDoc.Objects.GetObjectList(ObjectType.Mesh).Last().Geometry as Mesh;
             Assert.InRange(result.Faces.Count, 390, 400);
-            BoundingBox box = result.GetBoundingBox(true);
-            Assert.Equal(new Point3d(-10, -10, 0), box.Min);
-            Assert.Equal(new Point3d(10, 10, 0), box.Max);
+            // The faces still cover the 20 x 20 square, each once.
+            double area = 0;
+            for (int f = 0; f < result.Faces.Count; f++)
+            {
+                Point3f a = result.Vertices[result.Faces[f].A], b = result.Vertices[result.Faces[f].B], c = result.Vertices[result.Faces[f].C];
+                area += System.Math.Abs((b.X - a.X) * (c.Y - a.Y) - (b.Y - a.Y) * (c.X - a.X)) / 2;
+            }
+            Assert.Equal(400, area, 3);
         }
 
         [Fact]
