@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using RhinoEmboss.Alphabets;
 using Rhino;
 using Rhino.Commands;
 using Rhino.DocObjects;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Resources;
 using DevComponents.DotNetBar.Metro;
-using RhinoEmboss.Core;
 using RhinoEmboss.Kernel.Tools;
 
 namespace RhinoEmboss.UI.Controls
