@@ -62,6 +62,7 @@ namespace RhinoEmboss
     public bool IsServerThere;
 
     private int _secondsAfterLastIdle;
+    private DateTime _lastIdleSave = DateTime.Now;
     private string _updateLinkDownload;
     private string _updaterNewVersion;
     private string _applicationName;
@@ -658,6 +659,7 @@ namespace RhinoEmboss
 
       _emergencySaveFilePath = Path.Combine(UserFolder, "emergencysave.3dm");
       _secondsAfterLastIdle = 30; // 30 segundos
+      RhinoApp.Idle += (s, e) => { if ((DateTime.Now - _lastIdleSave).TotalSeconds < _secondsAfterLastIdle) return; _lastIdleSave = DateTime.Now; SaveDocumentInBackground(); };
 
       // log file
       WriteLog("Starting RhinoEmboss");
