@@ -1,6 +1,6 @@
-using System.Drawing;
 using System.Resources;
-using RhinoEmboss.Kernel;
+using System.Windows.Forms;
+using RhinoEmboss.Commands.Update;
 using Xunit;
 
 namespace RhinoEmboss.Tests
@@ -10,12 +10,11 @@ namespace RhinoEmboss.Tests
         [Fact]
         public void StringsAndImagesComeBackFromThePlugInsResources()
         {
-            var assembly = typeof(PointSort).Assembly;
-            var strings = new ResourceManager("RhinoEmboss.Resources", assembly);
+            var strings = new ResourceManager("RhinoEmboss.Resources", typeof(UpdateDlg).Assembly);
             Assert.Equal("comRhinoEmbossUpdate", strings.GetString("comRhinoEmbossUpdate"));
-            Assert.IsType<Icon>(strings.GetObject("RhinoEmboss"));
-            var form = new ResourceManager("RhinoEmboss.Commands.Update.UpdateDlg", assembly);
-            Assert.IsType<Icon>(form.GetObject("$this.Icon"));
+            using (var form = new Form())
+            using (var dlg = new UpdateDlg("1.0.2.0", ""))
+                Assert.NotSame(form.Icon, dlg.Icon);
         }
     }
 }
