@@ -16,7 +16,6 @@ using Rhino.Geometry;
 using Rhino.UI;
 using Rhino;
 using RhinoEmboss.Kernel;
-using RhinoEmboss.Kernel.UserControls;
 using Resources;
 using RhinoEmboss.UI.Controls;
 using RhinoEmboss.Commands.EmbossControls;
@@ -49,7 +48,7 @@ namespace RhinoEmboss.Commands
         ///<summary>The command name as it appears on the Rhino command line.</summary>
         public override string EnglishName
         {
-            get { return EmbossStrings.comRhinoEmboss; }
+            get { return StringResources.comRhinoEmboss; }
         }
 
         public override string LocalName

@@ -10,8 +10,6 @@ using Rhino.DocObjects;
 using RhinoEmboss.Kernel.Tools;
 using Rhino.UI;
 using RhinoEmboss.Kernel;
-using RhinoEmboss.Kernel.UserControls;
-using RhinoEmboss.Kernel.UserControls.RhinoEmbossTabbedControl;
 using RhinoEmboss.Commands;
 using RhinoEmboss.UI.Controls;
 using Resources;
@@ -44,7 +42,7 @@ namespace RhinoEmboss.UI.Selectors
             Text = StringResources.sProjects;
             // Initial setup of larege icons view
             // The first one is adding new project icon
-            imageListPreview.Images.Add(StringResources.sNewProject, ImageResources2.Relief_NewProjectIco);
+            imageListPreview.Images.Add(StringResources.sNewProject, ImageResources.ReliefAdd);
             // The New Project tile uses its text as image key; OnDoubleClick recognises it by that
             // text.
             listViewProjects.Items.Add(string.Empty, StringResources.sNewProject, StringResources.sNewProject);
