@@ -26,7 +26,6 @@ using RhinoEmboss.Kernel.License;
 using RhinoEmboss.Kernel.Options;
 using RhinoEmboss.Kernel.OpenGL;
 using RhinoEmboss.Kernel.Tools;
-using RhinoEmboss.Kernel.Viewport;
 using RhinoEmboss.UI.Controls;
 using Rhino.DocObjects.Tables;
 using RhinoEmboss.Commands.EmbossControls;
@@ -273,7 +272,8 @@ namespace RhinoEmboss
         _updaterNewVersion = string.Empty;
         _updateLinkDownload = string.Empty;
 
-        const string url = @"http://updates.example/server/rh5/app/rhinoemboss.app";
+        string url = Register.LoadOnCu(@"UpdateUrl");
+        if (string.IsNullOrEmpty(url)) url = @"http://updates.example/server/rh5/app/rhinoemboss.app";
         bool bIsThereServer = IsServerAvalible(url);
         WriteLog(bIsThereServer ? "Sussecc: Conect to server." : "Failure: Can not connect to server.");
 
@@ -403,6 +403,9 @@ namespace RhinoEmboss
     {
       LicenseInfoPage panels = new LicenseInfoPage();
       pages.Add(panels);
+      pages.Add(new SettingsPage());
+      pages.Add(new BrushManagerPage());
+      pages.Add(new TextureOptionsPage());
       base.OptionsDialogPages(pages);
     }
     #endregion
@@ -639,7 +642,7 @@ namespace RhinoEmboss
       LoadMaterials();
 
       // check for updates
-      if (Register.LoadOnCu(@"CheckForUpdate") != @"false")
+      if (Register.LoadOnCu(@"RegCheckForUpdate") != @"NO")
       {
         try
         {
