@@ -110,7 +110,7 @@ namespace RhinoEmboss.Kernel
             set
             {
                 _lastProjectPosition = value;
-                SaveOnCu(Resources.StringResources.iLastProjectPosition, value);
+                SaveOnCu(Resources.StringResources.iLastProjectPosition, (int) value);
             }
         }
 
@@ -120,7 +120,7 @@ namespace RhinoEmboss.Kernel
             set
             {
                 _lastCapType = value;
-                SaveOnCu(Resources.StringResources.iLastCapType, value);
+                SaveOnCu(Resources.StringResources.iLastCapType, (int) value);
             }
         }
 
@@ -178,7 +178,7 @@ namespace RhinoEmboss.Kernel
 
         /// <summary>
         /// Stores value.ToString(): doubles in the current culture's format, booleans as True or
-        /// False, enums as their member name. Numbers round-trip while the culture stays the same,
+        /// False. Numbers round-trip while the culture stays the same,
         /// because Load parses with it too.
         /// </summary>
         private static void SaveOnCu(string key, object value)
@@ -199,6 +199,7 @@ namespace RhinoEmboss.Kernel
             _lastFactorResolution = LoadInt(Resources.StringResources.fLastFactorResolution);
             _lastProjectPosition =
                 (ProjectPosition) LoadInt(Resources.StringResources.iLastProjectPosition);
+            _lastCapType = (ProjectCapType) LoadInt(Resources.StringResources.iLastCapType);
             _lastMaterialName =
                 (OpenGL.MaterialName) LoadInt(Resources.StringResources.iLastMaterial);
             _lastDeleteBase = LoadBool(Resources.StringResources.bLastDeleteBase);
