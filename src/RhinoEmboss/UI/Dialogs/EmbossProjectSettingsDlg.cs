@@ -23,7 +23,7 @@ namespace RhinoEmboss.UI.Dialogs
             DeleteBaseCheck.Checked = project.DeleteBase;
             BoundingBoxCheck.Checked = project.ShowBoundingBox;
             NurbsCheck.Checked = project.GenerateNurbs;
-            VisualAssistantCheck.Checked = Settings.VisualAssistant;
+            VisualAssistantCheck.Checked = Kernel.Settings.VisualAssistant;
         }
 
         private void OnOkClick(object sender, EventArgs e)
@@ -33,7 +33,7 @@ namespace RhinoEmboss.UI.Dialogs
             project.DeleteBase = DeleteBaseCheck.Checked;
             project.ShowBoundingBox = BoundingBoxCheck.Checked;
             project.GenerateNurbs = NurbsCheck.Checked;
-            Settings.VisualAssistant = VisualAssistantCheck.Checked;
+            Kernel.Settings.VisualAssistant = VisualAssistantCheck.Checked;
             DialogResult = DialogResult.OK;
             Close();
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Rhino.UI;
 using RhinoEmboss.Commands.EmbossControls;
-using RhinoEmboss.Kernel;
 using RhinoEmboss.UI.Controls;
 
 namespace RhinoEmboss.UI.Dialogs
@@ -20,14 +19,14 @@ namespace RhinoEmboss.UI.Dialogs
 
         private void OnDialogLoad(object sender, EventArgs e)
         {
-            SetValue(XInput, Settings.LastX);
-            SetValue(YInput, Settings.LastY);
-            SetValue(ResolutionInput, Settings.LastFactorResolution);
-            PositionCombo.SelectedIndex = (int)Settings.LastProjectPosition;
-            CapTypeCombo.SelectedIndex = (int)Settings.LastCapType;
-            DeleteBaseCheck.Checked = Settings.LastDeleteBase;
-            BoundingBoxCheck.Checked = Settings.ShowBoundingBox;
-            NurbsCheck.Checked = Settings.GenerateNURBS;
+            SetValue(XInput, Kernel.Settings.LastX);
+            SetValue(YInput, Kernel.Settings.LastY);
+            SetValue(ResolutionInput, Kernel.Settings.LastFactorResolution);
+            PositionCombo.SelectedIndex = (int)Kernel.Settings.LastProjectPosition;
+            CapTypeCombo.SelectedIndex = (int)Kernel.Settings.LastCapType;
+            DeleteBaseCheck.Checked = Kernel.Settings.LastDeleteBase;
+            BoundingBoxCheck.Checked = Kernel.Settings.ShowBoundingBox;
+            NurbsCheck.Checked = Kernel.Settings.GenerateNURBS;
         }
 
         // A stored value outside the box's range (0 when nothing is stored yet) keeps the designed one.
@@ -39,14 +38,18 @@ namespace RhinoEmboss.UI.Dialogs
 
         private void OnOkClick(object sender, EventArgs e)
         {
-            Settings.LastX = (double)XInput.Value;
-            Settings.LastY = (double)YInput.Value;
-            Settings.LastFactorResolution = (int)ResolutionInput.Value;
-            Settings.LastProjectPosition = (ProjectPosition)PositionCombo.SelectedIndex;
-            Settings.LastCapType = (ProjectCapType)CapTypeCombo.SelectedIndex;
-            Settings.LastDeleteBase = DeleteBaseCheck.Checked;
-            Settings.ShowBoundingBox = BoundingBoxCheck.Checked;
-            Settings.GenerateNURBS = NurbsCheck.Checked;
+            double x = (double)XInput.Value, y = (double)YInput.Value;
+            int factorResolution = (int)ResolutionInput.Value;
+            var position = (ProjectPosition)PositionCombo.SelectedIndex;
+            var capType = (ProjectCapType)CapTypeCombo.SelectedIndex;
+            Kernel.Settings.LastX = x;
+            Kernel.Settings.LastY = y;
+            Kernel.Settings.LastFactorResolution = factorResolution;
+            Kernel.Settings.LastProjectPosition = position;
+            Kernel.Settings.LastCapType = capType;
+            Kernel.Settings.LastDeleteBase = DeleteBaseCheck.Checked;
+            Kernel.Settings.ShowBoundingBox = BoundingBoxCheck.Checked;
+            Kernel.Settings.GenerateNURBS = NurbsCheck.Checked;
 
             RhinoEmbossPlugIn.OpenPanel();
             Panels.OpenPanel(RhinoEmbossControl.Id);
@@ -60,12 +63,10 @@ namespace RhinoEmboss.UI.Dialogs
                 {
                     if (control != null)
                         control.KillControl(true);
-                    // The height map has ResolutionInput pixels per unit of the work area.
-                    var embossMainUserControl = new RhinoEmbossMainUserControl(Settings.LastX, Settings.LastY,
-                        (int)Math.Round(Settings.LastX * Settings.LastFactorResolution),
-                        (int)Math.Round(Settings.LastY * Settings.LastFactorResolution),
-                        Settings.LastFactorResolution, Settings.LastProjectPosition, Settings.LastCapType,
-                        Settings.LastDeleteBase, Settings.ShowBoundingBox, Settings.GenerateNURBS);
+                    // The height map has factorResolution pixels per unit of the work area.
+                    var embossMainUserControl = new RhinoEmbossMainUserControl(x, y,
+                        (int)Math.Round(x * factorResolution), (int)Math.Round(y * factorResolution), factorResolution,
+                        position, capType, DeleteBaseCheck.Checked, BoundingBoxCheck.Checked, NurbsCheck.Checked);
                     embossMainUserControl.Dock = DockStyle.Fill;
                     embossMainUserControl.Height = dockedControl.Height;
                     embossMainUserControl.Width = dockedControl.Width;
