@@ -6,7 +6,7 @@ namespace Resources
     using Rhino.Geometry.Intersect;
     using Rhino.UI;
     using RhinoEmboss.Kernel.Operations;
-    using RhinoEmboss.RhinoEmbossPlugIn;
+    using static RhinoEmboss.RhinoEmbossPlugIn;
     using System;
     using System.Collections.Generic;
     using System.Drawing;

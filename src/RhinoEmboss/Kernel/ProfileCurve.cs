@@ -6,8 +6,7 @@ using Rhino;
 using Rhino.Collections;
 using Rhino.DocObjects;
 using Rhino.Geometry;
-using RhinoEmboss.Kernel.Properties;
-using RhinoEmboss.Kernel.Tools.Geometry;
+using static RhinoEmboss.Kernel.Tools.Geometry;
 
 namespace RhinoEmboss.Kernel
 {

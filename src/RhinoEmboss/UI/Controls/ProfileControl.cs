@@ -6,7 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using Rhino.Geometry;
 using RhinoEmboss.Kernel;
-using RhinoEmboss.Kernel.Tools.Geometry;
+using static RhinoEmboss.Kernel.Tools.Geometry;
 
 namespace RhinoEmboss.UI.Controls
 {
