@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.Geometry;
+using RhinoEmboss.Commands.EmbossControls;
+using RhinoEmboss.Kernel.Libraries;
+using RhinoEmboss.Kernel.Operations;
+using RhinoEmboss.UI.Controls;
+using RhinoEmboss.UI.Dialogs;
+using Xunit;
+
+namespace RhinoEmboss.Tests
+{
+    /// <summary>
+    /// The operation rows of the main panel, opened as the RhinoEmboss command opens a new project.
+    /// </summary>
+    public class OperationRowsTests : IDisposable
+    {
+        private readonly Form _form = new Form();
+        private readonly RhinoEmbossMainUserControl _panel;
+
+        public OperationRowsTests()
+        {
+            if (RhinoEmbossPlugIn.ThePlugIn == null) new RhinoEmbossPlugIn();
+            RhinoEmbossPlugIn.ThePlugIn.BrushLibrary = new BrushLibrary();
+            _panel = new RhinoEmbossMainUserControl(100, 100, 100, 100, 1, ProjectPosition.Centeredd, ProjectCapType.None, false, false, false);
+            _form.Controls.Add(_panel);
+            _form.Show();
+        }
+
+        public void Dispose()
+        {
+            _form.Dispose();
+        }
+
+        private OperationControl[] AddFromSelectedCurve()
+        {
+            Guid id = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, 0), new Point3d(10, 5, 0)));
+            RhinoDoc.ActiveDoc.Objects.Select(id, true);
+            typeof(RhinoEmbossMainUserControl).GetMethod("AddProfileOperation", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(_panel, new object[] { null, EventArgs.Empty });
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            return Rows();
+        }
+
+        private OperationControl[] Rows()
+        {
+            return _panel.Controls.Find("operationPanel", true)[0].Controls.OfType<OperationControl>()
+                .OrderBy(row => row.Operation.Position).ToArray();
+        }
+
+        [Fact]
+        public void RowButtonsAddMoveDuplicateAndDeleteOperations()
+        {
+            var operations = RhinoEmbossPlugIn.ThePlugIn.Project.Operations;
+            AddFromSelectedCurve();
+            OperationControl[] rows = AddFromSelectedCurve();
+            Assert.Equal(2, operations.Count);
+            EmbossOperation first = rows[0].Operation, second = rows[1].Operation;
+            Assert.Single(first.CurvesID);
+
+            rows[1].buttonUp.PerformClick();
+            Assert.Equal(new[] { second, first }, Rows().Select(row => row.Operation));
+            Assert.Equal("1", Rows()[1].labelNumOperation.Text);
+
+            Rows()[1].buttonDuplicate.PerformClick();
+            Assert.Equal(3, operations.Count);
+            Assert.Equal(first.CurvesID, Rows()[2].Operation.CurvesID);
+
+            Rows()[0].buttonDelete.PerformClick();
+            Assert.Equal(2, operations.Count);
+            Assert.DoesNotContain(second, operations);
+            Assert.Equal(new[] { 0, 1 }, Rows().Select(row => row.Operation.Position));
+        }
+
+        [Fact]
+        public void AHeightTypedInTheSettingsReachesTheOperation()
+        {
+            OperationControl row = AddFromSelectedCurve()[0];
+            row.Operation.NeedToBeCalculate = false;
+            object changedBy = null;
+            row.OnSettingsChanged += (sender, e) => changedBy = sender;
+
+            row.buttonSettings.PerformClick();
+            OperationSettingsDlg dialog = Application.OpenForms.OfType<OperationSettingsDlg>().Single();
+            ((NumericUpDown)dialog.Controls.Find("numS6_Strength", true)[0]).Value = 2.5m;
+
+            Assert.Equal(2.5, ((IHeightProvider)row.Operation).Height);
+            Assert.True(row.Operation.NeedToBeCalculate);
+            Assert.Same(row.Operation, changedBy);
+            row.HideSettings();
+            Assert.Empty(Application.OpenForms.OfType<OperationSettingsDlg>());
+        }
+    }
+}
