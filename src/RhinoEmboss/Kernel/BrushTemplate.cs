@@ -84,7 +84,7 @@ namespace RhinoEmboss.Kernel
         /// <summary>
         /// BrushTemplate constructor from a file
         /// </summary>
-        /// <param name="fileName">  Brush template file (.eba) to read from </param>
+        /// <param name="fileName">  Brush template file (.zBRUSH) to read from </param>
         public BrushTemplate(string fileName)
         {
             // Default value
@@ -220,7 +220,7 @@ namespace RhinoEmboss.Kernel
                 if (string.IsNullOrEmpty(Name))
                     return false;
 
-                string sbrh = Name + ".eba";
+                string sbrh = Name + ".zBRUSH";
                 string pathFile = Path.Combine(RhinoEmbossPlugIn.ThePlugIn.BrushesFolder, sbrh);
                 IFormatter formatter = new BinaryFormatter();
                 Stream stream = new FileStream(pathFile, FileMode.Create, FileAccess.Write, FileShare.None);
