@@ -39,15 +39,20 @@ namespace RhinoEmboss.Tests
         {
             Guid id = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, 0), new Point3d(10, 5, 0)));
             RhinoDoc.ActiveDoc.Objects.Select(id, true);
-            typeof(RhinoEmbossMainUserControl).GetMethod("AddProfileOperation", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(_panel, new object[] { null, EventArgs.Empty });
+            Call(_panel, typeof(RhinoEmbossMainUserControl), "AddProfileOperation", null, EventArgs.Empty);
             RhinoDoc.ActiveDoc.Objects.UnselectAll();
             return Rows();
         }
 
+        private static object Call(object target, Type type, string method, params object[] args)
+        {
+            return type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
         private OperationControl[] Rows()
         {
-            return _panel.Controls.Find("operationPanel", true)[0].Controls.OfType<OperationControl>()
+            var operationPanel = (Panel)typeof(RhinoEmbossMainUserControl).GetField("operationPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_panel);
+            return operationPanel.Controls.OfType<OperationControl>()
                 .OrderBy(row => row.Operation.Position).ToArray();
         }
 
@@ -92,6 +97,27 @@ namespace RhinoEmboss.Tests
             Assert.Same(row.Operation, changedBy);
             row.HideSettings();
             Assert.Empty(Application.OpenForms.OfType<OperationSettingsDlg>());
+        }
+
+        [Fact]
+        public void UndoGivesBackTheHeightsBeforeTheLastStroke()
+        {
+            OperationControl row = AddFromSelectedCurve()[0];
+            Call(row, typeof(OperationControl), "ChangeOperationType", typeof(EmbossOperationSmooth));
+            Assert.IsType<EmbossOperationSmooth>(RhinoEmbossPlugIn.ThePlugIn.Project.Operations[0]);
+            RhinoEmbossPlugIn.ThePlugIn.Project.Preview();
+            Call(row.switchButtonSculpt, typeof(Control), "OnClick", EventArgs.Empty);
+            Assert.True(row.switchButtonSculpt.Value);
+
+            object tool = typeof(RhinoEmbossMainUserControl).GetField("displayState", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_panel);
+            Call(_panel, typeof(RhinoEmbossMainUserControl), "SaveUndoState", tool, EventArgs.Empty);
+            float[] heights = RhinoEmbossPlugIn.ThePlugIn.Project.HeightsDataForShader;
+            float before = heights[0];
+            heights[0] = before + 5;
+            row.buttonXUndo.PerformClick();
+
+            Assert.Equal(before, RhinoEmbossPlugIn.ThePlugIn.Project.HeightsDataForShader[0]);
+            Assert.False(row.buttonXUndo.Enabled);
         }
     }
 }
