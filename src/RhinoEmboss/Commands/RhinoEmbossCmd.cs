@@ -16,7 +16,6 @@ using Rhino.Geometry;
 using Rhino.UI;
 using Rhino;
 using RhinoEmboss.Kernel;
-using RhinoEmboss.Kernel.UserControls;
 using Resources;
 using RhinoEmboss.UI.Controls;
 using RhinoEmboss.Commands.EmbossControls;

@@ -10,8 +10,6 @@ using Rhino.DocObjects;
 using RhinoEmboss.Kernel.Tools;
 using Rhino.UI;
 using RhinoEmboss.Kernel;
-using RhinoEmboss.Kernel.UserControls;
-using RhinoEmboss.Kernel.UserControls.RhinoEmbossTabbedControl;
 using RhinoEmboss.Commands;
 using RhinoEmboss.UI.Controls;
 using Resources;
