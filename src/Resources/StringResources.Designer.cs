@@ -960,6 +960,12 @@ namespace Resources
             }
         }
         
+        internal static string sLog {
+            get {
+                return ResourceManager.GetString("sLog", resourceCulture);
+            }
+        }
+        
         internal static string sLowest_Union {
             get {
                 return ResourceManager.GetString("sLowest_Union", resourceCulture);

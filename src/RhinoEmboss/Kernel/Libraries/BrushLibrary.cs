@@ -177,7 +177,7 @@ namespace RhinoEmboss.Kernel.Libraries
                 {
                     BrushTemplate removed = _brushes[i];
                     _brushes.RemoveAt(i);
-                    File.Delete(removed.Name);
+                    File.Delete(Path.Combine(RhinoEmbossPlugIn.ThePlugIn.BrushesFolder, removed.Name + ".zBRUSH"));
                     return true;
                 }
                 i += 1;

@@ -1,3 +1,4 @@
+using System;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 namespace RhinoEmboss.UI.Dialogs

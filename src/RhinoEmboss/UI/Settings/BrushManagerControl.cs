@@ -240,9 +240,9 @@ namespace RhinoEmboss.UI.Settings
                 return;
             
             if (MessageBox.Show(string.Format(
-               "{0} {1} {2}?", global::Resources.StringResources.sAre_you_sure_to_delete, beListView1.SelectedItems.Count, global::Resources.StringResources.sTextures), 
+               "{0} {1} {2}?", global::Resources.StringResources.sAre_you_sure_to_delete, beListView1.SelectedItems.Count, global::Resources.StringResources.sBrushes), 
                string.Format(
-               "{0} {1} {2}?", global::Resources.StringResources.sRhinoEmboss, global::Resources.StringResources.sDelete, global::Resources.StringResources.sTextures), 
+               "{0} {1} {2}?", global::Resources.StringResources.sRhinoEmboss, global::Resources.StringResources.sDelete, global::Resources.StringResources.sBrushes), 
                MessageBoxButtons.YesNo) == DialogResult.No)
                 return;
 
@@ -251,7 +251,7 @@ namespace RhinoEmboss.UI.Settings
             for (int i = 0; i < beListView1.SelectedItems.Count; i++)
             {
                 string name = beListView1.SelectedItems[i].Text;
-                bool ok = RhinoEmbossPlugIn.ThePlugIn.TextureLibrary.DeleteByName(name);
+                bool ok = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.DeleteByName(name);
             }
             RefreshBrushes();
         }

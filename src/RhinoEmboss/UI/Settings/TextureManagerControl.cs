@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using RhinoEmboss.UI.Icons;
 using RhinoEmboss.Kernel.Libraries;
 
 namespace RhinoEmboss.UI.Settings
