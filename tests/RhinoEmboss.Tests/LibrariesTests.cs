@@ -1,0 +1,96 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Rhino;
+using Rhino.Commands;
+using Rhino.Geometry;
+using RhinoEmboss.Commands;
+using RhinoEmboss.Commands.TextureCreator;
+using RhinoEmboss.Kernel.Libraries;
+using Xunit;
+
+namespace RhinoEmboss.Tests
+{
+    /// <summary>
+    /// The brush and texture libraries in folders of the test's HOME, as the plug-in's start-up sets them.
+    /// </summary>
+    public class LibrariesTests
+    {
+        private readonly RhinoEmbossPlugIn _plugIn = RhinoEmbossPlugIn.ThePlugIn ?? new RhinoEmbossPlugIn();
+
+        public LibrariesTests()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            _plugIn.BrushesFolder = Directory.CreateDirectory(Path.Combine(home, "Brushes")).FullName;
+            _plugIn.TexturesFolder = Directory.CreateDirectory(Path.Combine(home, "Textures")).FullName;
+            _plugIn.TempFolder = Directory.CreateDirectory(Path.Combine(home, "Temp")).FullName;
+            _plugIn.BrushLibrary = new BrushLibrary(true);
+            _plugIn.TextureLibrary = new TexturesLibrary();
+        }
+
+        private static void Select(GeometryBase geometry)
+        {
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            Guid id = geometry is Mesh mesh ? RhinoDoc.ActiveDoc.Objects.AddMesh(mesh) : RhinoDoc.ActiveDoc.Objects.AddCurve((Curve)geometry);
+            RhinoDoc.ActiveDoc.Objects.Select(id, true);
+        }
+
+        [Fact]
+        public void BrushFromACurveIsSavedAtShutDownAndRemovedWithItsFile()
+        {
+            Select(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(2, 3, 0), new Point3d(0, 0, 0) }));
+            typeof(Command).GetMethod("RunCommand", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new CreateBrushByCurve(), new object[] { RhinoDoc.ActiveDoc, RunMode.Interactive });
+            _plugIn.BrushLibrary.SaveUnsaved();
+
+            var reloaded = new BrushLibrary(true);
+            var brush = Assert.Single(reloaded.Brushes);
+            Assert.Equal(1.0, brush.Curve.GetBoundingBox(true).Max.X, 6);
+
+            reloaded.DeleteByName(brush.Name);
+            Assert.Empty(new BrushLibrary(true).Brushes);
+        }
+
+        [Fact]
+        public void AddedTextureIsListedAndRemovedWithItsFile()
+        {
+            string file = Path.Combine(_plugIn.TempFolder, "Stripes.png");
+            new Bitmap(8, 8).Save(file);
+
+            Assert.True(_plugIn.TextureLibrary.AddNewTexture(file));
+            Assert.Contains("Stripes", _plugIn.TextureLibrary.Textures.Select(t => t.Name));
+
+            _plugIn.TextureLibrary.DeleteByName("Stripes");
+            Assert.Empty(new TexturesLibrary().Textures);
+        }
+
+        [Fact]
+        public void TextureCreatorMakesAHeightImageOfThePickedMesh()
+        {
+            var mesh = new Mesh();
+            mesh.Vertices.Add(new Point3d(0, 0, 0));
+            mesh.Vertices.Add(new Point3d(4, 0, 1));
+            mesh.Vertices.Add(new Point3d(4, 4, 2));
+            mesh.Vertices.Add(new Point3d(0, 4, 1));
+            mesh.Faces.AddFace(0, 1, 2, 3);
+            Select(mesh);
+            var control = new TextureCreatorUserControl();
+            using (var form = new Form())
+            {
+                form.Controls.Add(control);
+                form.Show();
+                ((Button)typeof(TextureCreatorUserControl).GetField("button_apply", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
+                var picture = (PictureBox)typeof(TextureCreatorUserControl).GetField("picture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+                for (int i = 0; i < 500 && picture.Image == null; i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                Assert.NotNull(picture.Image);
+            }
+        }
+    }
+}
