@@ -626,7 +626,7 @@ namespace RhinoEmboss
 
       //Validate user folder
       UserFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-                                          @"McNeel\Rhinoceros\Plug-ins",
+                                          "McNeel", "Rhinoceros", "Plug-ins",
                                           ApplicationName, "UserFolder");
       BrushesFolder = System.IO.Path.Combine(UserFolder, "Brushes");
       MaterialsFolder = System.IO.Path.Combine(UserFolder, "Materials");
