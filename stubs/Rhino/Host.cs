@@ -34,6 +34,13 @@ namespace RhinoHost
     {
       try
       {
+        // The plug-in's own dependencies (System.Resources.Extensions ...) lie beside it, not beside the host.
+        string folder = Path.GetDirectoryName(Path.GetFullPath(path));
+        AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+        {
+          string file = Path.Combine(folder, new AssemblyName(e.Name).Name + ".dll");
+          return File.Exists(file) ? Assembly.LoadFrom(file) : null;
+        };
         var assembly = Assembly.LoadFrom(path);
         Type[] types;
         try { types = assembly.GetTypes(); }
