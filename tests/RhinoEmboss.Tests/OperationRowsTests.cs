@@ -38,6 +38,7 @@ namespace RhinoEmboss.Tests
         private OperationControl[] AddFromSelectedCurve()
         {
             Guid id = RhinoDoc.ActiveDoc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, 0), new Point3d(10, 5, 0)));
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
             RhinoDoc.ActiveDoc.Objects.Select(id, true);
             Call(_panel, typeof(RhinoEmbossMainUserControl), "AddProfileOperation", null, EventArgs.Empty);
             RhinoDoc.ActiveDoc.Objects.UnselectAll();
