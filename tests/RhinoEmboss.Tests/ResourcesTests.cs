@@ -1,4 +1,3 @@
-using System.Resources;
 using System.Windows.Forms;
 using RhinoEmboss.Commands.Update;
 using Xunit;
@@ -10,8 +9,7 @@ namespace RhinoEmboss.Tests
         [Fact]
         public void StringsAndImagesComeBackFromThePlugInsResources()
         {
-            var strings = new ResourceManager("RhinoEmboss.Resources", typeof(UpdateDlg).Assembly);
-            Assert.Equal("comRhinoEmbossUpdate", strings.GetString("comRhinoEmbossUpdate"));
+            Assert.Equal("comRhinoEmbossUpdate", new RhinoEmbossUpdate().EnglishName);
             using (var form = new Form())
             using (var dlg = new UpdateDlg("1.0.2.0", ""))
                 Assert.NotSame(form.Icon, dlg.Icon);
