@@ -6,7 +6,6 @@ using Rhino.Commands;
 using RhinoEmboss.Commands;
 using RhinoEmboss.Commands.EmbossControls;
 using RhinoEmboss.Kernel;
-using RhinoEmboss.Kernel.Libraries;
 using RhinoEmboss.License;
 using RhinoEmboss.UI.Controls;
 using RhinoEmboss.UI.Dialogs;
@@ -29,7 +28,6 @@ namespace RhinoEmboss.Tests
         [Fact]
         public void NewProjectDialogOpensAnEmptyProjectAndKeepsItsValuesAsDefaults()
         {
-            RhinoEmbossPlugIn.ThePlugIn.BrushLibrary = new BrushLibrary();
             RhinoEmbossPlugIn.OpenPanel();
             var dialog = new NewProjectDialog();
             dialog.Show();
