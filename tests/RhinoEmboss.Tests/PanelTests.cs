@@ -34,20 +34,25 @@ namespace RhinoEmboss.Tests
             Find<NumericUpDown>(dialog, "XInput").Value = 120;
             Find<NumericUpDown>(dialog, "YInput").Value = 80;
             Find<NumericUpDown>(dialog, "ResolutionInput").Value = 2;
+            Find<ComboBox>(dialog, "PositionCombo").SelectedIndex = (int)ProjectPosition.TopRight;
             Find<ComboBox>(dialog, "CapTypeCombo").SelectedIndex = (int)ProjectCapType.Core;
             Find<Button>(dialog, "OkButton").PerformClick();
 
             Assert.IsType<RhinoEmbossMainUserControl>(RhinoEmbossControl.GetCurrentControl().Controls[0]);
             EmbossProject project = RhinoEmbossPlugIn.ThePlugIn.Project;
             Assert.Equal(new[] { 120.0, 80, 240, 160 }, new[] { project.X, project.Y, project.BitmapX, project.BitmapY });
+            Assert.Equal(ProjectPosition.TopRight, project.ProjectPosition);
             Assert.Equal(ProjectCapType.Core, project.ProjectCapType);
             Assert.Empty(project.Operations);
 
-            // The next start reads the values back from the registry.
+            // The next start begins with empty settings and reads the values back from the registry.
+            foreach (FieldInfo field in typeof(Settings).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                field.SetValue(null, System.Activator.CreateInstance(field.FieldType));
             typeof(Settings).GetMethod("LoadSettings", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             var next = new NewProjectDialog();
             next.Show();
             Assert.Equal(120m, Find<NumericUpDown>(next, "XInput").Value);
+            Assert.Equal((int)ProjectPosition.TopRight, Find<ComboBox>(next, "PositionCombo").SelectedIndex);
             Assert.Equal((int)ProjectCapType.Core, Find<ComboBox>(next, "CapTypeCombo").SelectedIndex);
             next.Close();
             ((RhinoEmbossUserControl)RhinoEmbossControl.GetCurrentControl().Controls[0]).KillControl(false);
