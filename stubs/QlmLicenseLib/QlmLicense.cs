@@ -18,7 +18,7 @@ namespace QlmLicenseLib
 
     public class LicenseInfo : ILicenseInfo
     {
-        public string ComputerKey { get; private set; }
+        public string ComputerKey { get; }
     }
 
     public class QlmLicense

@@ -51,7 +51,7 @@ namespace Rhino.ApplicationSettings
 {
   public static class AppearanceSettings
   {
-    public static int LanguageIdentifier { get; set; } = 1033;
+    public static int LanguageIdentifier { get; } = 1033;
   }
 }
 

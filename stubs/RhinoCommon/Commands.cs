@@ -12,8 +12,7 @@ namespace Rhino.Commands
   [AttributeUsage(AttributeTargets.Class)]
   public class CommandStyleAttribute : Attribute
   {
-    public CommandStyleAttribute(Style styles) { Styles = styles; }
-    internal Style Styles { get; }
+    public CommandStyleAttribute(Style styles) { }
   }
 
   public abstract class Command

@@ -358,7 +358,7 @@ namespace Rhino.Geometry
   {
     public LineCurve(Line line) : this(line.From, line.To) { }
     public LineCurve(Point3d from, Point3d to) : base(new[] { from, to }, new Interval(0, from.DistanceTo(to))) { }
-    public Line Line { get => new Line(P[0], P[1]); set { P[0] = value.From; P[1] = value.To; } }
+    public Line Line => new Line(P[0], P[1]);
   }
 
   [Serializable]

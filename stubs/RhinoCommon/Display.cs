@@ -230,7 +230,7 @@ namespace Rhino.DocObjects.Tables
 {
   public class ViewTable
   {
-    public Display.RhinoView ActiveView { get; set; } = new Display.RhinoView();
+    public Display.RhinoView ActiveView { get; } = new Display.RhinoView();
     public void Redraw() => ActiveView?.Redraw();
   }
 }

@@ -30,8 +30,8 @@ namespace Rhino
     internal static void RaiseDelete(RhinoObject o) => DeleteRhinoObject?.Invoke(o.Document, new RhinoObjectEventArgs(o.Id));
     internal static void RaiseReplace(RhinoObject o) => ReplaceRhinoObject?.Invoke(o.Document, new RhinoReplaceObjectEventArgs(o.Id));
 
-    public string Name { get; internal set; }
-    public double ModelAbsoluteTolerance { get; set; } = 0.001;
+    public string Name { get; }
+    public double ModelAbsoluteTolerance { get; } = 0.001;
     public ObjectTable Objects { get; }
     public StringTable Strings { get; } = new StringTable();
     public ViewTable Views { get; } = new ViewTable();
@@ -87,7 +87,7 @@ namespace Rhino.DocObjects
 
   public class ObjectAttributes
   {
-    public Color ObjectColor { get; set; } = Color.Black;
+    public Color ObjectColor { get; } = Color.Black;
     public int WireDensity { get; set; } = 1;
   }
 

@@ -52,9 +52,9 @@ namespace Rhino.Geometry
   {
     float _x, _y, _z;
     public Point3f(float x, float y, float z) { _x = x; _y = y; _z = z; }
-    public float X { get => _x; set => _x = value; }
-    public float Y { get => _y; set => _y = value; }
-    public float Z { get => _z; set => _z = value; }
+    public float X => _x;
+    public float Y => _y;
+    public float Z => _z;
   }
 
   [Serializable]
@@ -64,9 +64,9 @@ namespace Rhino.Geometry
     public Vector3d(double x, double y, double z) { _x = x; _y = y; _z = z; }
     public Vector3d(Point3d point) : this(point.X, point.Y, point.Z) { }
     public Vector3d(Vector3d vector) : this(vector._x, vector._y, vector._z) { }
-    public double X { get => _x; set => _x = value; }
-    public double Y { get => _y; set => _y = value; }
-    public double Z { get => _z; set => _z = value; }
+    public double X => _x;
+    public double Y => _y;
+    public double Z => _z;
     public static Vector3d XAxis => new Vector3d(1, 0, 0);
     public static Vector3d YAxis => new Vector3d(0, 1, 0);
     public static Vector3d ZAxis => new Vector3d(0, 0, 1);
@@ -111,7 +111,6 @@ namespace Rhino.Geometry
     public Interval(double t0, double t1) { _t0 = t0; _t1 = t1; }
     internal double T0 => _t0;
     internal double T1 => _t1;
-    internal double Length => _t1 - _t0;
     public double Min => Math.Min(_t0, _t1);
     public double Max => Math.Max(_t0, _t1);
     public double Mid => (_t0 + _t1) / 2;
@@ -127,7 +126,6 @@ namespace Rhino.Geometry
     public Line(Point3d from, Point3d to) { From = from; To = to; }
     public Line(Point3d start, Vector3d span) : this(start, Point3d.Add(start, span)) { }
     internal Vector3d Direction => To - From;
-    internal double Length => Direction.Length;
     public Point3d PointAt(double t) => Point3d.Add(From, Direction * t);
     internal double ClosestParameter(Point3d p)
     {
@@ -196,11 +194,11 @@ namespace Rhino.Geometry
     }
     public static Plane WorldXY => new Plane(Point3d.Origin, Vector3d.XAxis, Vector3d.YAxis);
     public Point3d Origin { get => _origin; set => _origin = value; }
-    public double OriginX { get => _origin.X; set => _origin.X = value; }
-    public double OriginY { get => _origin.Y; set => _origin.Y = value; }
-    public double OriginZ { get => _origin.Z; set => _origin.Z = value; }
-    public Vector3d XAxis { get => _x; set => _x = value; }
-    public Vector3d YAxis { get => _y; set => _y = value; }
+    public double OriginX => _origin.X;
+    public double OriginY => _origin.Y;
+    public double OriginZ => _origin.Z;
+    public Vector3d XAxis => _x;
+    public Vector3d YAxis => _y;
     public Vector3d Normal => _z;
     public void Flip() { var t = _x; _x = _y; _y = t; _z = -_z; }
     public bool Transform(Transform xform)
@@ -226,7 +224,7 @@ namespace Rhino.Geometry
     internal double Radius;
     public Circle(Plane plane, double radius) { Plane = plane; Radius = radius; }
     public Circle(Plane plane, Point3d center, double radius) { Plane = plane; Plane.Origin = center; Radius = radius; }
-    public Point3d Center { get => Plane.Origin; set => Plane.Origin = value; }
+    public Point3d Center => Plane.Origin;
     internal Point3d PointAt(double t) => Plane.PointAt(Radius * Math.Cos(t), Radius * Math.Sin(t));
     public Point3d ClosestPoint(Point3d testPoint)
     {
@@ -266,11 +264,6 @@ namespace Rhino.Geometry
       double z = m[2, 0] * p.X + m[2, 1] * p.Y + m[2, 2] * p.Z + m[2, 3];
       double w = m[3, 0] * p.X + m[3, 1] * p.Y + m[3, 2] * p.Z + m[3, 3];
       return w == 1 || w == 0 ? new Point3d(x, y, z) : new Point3d(x / w, y / w, z / w);
-    }
-    internal Vector3d ApplyVector(Vector3d v)
-    {
-      var m = Mx;
-      return new Vector3d(m[0, 0] * v.X + m[0, 1] * v.Y + m[0, 2] * v.Z, m[1, 0] * v.X + m[1, 1] * v.Y + m[1, 2] * v.Z, m[2, 0] * v.X + m[2, 1] * v.Y + m[2, 2] * v.Z);
     }
     public static Transform operator *(Transform a, Transform b)
     {
@@ -356,8 +349,8 @@ namespace Rhino.Geometry
     }
     public static BoundingBox Empty => new BoundingBox(new Point3d(1, 0, 0), new Point3d(-1, 0, 0));
     public static BoundingBox Unset => new BoundingBox(Point3d.Unset, Point3d.Unset);
-    public Point3d Min { get => _min; set => _min = value; }
-    public Point3d Max { get => _max; set => _max = value; }
+    public Point3d Min => _min;
+    public Point3d Max => _max;
     public bool IsValid => _min.IsValid && _max.IsValid && _min.X <= _max.X && _min.Y <= _max.Y && _min.Z <= _max.Z;
     public Point3d Center => (_min + _max) / 2;
     public Point3d[] GetCorners()

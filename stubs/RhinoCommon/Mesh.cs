@@ -159,15 +159,7 @@ namespace Rhino.Geometry.Collections
   {
     readonly Mesh _m;
     internal MeshVertexList(Mesh m) { _m = m; }
-    public int Count
-    {
-      get => _m.V.Count;
-      set
-      {
-        if (value < _m.V.Count) _m.V.RemoveRange(value, _m.V.Count - value);
-        while (_m.V.Count < value) _m.V.Add(new Point3f());
-      }
-    }
+    public int Count => _m.V.Count;
     public Point3f this[int index] { get => _m.V[index]; set => _m.V[index] = value; }
     public int Add(Point3d vertex)
     {
