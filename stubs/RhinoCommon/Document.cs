@@ -108,7 +108,7 @@ namespace Rhino.DocObjects
       Document = doc; Id = id; Geometry = geometry; Attributes = attributes ?? new ObjectAttributes();
     }
     internal RhinoDoc Document { get; }
-    internal bool Selected, Deleted;
+    internal bool Selected;
     public Guid Id { get; internal set; }
     public GeometryBase Geometry { get; }
     public ObjectAttributes Attributes { get; set; }
@@ -183,7 +183,6 @@ namespace Rhino.DocObjects.Tables
       var o = Find(objectId);
       if (o == null) return false;
       List.Remove(o);
-      o.Deleted = true;
       RhinoDoc.RaiseDelete(o);
       return true;
     }
