@@ -44,7 +44,6 @@ namespace Rhino.Geometry
     public static Point3d operator -(Point3d point) => new Point3d(-point._x, -point._y, -point._z);
     public override bool Equals(object obj) => obj is Point3d p && p == this;
     public override int GetHashCode() => _x.GetHashCode() ^ _y.GetHashCode() * 7 ^ _z.GetHashCode() * 13;
-    public override string ToString() => FormattableString.Invariant($"{_x},{_y},{_z}");
   }
 
   [Serializable]
