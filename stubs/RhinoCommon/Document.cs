@@ -30,8 +30,8 @@ namespace Rhino
     internal static void RaiseDelete(RhinoObject o) => DeleteRhinoObject?.Invoke(o.Document, new RhinoObjectEventArgs(o.Id));
     internal static void RaiseReplace(RhinoObject o) => ReplaceRhinoObject?.Invoke(o.Document, new RhinoReplaceObjectEventArgs(o.Id));
 
-    public string Name { get; internal set; }
-    public double ModelAbsoluteTolerance { get; set; } = 0.001;
+    public string Name { get; }
+    public double ModelAbsoluteTolerance { get; } = 0.001;
     public ObjectTable Objects { get; }
     public StringTable Strings { get; } = new StringTable();
     public ViewTable Views { get; } = new ViewTable();
@@ -87,7 +87,7 @@ namespace Rhino.DocObjects
 
   public class ObjectAttributes
   {
-    public Color ObjectColor { get; set; } = Color.Black;
+    public Color ObjectColor { get; } = Color.Black;
     public int WireDensity { get; set; } = 1;
   }
 
@@ -108,7 +108,7 @@ namespace Rhino.DocObjects
       Document = doc; Id = id; Geometry = geometry; Attributes = attributes ?? new ObjectAttributes();
     }
     internal RhinoDoc Document { get; }
-    internal bool Selected, Deleted;
+    internal bool Selected;
     public Guid Id { get; internal set; }
     public GeometryBase Geometry { get; }
     public ObjectAttributes Attributes { get; set; }
@@ -183,7 +183,6 @@ namespace Rhino.DocObjects.Tables
       var o = Find(objectId);
       if (o == null) return false;
       List.Remove(o);
-      o.Deleted = true;
       RhinoDoc.RaiseDelete(o);
       return true;
     }
