@@ -183,6 +183,8 @@ namespace Resources
         }
       }
 
+      // libgdiplus loses an in-place flip of a bitmap that was drawn on; a clone keeps it.
+      tempImage = tempImage.Clone(new Rectangle(Point.Empty, tempImage.Size), tempImage.PixelFormat);
       // Rotate180FlipX amounts to a top-to-bottom flip.
       tempImage.RotateFlip(RotateFlipType.Rotate180FlipX);
 

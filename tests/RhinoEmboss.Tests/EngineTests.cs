@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Rhino;
 using Rhino.Geometry;
 using RhinoEmboss.Kernel;
+using RhinoEmboss.Kernel.Interfaces;
 using RhinoEmboss.Kernel.Libraries;
 using RhinoEmboss.Kernel.Operations;
 using Xunit;
@@ -28,10 +29,12 @@ namespace RhinoEmboss.Tests
             return plugIn.Project;
         }
 
+        static Guid Rectangle(double x0, double y0, double x1, double y1) =>
+            RhinoDoc.ActiveDoc.Objects.AddCurve(new PolylineCurve(new[] { new Point3d(x0, y0, 0), new Point3d(x1, y0, 0), new Point3d(x1, y1, 0), new Point3d(x0, y1, 0), new Point3d(x0, y0, 0) }));
+
         static T Add<T>(EmbossProject project, T operation, double x0, double y0, double x1, double y1) where T : EmbossOperation
         {
-            var rectangle = new PolylineCurve(new[] { new Point3d(x0, y0, 0), new Point3d(x1, y0, 0), new Point3d(x1, y1, 0), new Point3d(x0, y1, 0), new Point3d(x0, y0, 0) });
-            operation.CurvesID = new List<Guid> { RhinoDoc.ActiveDoc.Objects.AddCurve(rectangle) };
+            operation.CurvesID = new List<Guid> { Rectangle(x0, y0, x1, y1) };
             project.AddOperation(operation);
             return operation;
         }
@@ -160,6 +163,71 @@ namespace RhinoEmboss.Tests
             float[] smoothed = project.HeightsDataForShader;
             Assert.True(smoothed.Max() < raised.Max());
             Assert.Single(smooth.Steps);
+        }
+        [Fact]
+        public void GeometryAndOutlineRaiseThePixelsUnderTheirMeshes()
+        {
+            EmbossProject project = NewProject();
+            // A box from (20,5,1) to (60,25,3).
+            var box = new Mesh();
+            foreach (int z in new[] { 1, 3 })
+            {
+                foreach (var p in new[] { new Point3d(20, 5, z), new Point3d(60, 5, z), new Point3d(60, 25, z), new Point3d(20, 25, z) }) box.Vertices.Add(p);
+            }
+            foreach (var f in new[] { new[] { 0, 3, 2, 1 }, new[] { 4, 5, 6, 7 }, new[] { 0, 1, 5, 4 }, new[] { 1, 2, 6, 5 }, new[] { 2, 3, 7, 6 }, new[] { 3, 0, 4, 7 } }) box.Faces.AddFace(f[0], f[1], f[2], f[3]);
+            var geometry = new EmbossOperationBasedOnGeometry { GeometryIds = new List<Guid> { RhinoDoc.ActiveDoc.Objects.AddMesh(box) } };
+            project.AddOperation(geometry);
+            // A tent over the chord y = 45 from x = 30 to 70, 10 high, turned about that chord.
+            var outline = new Resources.OutlineOperation();
+            outline.CurvesID = new List<Guid> { RhinoDoc.ActiveDoc.Objects.AddCurve(new PolylineCurve(new[] { new Point3d(30, 45, 0), new Point3d(50, 55, 0), new Point3d(70, 45, 0) })) };
+            project.AddOperation(outline);
+            float[] heights = Preview(project);
+            Assert.Equal(3, At(heights, 40, 15), 3);
+            Assert.Equal(0, At(heights, 40, 30));
+            Assert.Equal(10, At(heights, 50, 45), 0);
+            Assert.Equal(5, At(heights, 40, 45), 0);
+            Assert.Equal(0, At(heights, 50, 58));
+
+            geometry.Side = Side.Down;
+            Assert.Equal(1, At(Preview(project), 40, 15), 3);
+        }
+
+        [Fact]
+        public void BasicTakesThePlacedImageAndHeightFieldItsTextureInsideTheCurves()
+        {
+            EmbossProject project = NewProject();
+            // The placed image covers the work area: white in its upper half, grey below.
+            project.PlaceImageBitmap = new Bitmap(100, 60);
+            using (var g = Graphics.FromImage(project.PlaceImageBitmap))
+            {
+                g.Clear(Color.FromArgb(102, 102, 102));
+                g.FillRectangle(Brushes.White, 0, 0, 100, 30);
+            }
+            project.PlaceImageMesh = Mesh.CreateFromPlane(Plane.WorldXY, new Interval(0, 100), new Interval(0, 60), 1, 1);
+            var basic = Add(project, new Resources.EmbossOperationBasic { Height = 2 }, 20, 10, 80, 50);
+            float[] heights = Preview(project);
+            Assert.Equal(new[] { 2f, 0.8f, 0f }, new[] { At(heights, 50, 45), At(heights, 50, 15), At(heights, 10, 45) });
+
+            project.Operations.Remove(basic);
+            // A 2 x 2 texture, white at its top left, tiled every 50 along X.
+            var texture = new Bitmap(2, 2);
+            texture.SetPixel(0, 0, Color.White);
+            Add(project, new EmbossOperationHeightField { Height = 3, BitmapInput = texture, IntervalX = new Interval(0, 50) }, 10, 10, 90, 50);
+            heights = Preview(project);
+            Assert.Equal(new[] { 3f, 0f, 3f, 0f, 0f }, new[] { At(heights, 20, 45), At(heights, 30, 45), At(heights, 70, 45), At(heights, 20, 15), At(heights, 5, 45) });
+        }
+
+        [Fact]
+        public void NestedCurvesCutHolesAndRaiseIslandsUnlessTheInsideIsDeleted()
+        {
+            EmbossProject project = NewProject();
+            // An outline, a hole in it and an island in the hole.
+            var extrude = new EmbossOperationExtrude { Height = 2, CurvesID = new List<Guid> { Rectangle(10, 5, 90, 55), Rectangle(30, 15, 70, 45), Rectangle(45, 25, 55, 35) } };
+            project.AddOperation(extrude);
+            Func<float[]> row = () => { float[] h = Preview(project); return new[] { At(h, 20, 30), At(h, 35, 30), At(h, 50, 30) }; };
+            Assert.Equal(new[] { 2f, 0f, 2f }, row());
+            extrude.DeleteInsideNestedCurves = true;
+            Assert.Equal(new[] { 2f, 2f, 2f }, row());
         }
     }
 }
