@@ -170,10 +170,14 @@ namespace Rhino.DocObjects.Tables
     {
       int i = List.FindIndex(o => o.Id == objectId);
       if (i < 0 || g == null) return false;
-      var o = Make(objectId, g, List[i].Attributes);
-      o.Visible = List[i].Visible;
+      var old = List[i];
+      var o = Make(objectId, g, old.Attributes);
+      o.Visible = old.Visible;
       List[i] = o;
+      // As in the host, a replace is followed by the delete of the old object and the add of the new.
       RhinoDoc.RaiseReplace(o);
+      RhinoDoc.RaiseDelete(old);
+      RhinoDoc.RaiseAdd(o);
       return true;
     }
     public bool Replace(Guid objectId, Mesh mesh) => Replace(objectId, (GeometryBase)mesh);
