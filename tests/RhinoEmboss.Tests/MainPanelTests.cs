@@ -33,12 +33,12 @@ namespace RhinoEmboss.Tests
             _panel = new RhinoEmbossMainUserControl(100, 100, 100, 100, 1, ProjectPosition.Centeredd, ProjectCapType.None, false, false, false);
             _form.Controls.Add(_panel);
             _form.Show();
-            // A modal window (message box, dialog) is handed to _onModal once it shows.
+            // A modal window (message box, dialog) is handed to _onModal once it shows; an unexpected one is closed.
             _answer.Tick += (s, e) =>
             {
                 Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                Action<Form> answer = _onModal;
-                if (modal == null || answer == null) return;
+                if (modal == null) return;
+                Action<Form> answer = _onModal ?? (f => f.Close());
                 _onModal = null;
                 answer(modal);
             };
