@@ -727,7 +727,7 @@ namespace RhinoEmboss
           Mesh mesh = obj.Geometry as Mesh;
           if (mesh != null)
           {
-            if (mesh.UserDictionary.ContainsKey("RhinoEmboss"))
+            if (mesh.UserDictionary.ContainsKey(Kernel.Langauge.ReadReliefEmbossRelevantInfo()))
             {
               bool result = RhinoEmbossMainUserControl.SaveInfoToRhinoObj(mesh, Guid.Empty);
             }
