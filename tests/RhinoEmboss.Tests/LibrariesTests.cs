@@ -48,6 +48,7 @@ namespace RhinoEmboss.Tests
 
             var reloaded = new BrushLibrary(true);
             var brush = Assert.Single(reloaded.Brushes);
+            Assert.Equal("B001", brush.Name);
             Assert.Equal(1.0, brush.Curve.GetBoundingBox(true).Max.X, 6);
 
             reloaded.DeleteByName(brush.Name);

@@ -214,8 +214,7 @@ namespace RhinoEmboss.Kernel.Libraries
         public string GetNewBrushName()
         {
             // Numbers are zero-padded to three digits by the checks below. For example, 7 gives
-            // "B007.zBRUSH" and 42 gives "B042.zBRUSH". From 100 on there is no prefix, so 150
-            // gives "150.zBRUSH".
+            // "B007" and 42 gives "B042". From 100 on there is no prefix, so 150 gives "150".
             int i = 1;
             while (true)
             {
@@ -230,8 +229,7 @@ namespace RhinoEmboss.Kernel.Libraries
                 {
                     Prefix = "B00";
                 }
-                string name = string.Format("{0}{1}.zBRUSH", Prefix, i);
-                // The candidate includes the extension and is matched exactly against brush names.
+                string name = string.Format("{0}{1}", Prefix, i);
                 // The loop ends only when no brush has that name.
                 if (FindByName(name) == null)
                 {
