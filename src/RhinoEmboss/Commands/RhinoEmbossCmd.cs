@@ -158,8 +158,9 @@ namespace RhinoEmboss.Commands
                     return Result.Success;
                 }
 
-                // Reached only when the document holds no projects; without a docked panel the
-                // command fails without showing any dialog.
+                // Reached only when the document holds no projects; the panel is opened first so
+                // the new-project dialog can be shown.
+                RhinoEmbossPlugIn.OpenPanel();
                 RhinoEmbossControl docked_control = RhinoEmbossControl.GetCurrentControl();
                 if (docked_control == null)
                     return Result.Failure;
