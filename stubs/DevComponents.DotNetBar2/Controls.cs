@@ -10,6 +10,7 @@ namespace DevComponents.DotNetBar
         private const int ArrowWidth = 12;
         private bool _checked;
         private int _downX;
+        private bool _inMouseUp;
 
         public ButtonX()
         {
@@ -34,8 +35,19 @@ namespace DevComponents.DotNetBar
             base.OnMouseDown(e);
         }
 
+        // Mono's Button also raises Click on mouse-up; the StandardClick/StandardDoubleClick handling
+        // already gives one Click a click and one DoubleClick a double click, so that one is dropped.
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            _inMouseUp = true;
+            base.OnMouseUp(e);
+            _inMouseUp = false;
+        }
+
         protected override void OnClick(EventArgs e)
         {
+            if (_inMouseUp)
+                return;
             if (SubItems.Count == 0 || _downX < Width - ArrowWidth)
             {
                 base.OnClick(e);
