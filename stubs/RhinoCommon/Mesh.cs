@@ -82,22 +82,22 @@ namespace Rhino.Geometry
       return n;
     }
 
-    /// <summary>A grid of (xCount+1) x (yCount+1) vertices, running along y first: vertex i*(yCount+1)+j is at x step i, y step j.</summary>
+    /// <summary>A grid of (xCount+1) x (yCount+1) vertices, running along x first: vertex j*(xCount+1)+i is at x step i, y step j.</summary>
     public static Mesh CreateFromPlane(Plane plane, Interval xInterval, Interval yInterval, int xCount, int yCount)
     {
       var m = new Mesh();
       if (xCount < 1 || yCount < 1) return m;
-      for (int i = 0; i <= xCount; i++)
-        for (int j = 0; j <= yCount; j++)
+      for (int j = 0; j <= yCount; j++)
+        for (int i = 0; i <= xCount; i++)
         {
           m.Vertices.Add(plane.PointAt(xInterval.ParameterAt((double)i / xCount), yInterval.ParameterAt((double)j / yCount)));
           m.TC.Add(new[] { (double)i / xCount, (double)j / yCount });
         }
-      for (int i = 0; i < xCount; i++)
-        for (int j = 0; j < yCount; j++)
+      for (int j = 0; j < yCount; j++)
+        for (int i = 0; i < xCount; i++)
         {
-          int a = i * (yCount + 1) + j;
-          m.Faces.AddFace(a, a + yCount + 1, a + yCount + 2, a + 1);
+          int a = j * (xCount + 1) + i;
+          m.Faces.AddFace(a, a + 1, a + xCount + 2, a + xCount + 1);
         }
       m.Normals.ComputeNormals();
       return m;

@@ -93,5 +93,25 @@ namespace RhinoEmboss.Tests
                 Assert.NotNull(picture.Image);
             }
         }
+
+        [Fact]
+        public void HeightImageIsTheMeshSeenFromAboveInTheAskedSize()
+        {
+            // A 40 x 20 plate rising along x, with a block 5 high over x 2..10, y 12..18.
+            var mesh = Mesh.CreateFromPlane(Plane.WorldXY, new Interval(0, 40), new Interval(0, 20), 20, 10);
+            for (int k = 0; k < mesh.Vertices.Count; k++)
+            {
+                Point3f p = mesh.Vertices[k];
+                mesh.Vertices[k] = new Point3f(p.X, p.Y, p.X / 40 + (p.X >= 2 && p.X <= 10 && p.Y >= 12 && p.Y <= 18 ? 5 : 0));
+            }
+            var maker = new Kernel.From3DtoBitmap(Plane.WorldXY, mesh.GetBoundingBox(true), mesh, new Size(200, 100));
+            Assert.True(maker.Compute());
+
+            Bitmap image = maker.Bitmap;
+            Assert.Equal(new Size(200, 100), image.Size);
+            Assert.True(image.GetPixel(30, 25).R > 200);
+            Assert.True(image.GetPixel(5, 95).R < image.GetPixel(190, 95).R);
+            Assert.True(image.GetPixel(190, 95).R < 100);
+        }
     }
 }

@@ -134,7 +134,7 @@ namespace RhinoEmboss.Kernel
     //------------------------------------------------------------------
     private bool GenerateBitmap()
     {
-      Bitmap bitmap = new Bitmap(m_size.Width, m_size.Height);
+      Bitmap bitmap = new Bitmap(m_size.Height, m_size.Width);
 
       // use LockBitmap class to 'more quickly' write each pixel because we know height
       LockBitmap newbmp = new LockBitmap(bitmap);
@@ -159,11 +159,11 @@ namespace RhinoEmboss.Kernel
         int i = 0;
         int j = count;
 
-        // Turns the running vertex index into column i and row j: j = count mod Height, i = count
-        // / Height. With Height 100, count 250 gives i = 2, j = 50.
-        while (j >= m_size.Height)
+        // Turns the running vertex index into column i and row j: j = count mod Width, i = count
+        // / Width. With Width 100, count 250 gives i = 2, j = 50.
+        while (j >= m_size.Width)
         {
-          j -= m_size.Height;
+          j -= m_size.Width;
           i++;
         }
 
@@ -192,8 +192,8 @@ namespace RhinoEmboss.Kernel
       // ---------------------------------------- 
 
       newbmp.UnlockBits();
-      // Pixels are written as Width x Height. The 270-degree rotation makes the result Height x
-      // Width.
+      // Pixels are written as Height x Width, y step across and x step down. The 270-degree
+      // rotation makes the result Width x Height, x to the right and y upwards.
       bitmap.RotateFlip(RotateFlipType.Rotate270FlipNone);
 
       // The copy is kept apart from the working bitmap that was locked and rotated.
