@@ -108,10 +108,13 @@ namespace RhinoEmboss.Tests
             Assert.True(float.IsNaN(At(Preview(project), 10, 10)));
         }
 
-        [Fact]
-        public void BakedMeshCarriesTheHeightsOverAClosedBase()
+        [Theory]
+        [InlineData(ProjectCapType.Core, 0)]
+        [InlineData(ProjectCapType.Thickness, 3)]
+        public void BakedMeshCarriesTheHeightsOverAClosedBase(ProjectCapType capType, float depth)
         {
-            EmbossProject project = NewProject(ProjectCapType.Core);
+            Settings.LastMeshThickness = 3;
+            EmbossProject project = NewProject(capType);
             Add(project, new EmbossOperationExtrude { Height = 2 }, 20, 20, 80, 40);
             bool generated = false;
             project.OnMeshGenerated += (s, e) => generated = true;
@@ -126,7 +129,7 @@ namespace RhinoEmboss.Tests
                 Point3f top = mesh.Vertices[k];
                 Assert.Equal(k, project.Get1DPositionFrom2D(project.GetPointOnBitmapFromPoint3D(new Point3d(top.X, top.Y, 0)).X, project.GetPointOnBitmapFromPoint3D(new Point3d(top.X, top.Y, 0)).Y));
                 Assert.Equal(heights[k], top.Z);
-                Assert.Equal(0, mesh.Vertices[heights.Length + k].Z);
+                Assert.Equal(-depth, mesh.Vertices[heights.Length + k].Z);
             }
             Assert.Equal(2, heights.Max());
         }

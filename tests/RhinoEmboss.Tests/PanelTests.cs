@@ -36,6 +36,7 @@ namespace RhinoEmboss.Tests
             Find<NumericUpDown>(dialog, "ResolutionInput").Value = 2;
             Find<ComboBox>(dialog, "PositionCombo").SelectedIndex = (int)ProjectPosition.TopRight;
             Find<ComboBox>(dialog, "CapTypeCombo").SelectedIndex = (int)ProjectCapType.Core;
+            Find<NumericUpDown>(dialog, "ThicknessInput").Value = 2.5m;
             Find<Button>(dialog, "OkButton").PerformClick();
 
             Assert.IsType<RhinoEmbossMainUserControl>(RhinoEmbossControl.GetCurrentControl().Controls[0]);
@@ -54,6 +55,7 @@ namespace RhinoEmboss.Tests
             Assert.Equal(120m, Find<NumericUpDown>(next, "XInput").Value);
             Assert.Equal((int)ProjectPosition.TopRight, Find<ComboBox>(next, "PositionCombo").SelectedIndex);
             Assert.Equal((int)ProjectCapType.Core, Find<ComboBox>(next, "CapTypeCombo").SelectedIndex);
+            Assert.Equal(2.5m, Find<NumericUpDown>(next, "ThicknessInput").Value);
             next.Close();
             ((RhinoEmbossUserControl)RhinoEmbossControl.GetCurrentControl().Controls[0]).KillControl(false);
         }

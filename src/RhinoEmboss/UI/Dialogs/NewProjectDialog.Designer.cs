@@ -12,11 +12,13 @@ namespace RhinoEmboss.UI.Dialogs
         private Label ResolutionLabel;
         private Label PositionLabel;
         private Label CapTypeLabel;
+        private Label ThicknessLabel;
         private NumericUpDown XInput;
         private NumericUpDown YInput;
         private NumericUpDown ResolutionInput;
         private ComboBox PositionCombo;
         private ComboBox CapTypeCombo;
+        private NumericUpDown ThicknessInput;
         private CheckBox DeleteBaseCheck;
         private CheckBox BoundingBoxCheck;
         private CheckBox NurbsCheck;
@@ -39,11 +41,13 @@ namespace RhinoEmboss.UI.Dialogs
             ResolutionLabel = new Label();
             PositionLabel = new Label();
             CapTypeLabel = new Label();
+            ThicknessLabel = new Label();
             XInput = new NumericUpDown();
             YInput = new NumericUpDown();
             ResolutionInput = new NumericUpDown();
             PositionCombo = new ComboBox();
             CapTypeCombo = new ComboBox();
+            ThicknessInput = new NumericUpDown();
             DeleteBaseCheck = new CheckBox();
             BoundingBoxCheck = new CheckBox();
             NurbsCheck = new CheckBox();
@@ -52,6 +56,7 @@ namespace RhinoEmboss.UI.Dialogs
             ((System.ComponentModel.ISupportInitialize)XInput).BeginInit();
             ((System.ComponentModel.ISupportInitialize)YInput).BeginInit();
             ((System.ComponentModel.ISupportInitialize)ResolutionInput).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)ThicknessInput).BeginInit();
             SuspendLayout();
             // 
             // XLabel
@@ -88,6 +93,13 @@ namespace RhinoEmboss.UI.Dialogs
             CapTypeLabel.Name = "CapTypeLabel";
             CapTypeLabel.Size = new Size(120, 20);
             CapTypeLabel.Text = StringResources.sCap_type;
+            // 
+            // ThicknessLabel
+            // 
+            ThicknessLabel.Location = new Point(12, 149);
+            ThicknessLabel.Name = "ThicknessLabel";
+            ThicknessLabel.Size = new Size(120, 20);
+            ThicknessLabel.Text = StringResources.sThickness;
             // 
             // XInput
             // 
@@ -138,45 +150,56 @@ namespace RhinoEmboss.UI.Dialogs
             CapTypeCombo.Size = new Size(120, 21);
             CapTypeCombo.TabIndex = 4;
             // 
+            // ThicknessInput
+            // 
+            ThicknessInput.DecimalPlaces = 2;
+            ThicknessInput.Location = new Point(140, 147);
+            ThicknessInput.Maximum = 10000;
+            ThicknessInput.Minimum = 0.01M;
+            ThicknessInput.Name = "ThicknessInput";
+            ThicknessInput.Size = new Size(120, 20);
+            ThicknessInput.TabIndex = 5;
+            ThicknessInput.Value = 1;
+            // 
             // DeleteBaseCheck
             // 
-            DeleteBaseCheck.Location = new Point(12, 149);
+            DeleteBaseCheck.Location = new Point(12, 176);
             DeleteBaseCheck.Name = "DeleteBaseCheck";
             DeleteBaseCheck.Size = new Size(248, 20);
-            DeleteBaseCheck.TabIndex = 5;
+            DeleteBaseCheck.TabIndex = 6;
             DeleteBaseCheck.Text = StringResources.sDelete_Base;
             // 
             // BoundingBoxCheck
             // 
-            BoundingBoxCheck.Location = new Point(12, 173);
+            BoundingBoxCheck.Location = new Point(12, 200);
             BoundingBoxCheck.Name = "BoundingBoxCheck";
             BoundingBoxCheck.Size = new Size(248, 20);
-            BoundingBoxCheck.TabIndex = 6;
+            BoundingBoxCheck.TabIndex = 7;
             BoundingBoxCheck.Text = StringResources.sShow_Bounding_Box;
             // 
             // NurbsCheck
             // 
-            NurbsCheck.Location = new Point(12, 197);
+            NurbsCheck.Location = new Point(12, 224);
             NurbsCheck.Name = "NurbsCheck";
             NurbsCheck.Size = new Size(248, 20);
-            NurbsCheck.TabIndex = 7;
+            NurbsCheck.TabIndex = 8;
             NurbsCheck.Text = StringResources.sGenerate_Surface;
             // 
             // OkButton
             // 
-            OkButton.Location = new Point(104, 227);
+            OkButton.Location = new Point(104, 254);
             OkButton.Name = "OkButton";
             OkButton.Size = new Size(75, 23);
-            OkButton.TabIndex = 8;
+            OkButton.TabIndex = 9;
             OkButton.Text = StringResources.sOK;
             OkButton.Click += new System.EventHandler(OnOkClick);
             // 
             // CancelButton2
             // 
-            CancelButton2.Location = new Point(185, 227);
+            CancelButton2.Location = new Point(185, 254);
             CancelButton2.Name = "CancelButton2";
             CancelButton2.Size = new Size(75, 23);
-            CancelButton2.TabIndex = 9;
+            CancelButton2.TabIndex = 10;
             CancelButton2.Text = StringResources.sCancel;
             CancelButton2.Click += new System.EventHandler(OnCancelClick);
             // 
@@ -186,17 +209,19 @@ namespace RhinoEmboss.UI.Dialogs
             AutoScaleDimensions = new SizeF(6f, 13f);
             AutoScaleMode = AutoScaleMode.Font;
             CancelButton = CancelButton2;
-            ClientSize = new Size(272, 262);
+            ClientSize = new Size(272, 289);
             Controls.Add(XLabel);
             Controls.Add(YLabel);
             Controls.Add(ResolutionLabel);
             Controls.Add(PositionLabel);
             Controls.Add(CapTypeLabel);
+            Controls.Add(ThicknessLabel);
             Controls.Add(XInput);
             Controls.Add(YInput);
             Controls.Add(ResolutionInput);
             Controls.Add(PositionCombo);
             Controls.Add(CapTypeCombo);
+            Controls.Add(ThicknessInput);
             Controls.Add(DeleteBaseCheck);
             Controls.Add(BoundingBoxCheck);
             Controls.Add(NurbsCheck);
@@ -213,6 +238,7 @@ namespace RhinoEmboss.UI.Dialogs
             ((System.ComponentModel.ISupportInitialize)XInput).EndInit();
             ((System.ComponentModel.ISupportInitialize)YInput).EndInit();
             ((System.ComponentModel.ISupportInitialize)ResolutionInput).EndInit();
+            ((System.ComponentModel.ISupportInitialize)ThicknessInput).EndInit();
             ResumeLayout(false);
         }
     }

@@ -24,6 +24,7 @@ namespace RhinoEmboss.UI.Dialogs
             SetValue(ResolutionInput, Kernel.Settings.LastFactorResolution);
             PositionCombo.SelectedIndex = (int)Kernel.Settings.LastProjectPosition;
             CapTypeCombo.SelectedIndex = (int)Kernel.Settings.LastCapType;
+            SetValue(ThicknessInput, Kernel.Settings.LastMeshThickness);
             DeleteBaseCheck.Checked = Kernel.Settings.LastDeleteBase;
             BoundingBoxCheck.Checked = Kernel.Settings.ShowBoundingBox;
             NurbsCheck.Checked = Kernel.Settings.GenerateNURBS;
@@ -47,6 +48,7 @@ namespace RhinoEmboss.UI.Dialogs
             Kernel.Settings.LastFactorResolution = factorResolution;
             Kernel.Settings.LastProjectPosition = position;
             Kernel.Settings.LastCapType = capType;
+            Kernel.Settings.LastMeshThickness = (double)ThicknessInput.Value;
             Kernel.Settings.LastDeleteBase = DeleteBaseCheck.Checked;
             Kernel.Settings.ShowBoundingBox = BoundingBoxCheck.Checked;
             Kernel.Settings.GenerateNURBS = NurbsCheck.Checked;
