@@ -50,5 +50,16 @@ namespace RhinoEmboss.Tests
         {
             Assert.Equal(3, Curve.JoinCurves(Trace(5).Curves).Length);
         }
+
+        [Fact]
+        public void ABitmapInMemoryIsTracedToo()
+        {
+            using (var bitmap = new Bitmap(Trace(1).FileImage))
+            {
+                var trace = new IXVANORRaster2Vector(bitmap) { SmoothFactor = 50, CleaningPixel = 1, Tolerance = 0.25, CornerTolerance = 1 };
+                trace.Compute();
+                Assert.Equal(4, Curve.JoinCurves(trace.Curves).Length);
+            }
+        }
     }
 }

@@ -193,9 +193,9 @@ namespace RhinoEmboss.Commands.Raster2Vector
         /// <returns>True if conversion has been made, otherwise it returns False</returns>
         public bool GetRasterImage(bool trace, out Bitmap bmp)
         {
-            // The out bitmap is always assigned from the file, even when false is returned because
-            // no trace has run yet.
-            bmp = new Bitmap(_sourceFilename);
+            // The out bitmap is always assigned from the file (or the bitmap given without one),
+            // even when false is returned because no trace has run yet.
+            bmp = File.Exists(_sourceFilename) ? new Bitmap(_sourceFilename) : new Bitmap(_bitmapObject);
 
             if (_binaryImageObject == null) return false;
 
@@ -229,8 +229,8 @@ namespace RhinoEmboss.Commands.Raster2Vector
             Raster2Vector.Tolerance = _tolerance;
             Raster2Vector.optimize = _useOptimization;
             // The bitmap is reloaded from _sourceFilename, so tracing always reads the file's
-            // current contents.
-            _bitmapObject = new Bitmap(_sourceFilename);
+            // current contents; a bitmap given without a file is traced as it is.
+            if (File.Exists(_sourceFilename)) _bitmapObject = new Bitmap(_sourceFilename);
 
             _binaryImageObject = Raster2Vector.BitMapToBinary(_bitmapObject, _smoothFactor);
 
