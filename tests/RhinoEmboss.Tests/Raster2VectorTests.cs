@@ -61,5 +61,15 @@ namespace RhinoEmboss.Tests
                 Assert.Equal(4, Curve.JoinCurves(trace.Curves).Length);
             }
         }
+
+        [Fact]
+        public void TheImageMeshAfterATraceIsStillTheImageFittedTo100Units()
+        {
+            IXVANORRaster2Vector trace = Trace(1);
+            trace.ComputeMeshImage();
+            BoundingBox box = trace.MeshImage.GetBoundingBox(true);
+            Assert.Equal(100, box.Max.X - box.Min.X, 6);
+            Assert.Equal(50, box.Max.Y - box.Min.Y, 6);
+        }
     }
 }

@@ -336,11 +336,11 @@ namespace RhinoEmboss.Commands.Raster2Vector
                 double crvWidth = Math.Abs(bbox.Max.X - bbox.Min.X);
                 double crvHeight = Math.Abs(bbox.Max.Y - bbox.Min.Y);
                 double scaleFactor;
-                // This factor replaces the image-based one set when the file was loaded. Extents
-                // of 800×500 give 100/800 = 0.125, that is 100×62.5.
+                // Extents of 800×500 give 100/800 = 0.125, that is 100×62.5. The curves are in
+                // pixels times the smooth factor, so the factor per image pixel is that much larger.
                 if (crvWidth > crvHeight) scaleFactor = 100 / crvWidth;
                 else scaleFactor = 100 / crvHeight;
-                _scaleFactor = scaleFactor;
+                _scaleFactor = scaleFactor * _smoothFactor;
 
                 foreach (var curve in curvesCentered)
                 {
