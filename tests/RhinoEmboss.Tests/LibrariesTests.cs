@@ -113,5 +113,37 @@ namespace RhinoEmboss.Tests
             Assert.True(image.GetPixel(5, 95).R < image.GetPixel(190, 95).R);
             Assert.True(image.GetPixel(190, 95).R < 100);
         }
+
+        private static T Field<T>(TextureCreatorUserControl control, string name)
+        {
+            return (T)typeof(TextureCreatorUserControl).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+        }
+
+        [Fact]
+        public void TextureCreatorRatioFollowsEachChangeOfWidthAndHeightUpToTheirLimit()
+        {
+            var control = new TextureCreatorUserControl();
+            using (var form = new Form())
+            {
+                form.Controls.Add(control);
+                form.Show();
+                NumericUpDown width = Field<NumericUpDown>(control, "numeric_width"), height = Field<NumericUpDown>(control, "numeric_height");
+                width.Value = 300;
+                Assert.Equal(300, height.Value);
+                height.Value = 310;
+                Assert.Equal(310, width.Value);
+                width.Value = 320;
+                Assert.Equal(320, height.Value);
+
+                Button ratio = Field<Button>(control, "button_ratio");
+                ratio.PerformClick();
+                height.Value = 10;
+                ratio.PerformClick();
+                width.Value = 100;
+                Assert.Equal(0, height.Value);
+                width.Value = 110;
+                Assert.Equal(10, height.Value);
+            }
+        }
     }
 }

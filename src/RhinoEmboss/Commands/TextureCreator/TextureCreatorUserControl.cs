@@ -592,10 +592,11 @@ namespace RhinoEmboss.Commands.TextureCreator
             {
                 // Ratio mode keeps the difference, not the proportion: moving width from 256 to
                 // 300 adds 44 to height, so 256x512 becomes 300x556. Both spinners run 0 to 10000,
-                // so the added difference must keep the other value in that range.
+                // so the other value stops at the end of that range.
                 int iDif = (int)numeric_width.Value - width;
                 width = (int)numeric_width.Value;
-                numeric_height.Value = numeric_height.Value + iDif;
+                numeric_height.Value = Math.Max(numeric_height.Minimum, Math.Min(numeric_height.Maximum, numeric_height.Value + iDif));
+                height = (int)numeric_height.Value;
             }
             else
                 width = (int)numeric_width.Value;
@@ -616,7 +617,8 @@ namespace RhinoEmboss.Commands.TextureCreator
             {
                 int iDif = (int)numeric_height.Value - height;
                 height = (int)numeric_height.Value;
-                numeric_width.Value = numeric_width.Value + iDif;
+                numeric_width.Value = Math.Max(numeric_width.Minimum, Math.Min(numeric_width.Maximum, numeric_width.Value + iDif));
+                width = (int)numeric_width.Value;
             }
             else
                 height = (int)numeric_height.Value;
