@@ -79,18 +79,27 @@ namespace RhinoEmboss.Tests
             mesh.Faces.AddFace(0, 1, 2, 3);
             Select(mesh);
             var control = new TextureCreatorUserControl();
-            using (var form = new Form())
+            // The mapper reports its progress from the worker thread: the bar must be reached through the window's thread.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
             {
-                form.Controls.Add(control);
-                form.Show();
-                ((Button)typeof(TextureCreatorUserControl).GetField("button_apply", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
-                var picture = (PictureBox)typeof(TextureCreatorUserControl).GetField("picture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
-                for (int i = 0; i < 500 && picture.Image == null; i++)
+                using (var form = new Form())
                 {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(10);
+                    form.Controls.Add(control);
+                    form.Show();
+                    ((Button)typeof(TextureCreatorUserControl).GetField("button_apply", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
+                    var picture = (PictureBox)typeof(TextureCreatorUserControl).GetField("picture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+                    for (int i = 0; i < 500 && picture.Image == null; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                    Assert.NotNull(picture.Image);
                 }
-                Assert.NotNull(picture.Image);
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
             }
         }
 

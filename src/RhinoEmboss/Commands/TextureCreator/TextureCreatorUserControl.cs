@@ -402,6 +402,7 @@ namespace RhinoEmboss.Commands.TextureCreator
             }
             else
             {
+                progressBar.ProgressType = DevComponents.DotNetBar.eProgressItemType.Standard;
                 progressBar.Value = valor;
                 progressBar.Refresh();
             }
@@ -409,7 +410,6 @@ namespace RhinoEmboss.Commands.TextureCreator
 
         private void _mapp_onChange(object sender, EventArgs e)
         {
-            progressBar.ProgressType = DevComponents.DotNetBar.eProgressItemType.Standard;
             VerBarra(_mapp.Progressvalue);
         }
 
