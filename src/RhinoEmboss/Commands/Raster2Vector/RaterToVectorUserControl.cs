@@ -707,6 +707,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
             // SetPixel throws on indexed formats, so the image is first cloned to 24-bit RGB. This
             // also drops any alpha channel.
             Bitmap bmp = objBmpImage.Clone(new Rectangle(0, 0, objBmpImage.Width, objBmpImage.Height), PixelFormat.Format24bppRgb);
+            objBmpImage.Dispose();
             for (int x = 0; x < bmp.Width; x++)
             {
                 for (int y = 0; y < bmp.Height; y++)
@@ -747,6 +748,12 @@ namespace RhinoEmboss.Commands.Raster2Vector
             // Compute produced.
             progressBarTaskOperation.ProgressType = DevComponents.DotNetBar.eProgressItemType.Standard;
             progressBarTaskOperation.Text = string.Empty;
+            // A failed trace is told, and no stale curves are shown for it.
+            if (e.Error != null)
+            {
+                _lo.Curves.Clear();
+                MessageBox.Show(e.Error.Message, global::Resources.StringResources.sError);
+            }
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
 
