@@ -50,5 +50,37 @@ namespace RhinoEmboss.Tests
             Assert.InRange(letters[0][0], -0.5, 0.5);
             Assert.True(panel.IsDisposed);
         }
+
+        // An extruded letter of three separate regions (÷) gets its caps over every region.
+        [Fact]
+        public void ExtrudedLetterOfSeveralRegionsIsCappedOverEach()
+        {
+            var doc = RhinoDoc.ActiveDoc;
+            Guid railId = doc.Objects.AddCurve(new LineCurve(new Point3d(0, 0, 0), new Point3d(100, 0, 0)));
+            var before = doc.Objects.GetObjectList(ObjectType.Brep).Select(o => o.Id).ToList();
+            var panel = new UserControlTextOnCurve();
+            Control Find(string name) => panel.Controls.Find(name, true)[0];
+
+            doc.Objects.Select(railId, true);
+            ((Button)Find("buttonSelectCurve")).PerformClick();
+            doc.Objects.UnselectAll();
+            ((CheckBox)Find("checkBoxXSolid")).Checked = true;
+            Find("textBoxXText").Text = "\u00F7";
+            ((Button)Find("buttonOk")).PerformClick();
+
+            var faces = doc.Objects.GetObjectList(ObjectType.Brep).Where(o => !before.Contains(o.Id)).SelectMany(o => Mesh.CreateFromBrep((Brep)o.Geometry, MeshingParameters.Default)).ToList();
+            Assert.NotEmpty(faces);
+            BoundingBox all = BoundingBox.Empty, caps = BoundingBox.Empty;
+            foreach (var face in faces)
+            {
+                var box = face.GetBoundingBox(true);
+                all.Union(box);
+                if (box.Max.Z - box.Min.Z < 1e-6) caps.Union(box);
+            }
+            Assert.Equal(all.Min.Y, caps.Min.Y, 3);
+            Assert.Equal(all.Max.Y, caps.Max.Y, 3);
+            Assert.Equal(all.Min.X, caps.Min.X, 3);
+            Assert.Equal(all.Max.X, caps.Max.X, 3);
+        }
     }
 }

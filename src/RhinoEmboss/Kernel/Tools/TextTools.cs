@@ -51,6 +51,8 @@ namespace RhinoEmboss.Kernel.Tools
                 StringFormat stringFormat = new StringFormat();
                 path.AddString(letter.ToString(CultureInfo.InvariantCulture), font.FontFamily, (int)font.Style,
                   font.Size, new PointF(0, 0), stringFormat);
+                font.Dispose();
+                stringFormat.Dispose();
                 // controlPts holds the points of the segment being built. The last point of each
                 // finished segment is kept as the first point of the next one, so neighbouring
                 // segments share endpoints and can be joined.
@@ -141,6 +143,7 @@ namespace RhinoEmboss.Kernel.Tools
                             continue;
                     }
                 }
+                path.Dispose();
 
                 // Every segment is rebuilt as a degree-3 curve with 15 control points, keeping its
                 // end tangents. Segments whose rebuild returns null are dropped rather than
@@ -211,6 +214,8 @@ namespace RhinoEmboss.Kernel.Tools
                 StringFormat stringFormat = new StringFormat();
                 path.AddString(letter.ToString(CultureInfo.InvariantCulture), font.FontFamily, (int)font.Style,
                   font.Size, new PointF(0, 0), stringFormat);
+                font.Dispose();
+                stringFormat.Dispose();
                 List<Point3d> controlPts = new List<Point3d>();
                 Point3d linePt = new Point3d();
                 List<Curve> textCrvs = new List<Curve>();
@@ -282,6 +287,7 @@ namespace RhinoEmboss.Kernel.Tools
                             continue;
                     }
                 }
+                path.Dispose();
 
                 var textNurbsCrvs = textCrvs.Select(tc => tc.Rebuild(15, 3, true)).Where(nc => nc != null).Select(nc => nc.DuplicateCurve()).ToList();
                 var curvesArray = Curve.JoinCurves(textNurbsCrvs);
@@ -365,8 +371,8 @@ namespace RhinoEmboss.Kernel.Tools
                     brl = cappedBrepList.ToArray();
                 }
 
-                // General case: side walls of every loop, plus a planar face built from the loops
-                // at z = 0 and a copy of it at z = distance. CreatePlanarBreps turns a loop nested
+                // General case: side walls of every loop, plus the planar faces built from the loops
+                // at z = 0 and copies of them at z = distance. CreatePlanarBreps turns a loop nested
                 // inside another into a hole, as with the inner ring of an "O".
                 var tempExtr = new List<Brep>();
                 foreach (Curve jc in getJoinedCurves)
@@ -379,17 +385,21 @@ namespace RhinoEmboss.Kernel.Tools
                     }
                 }
                 Brep[] tempCap = Brep.CreatePlanarBreps(getJoinedCurves);
-                Brep pBrep1 = tempCap[0].DuplicateBrep();
-                Brep pBrep2 = tempCap[0].DuplicateBrep();
-                pBrep2.Translate(0, 0, distance);
-                tempExtr.Add(pBrep1);
-                tempExtr.Add(pBrep2);
+                foreach (Brep cap in tempCap)
+                {
+                    Brep pBrep1 = cap.DuplicateBrep();
+                    Brep pBrep2 = cap.DuplicateBrep();
+                    pBrep2.Translate(0, 0, distance);
+                    tempExtr.Add(pBrep1);
+                    tempExtr.Add(pBrep2);
+                }
                 Brep[] joinedTempBreps = Brep.JoinBreps(tempExtr, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance);
-                // The result is stored only when everything joins into exactly one brep.
-                if (joinedTempBreps != null && joinedTempBreps.Length == 1)
+                // The result is stored only when everything joins into at most one brep for each
+                // planar region, as the regions of a percent sign or an umlaut stay apart.
+                if (joinedTempBreps != null && joinedTempBreps.Length >= 1 && joinedTempBreps.Length <= tempCap.Length)
                 {
                     var letterExtrusionList = new List<Brep>();
-                    letterExtrusionList.Add(joinedTempBreps[0].DuplicateBrep());
+                    letterExtrusionList.AddRange(joinedTempBreps.Select(jb => jb.DuplicateBrep()));
                     brl = letterExtrusionList.ToArray();
                     return;
                 }
