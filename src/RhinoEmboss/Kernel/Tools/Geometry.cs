@@ -336,10 +336,10 @@ namespace RhinoEmboss.Kernel.Tools
         var breps = new List<Brep>();
         foreach ( var brep in myBreps)
         {
-            // Rotate changes the caller's brep itself. The copy added next is taken after the
-            // rotation, so both the copy and the input are rotated.
-            var rotated = brep.Rotate(Rhino.RhinoMath.ToRadians ( rotationAngle), Vector3d.XAxis, rotationPoint);
-            breps.Add(brep.DuplicateBrep());
+            // The copy is rotated, so the caller's brep keeps its position.
+            var rotated = brep.DuplicateBrep();
+            rotated.Rotate(Rhino.RhinoMath.ToRadians ( rotationAngle), Vector3d.XAxis, rotationPoint);
+            breps.Add(rotated);
         }
 
         originCrv = originCrv.Rebuild(40, 3, true);
