@@ -36,7 +36,7 @@ namespace RhinoEmboss.Kernel.Tools
         {
             if (string.IsNullOrEmpty(value)) { return false; }
             if (!CreateLmKey()) { return false; }
-            var subKey = Registry.CurrentUser.OpenSubKey(RegisterPaths.HKLM, true);
+            var subKey = Registry.LocalMachine.OpenSubKey(RegisterPaths.HKLM, true);
             if (subKey != null)
             {
                 subKey.SetValue(key, value);
@@ -99,10 +99,10 @@ namespace RhinoEmboss.Kernel.Tools
         /// </summary>
         static bool CreateLmKey()
         {
-            var subKey = Registry.LocalMachine.OpenSubKey(RegisterPaths.HKCU, true);
+            var subKey = Registry.LocalMachine.OpenSubKey(RegisterPaths.HKLM, true);
             if (subKey == null)
             {
-                subKey = Registry.LocalMachine.CreateSubKey(RegisterPaths.HKCU);
+                subKey = Registry.LocalMachine.CreateSubKey(RegisterPaths.HKLM);
                 if (subKey == null)
                 {
                     return false;
