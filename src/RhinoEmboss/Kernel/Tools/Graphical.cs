@@ -48,7 +48,11 @@ namespace RhinoEmboss.Kernel.Tools
             }
             using (MemoryStream stream = new MemoryStream(ba))
             {
-                bitmap = new Bitmap(stream);
+                // A copy, since a bitmap read from a stream needs that stream open for its lifetime.
+                using (Bitmap image = new Bitmap(stream))
+                {
+                    bitmap = new Bitmap(image);
+                }
                 stream.Close();
             }
             return bitmap;
@@ -103,7 +107,8 @@ namespace RhinoEmboss.Kernel.Tools
             imageAttr.SetColorMatrix(matrix);
             graphics.DrawImage(original, new Rectangle(0, 0, bitmap.Width, bitmap.Height), 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel, imageAttr);
             graphics.Dispose();
-            return new Bitmap(bitmap);
+            imageAttr.Dispose();
+            return bitmap;
         }
 
         /// <summary>
