@@ -440,7 +440,7 @@ namespace RhinoEmboss.Kernel.Gumballs
 
             if (_highLightP1 || _highLightP2) // If either highlighting point 1 or point 2, execute the following block:
             {
-                if (!_showRectangle)
+                if (_showRectangle)
                     e.Display.DrawBox(GetBoundingBox(), _overColor);
 
                 e.Display.DrawLine(myCrv.Line, _overColor);

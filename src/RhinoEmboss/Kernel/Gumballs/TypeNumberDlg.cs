@@ -58,14 +58,16 @@ namespace RhinoEmboss.Kernel.Gumballs
       this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.TypeDlg_FormClosed);
       this.Load += new System.EventHandler(this.TextNumDlg_Load);
       this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Pressed_Enter_or_Escape);
-      this.Leave += new System.EventHandler(this.ClickedAway);
+      this.Deactivate += new System.EventHandler(this.ClickedAway);
       ((System.ComponentModel.ISupportInitialize)(this.textbox_NumericUpDown)).EndInit();
       this.ResumeLayout(false);
     }
 
     private void TextNumDlg_Load(object sender, EventArgs e)
     {
-      // Minimum and Maximum keep their defaults, so num outside 0 to 100 throws here.
+      // The box takes any value, not only the default 0 to 100, so num is shown as it is.
+      textbox_NumericUpDown.Minimum = decimal.MinValue;
+      textbox_NumericUpDown.Maximum = decimal.MaxValue;
       textbox_NumericUpDown.Value = (decimal)num;
       // ToString can drop zeros the box shows: 5 displays "5.00" but gives "5", so adding 3
       // selects all.
