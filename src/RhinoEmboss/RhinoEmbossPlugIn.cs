@@ -323,13 +323,9 @@ namespace RhinoEmboss
         }
 
         string strThisVersion = ThePlugIn.Version.ToString(CultureInfo.InvariantCulture);
-        newVersion = newVersion.Replace(".", string.Empty);
-        strThisVersion = strThisVersion.Replace(".", string.Empty);
-        int intNewVersion = Convert.ToInt32(newVersion);
-        int intThisVersion = Convert.ToInt32(strThisVersion);
 
         // is there a new version??
-        bool result = (intNewVersion > intThisVersion);
+        bool result = Info.CompareVersions(newVersion, strThisVersion) > 0;
         if (!result)
         {
           RhinoApp.WriteLine(StringResources.sRhinoEmboss + @": " + StringResources.sYou_have_installed_the_latest_version__Enjoy_);
