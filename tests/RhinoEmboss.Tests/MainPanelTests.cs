@@ -167,5 +167,30 @@ namespace RhinoEmboss.Tests
             Assert.Empty(operation.CurvesID);
             Assert.True(operation.NeedToBeCalculate);
         }
+
+        [Fact]
+        public void TheBlinkOfAnEmptyOperationStopsWhenItsRowGoesOrANewDocumentComes()
+        {
+            Settings.VisualAssistant = true;
+            try
+            {
+                RhinoDoc.ActiveDoc.Objects.UnselectAll();
+                Click("AddButton", null);
+                Click("AddButton", null);
+                var workers = Field<Dictionary<UI.Controls.OperationControl, System.ComponentModel.BackgroundWorker>>("backgroundWorkers");
+                var blinks = workers.Values.ToArray();
+                Assert.True(blinks.All(worker => worker.IsBusy));
+
+                workers.Keys.First(row => row.Operation.Position == 1).buttonDelete.PerformClick();
+                Wait(() => !blinks[1].IsBusy);
+                typeof(RhinoEmbossMainUserControl).GetMethod("OnDocumentNew", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_panel, new object[] { null, null });
+                Wait(() => !blinks[0].IsBusy);
+                Assert.Empty(workers);
+            }
+            finally
+            {
+                Settings.VisualAssistant = false;
+            }
+        }
     }
 }

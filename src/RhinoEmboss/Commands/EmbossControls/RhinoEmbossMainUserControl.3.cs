@@ -114,6 +114,7 @@ namespace RhinoEmboss.Commands.EmbossControls
       // control alive.
       if (operationControlToRemove != null && this.backgroundWorkers != null && this.backgroundWorkers.ContainsKey(operationControlToRemove))
       {
+        this.StopOperationBlinking(operationControlToRemove);
         var removed = this.backgroundWorkers.Remove(operationControlToRemove);
       }
     }

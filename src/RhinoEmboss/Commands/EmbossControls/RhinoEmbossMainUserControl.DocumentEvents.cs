@@ -324,6 +324,8 @@ namespace RhinoEmboss.Commands.EmbossControls
                     RhinoEmboss.UI.Controls.OperationControl controlOp = control as RhinoEmboss.UI.Controls.OperationControl;
                     controlOp.DisablePipeline();
                     controlOp.SetGumballsVisible(false);
+                    StopOperationBlinking(controlOp);
+                    backgroundWorkers?.Remove(controlOp);
                     controlOp.Dispose();
                 }
             }
