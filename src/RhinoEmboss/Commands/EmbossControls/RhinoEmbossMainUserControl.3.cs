@@ -580,7 +580,7 @@ namespace RhinoEmboss.Commands.EmbossControls
             {
               var control = item as OperationControl;
               if (control == null) continue;
-              if (control.Operation == this.displayState.EmbossOperation)
+              if (control.Operation == embossOperationMouse)
               {
                 control.buttonXUndo.Enabled = false;
               }
