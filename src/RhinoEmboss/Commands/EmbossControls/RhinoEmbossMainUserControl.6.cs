@@ -507,9 +507,8 @@ namespace RhinoEmboss.Commands.EmbossControls
 
             RhinoEmbossPlugIn.ThePlugIn.Project.Operations = restoredOperations;
 
-            RhinoEmbossPlugIn.ThePlugIn.Project.FlipU = isDrawTop;
-            RhinoEmbossPlugIn.ThePlugIn.Project.FlipU = isDrawBottom;
-            RhinoEmbossPlugIn.ThePlugIn.Project.FlipU = isFlipVectors;
+            RhinoEmbossPlugIn.ThePlugIn.Project.FlipU = isFlipU;
+            RhinoEmbossPlugIn.ThePlugIn.Project.FlipV = isFlipV;
 
             // When no image or height data was stored, the values already on the project are kept.
             if (imageBitmap != null)
