@@ -259,7 +259,7 @@ namespace RhinoEmboss.Commands.EmbossControls
           if (w.InvokeRequired)
           {
             ControlAction ecf = w.Dispose;
-            ecf();
+            w.Invoke(ecf);
           }
           else
           {
@@ -276,7 +276,7 @@ namespace RhinoEmboss.Commands.EmbossControls
         if (operationPanel.InvokeRequired)
         {
           ControlAction ecf = operationPanel.Controls.Clear;
-          ecf();
+          operationPanel.Invoke(ecf);
         }
         else
         {
