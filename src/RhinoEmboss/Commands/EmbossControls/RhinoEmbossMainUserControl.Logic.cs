@@ -84,6 +84,10 @@ namespace RhinoEmboss.Commands.EmbossControls
                 dx = x / RhinoEmbossPlugIn.ThePlugIn.Project.PixelSizeMm;
                 dy = y / RhinoEmbossPlugIn.ThePlugIn.Project.PixelSizeMm;
             }
+            if (RhinoEmbossPlugIn.ThePlugIn.Project.PlaceImageBitmap != null)
+            {
+                RhinoEmbossPlugIn.ThePlugIn.Project.PlaceImageBitmap.Dispose();
+            }
             // The casts truncate, and a side that truncates to 0 makes the Bitmap constructor
             // throw.
             RhinoEmbossPlugIn.ThePlugIn.Project.PlaceImageBitmap = new Bitmap(RhinoEmbossPlugIn.ThePlugIn.Project.PlaceImageBitmapOriginal, new System.Drawing.Size((int)dx, (int)dy));
@@ -236,13 +240,12 @@ namespace RhinoEmboss.Commands.EmbossControls
             {
                 ControlAction W = new ControlAction(this.EnableMeshVisualization);
                 Object E = Invoke(W);
+                return;
             }
             else
             {
                 VisibleToggleButton.Image = Resources.ImageResources.ReliefVisibleOn;
             }
-            // Off the UI thread this runs twice: once in the re-entered call and again after
-            // Invoke returns.
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
         public override void OnResize()
