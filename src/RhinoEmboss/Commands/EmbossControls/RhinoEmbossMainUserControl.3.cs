@@ -114,6 +114,7 @@ namespace RhinoEmboss.Commands.EmbossControls
       // control alive.
       if (operationControlToRemove != null && this.backgroundWorkers != null && this.backgroundWorkers.ContainsKey(operationControlToRemove))
       {
+        this.StopOperationBlinking(operationControlToRemove);
         var removed = this.backgroundWorkers.Remove(operationControlToRemove);
       }
     }
@@ -579,7 +580,7 @@ namespace RhinoEmboss.Commands.EmbossControls
             {
               var control = item as OperationControl;
               if (control == null) continue;
-              if (control.Operation == this.displayState.EmbossOperation)
+              if (control.Operation == embossOperationMouse)
               {
                 control.buttonXUndo.Enabled = false;
               }
