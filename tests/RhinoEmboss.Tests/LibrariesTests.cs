@@ -113,5 +113,33 @@ namespace RhinoEmboss.Tests
             Assert.True(image.GetPixel(5, 95).R < image.GetPixel(190, 95).R);
             Assert.True(image.GetPixel(190, 95).R < 100);
         }
+
+        [Fact]
+        public void ABrushFileHoldingATypeThatNoBrushHoldsIsNotRead()
+        {
+            var brush = new Kernel.BrushTemplate(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(2, 3, 0), new Point3d(0, 0, 0) }), "Foreign");
+            brush.Curve.UserDictionary.Set("Extra", new Mesh());
+            Assert.True(brush.Save());
+            try
+            {
+                Assert.Null(new BrushLibrary(true).FindByName("Foreign"));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(_plugIn.BrushesFolder, "Foreign.zBRUSH"));
+            }
+        }
+
+        [Fact]
+        public void BrushFromACurveWhosePlaneFacesMinusXFillsTheUnitSquare()
+        {
+            // A triangle in the plane x = 0, run so that its plane's normal points along -X.
+            Select(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(0, 2, 3), new Point3d(0, 4, 0), new Point3d(0, 0, 0) }));
+            typeof(Command).GetMethod("RunCommand", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(new CreateBrushByCurve(), new object[] { RhinoDoc.ActiveDoc, RunMode.Interactive });
+
+            BoundingBox box = Assert.Single(_plugIn.BrushLibrary.Brushes).Curve.GetBoundingBox(true);
+            Assert.Equal(new[] { 1.0, 1.0, 0.0 }, new[] { Math.Round(box.Max.X, 6), Math.Round(box.Max.Y, 6), Math.Round(box.Max.Z, 6) });
+        }
     }
 }

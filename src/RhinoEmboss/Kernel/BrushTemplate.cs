@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -49,7 +50,7 @@ namespace RhinoEmboss.Kernel
             // Determine if curve in plane is CCW, determine rotation quaternion and rotate curve
             Vector3d xAxis = inPlane.Normal;
             xAxis.Unitize();
-            if (xAxis.X > Double.Epsilon || xAxis.Y > Double.Epsilon) // If x is not 0
+            if (Math.Abs(xAxis.X) > Double.Epsilon || Math.Abs(xAxis.Y) > Double.Epsilon) // If x is not 0
             {
                 var xform2 = Transform.PlaneToPlane(inPlane, Plane.WorldXY);
                 Curve.Transform(xform2);
@@ -92,7 +93,7 @@ namespace RhinoEmboss.Kernel
 
             try
             {
-                IFormatter formatter = new BinaryFormatter();
+                IFormatter formatter = new BinaryFormatter { Binder = new BrushFileBinder() };
                 Stream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 var o = formatter.Deserialize(stream) as BrushTemplate;
                 stream.Close();
@@ -263,6 +264,22 @@ namespace RhinoEmboss.Kernel
 
             // Return the heigth for the first instance
             return intersections[0].PointA.Y;
+        }
+
+        /// <summary>
+        /// Admits only the types that a brush template file holds; any other type stops the read.
+        /// </summary>
+        private sealed class BrushFileBinder : SerializationBinder
+        {
+            private static readonly Type[] BrushFileTypes = { typeof(BrushTemplate), typeof(NurbsCurve), typeof(List<Point3d>), typeof(Point3d[]), typeof(Point3d), typeof(Interval), typeof(Rhino.Collections.ArchivableDictionary) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = BrushFileTypes.FirstOrDefault(t => t.FullName == typeName && t.Assembly.GetName().Name == new AssemblyName(assemblyName).Name);
+                if (type == null)
+                    throw new SerializationException(typeName);
+                return type;
+            }
         }
     }
 }
