@@ -232,5 +232,45 @@ namespace RhinoEmboss.Tests
             extrude.DeleteInsideNestedCurves = true;
             Assert.Equal(new[] { 2f, 2f, 2f }, row());
         }
+
+        [Fact]
+        public void GeometryBelowZeroKeepsItsHeightsAndItsCachesFollowItsIds()
+        {
+            EmbossProject project = NewProject();
+            // A plate over x 20..60, y 5..25, rising from z -3 to -1 along x.
+            var plate = new Mesh();
+            foreach (var p in new[] { new Point3d(20, 5, -3), new Point3d(60, 5, -1), new Point3d(60, 25, -1), new Point3d(20, 25, -3) }) plate.Vertices.Add(p);
+            plate.Faces.AddFace(0, 1, 2, 3);
+            var geometry = new EmbossOperationBasedOnGeometry { OperationType = OperationType.Absolute, GeometryIds = new List<Guid> { RhinoDoc.ActiveDoc.Objects.AddMesh(plate) } };
+            project.AddOperation(geometry);
+            Assert.InRange(At(Preview(project), 40, 15), -2.1, -1.9);
+            Assert.Same(geometry.GetGeomtryMesh(), geometry.GetGeomtryMesh());
+
+            geometry.GeometryIds = new List<Guid>();
+            Assert.Null(geometry.GetOutLineCurves());
+        }
+
+        [Fact]
+        public void GreyHeightImageOfATriangleLeavesThePixelsOffItBlack()
+        {
+            var triangle = new Mesh();
+            foreach (var p in new[] { new Point3d(0, 0, 0), new Point3d(20, 0, 0), new Point3d(0, 20, 4) }) triangle.Vertices.Add(p);
+            triangle.Faces.AddFace(0, 1, 2);
+            var maker = new From3DtoBitmap2(triangle, new Size(20, 20), true);
+            Assert.True(maker.Compute());
+            Assert.Equal(Color.Black.ToArgb(), maker.Bitmap.GetPixel(19, 19).ToArgb());
+        }
+
+        [Fact]
+        public void LockBitmapWritesThePixelItIsGivenInA24BitImage()
+        {
+            // Rows of 5 pixels at 3 bytes are padded from 15 to 16 bytes.
+            var bitmap = new Bitmap(5, 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            var locked = new LockBitmap(bitmap);
+            locked.LockBits();
+            locked.SetPixel(4, 2, Color.Red);
+            locked.UnlockBits();
+            Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(4, 2).ToArgb());
+        }
     }
 }

@@ -576,7 +576,7 @@ namespace RhinoEmboss.Kernel
             {
                 BoundingBox box = mesh.GetBoundingBox(true);
                 var size = new Size((int)Math.Ceiling((box.Max.X - box.Min.X) / PixelSizeMm), (int)Math.Ceiling((box.Max.Y - box.Min.Y) / PixelSizeMm));
-                // The 24-bit encoding keeps each height as a fraction of the highest one; misses are transparent.
+                // The 24-bit encoding keeps each height as a fraction of the range of hit heights; misses are transparent.
                 var relief = new From3DtoBitmap2(mesh, size, operation.Side == Side.Up) { Generate16MilionsBitmap = true };
                 if (!relief.Compute()) continue;
                 min = Math.Min(min, relief.MinCurrentZ);
@@ -586,7 +586,7 @@ namespace RhinoEmboss.Kernel
                     System.Drawing.Point p = GetPointOnBitmapFromPoint3D(new Point3d(box.Min.X + i * (box.Max.X - box.Min.X) / size.Width, box.Min.Y + j * (box.Max.Y - box.Min.Y) / size.Height, 0));
                     if (c.A == 0 || p.X < 0 || p.Y < 0 || p.X >= BitmapX || p.Y >= BitmapY) return;
                     int k = Get1DPositionFrom2D(p.X, p.Y);
-                    float z = (float)(Graphical.ColorToDouble(c) * relief.MaxCurrentZ);
+                    float z = (float)(relief.MinCurrentZ + Graphical.ColorToDouble(c) * (relief.MaxCurrentZ - relief.MinCurrentZ));
                     heights[k] = float.IsNaN(heights[k]) ? z : Math.Max(heights[k], z);
                 });
             }

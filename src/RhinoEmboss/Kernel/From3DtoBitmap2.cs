@@ -189,7 +189,8 @@ namespace RhinoEmboss.Kernel
         private double Normalize(double value)
         {
             double num = value;
-            if (value <= this._minStartZ)
+            // A miss (NaN) maps to 0 like the lowest Z.
+            if (double.IsNaN(value) || value <= this._minStartZ)
             {
                 return 0.0;
             }
@@ -204,10 +205,10 @@ namespace RhinoEmboss.Kernel
 
         private double Normalize2(double value)
         {
-            // Divides by the highest hit Z rather than by a range. For example, a hit at 5 with a
-            // maximum of 10 gives 0.5, which becomes (128, 0, 0). The maximum itself gives 1.0,
-            // which becomes white.
-            return (value / this.MaxCurrentZ);
+            // Scales over the range of hit Z. For example, a hit at 5 between 0 and 10 gives 0.5,
+            // which becomes (128, 0, 0). The maximum itself gives 1.0, which becomes white; when
+            // every hit has the same Z, each gives 1.0.
+            return this.MaxCurrentZ > this.MinCurrentZ ? (value - this.MinCurrentZ) / (this.MaxCurrentZ - this.MinCurrentZ) : 1.0;
         }
 
         public Bitmap Bitmap

@@ -126,8 +126,9 @@ namespace RhinoEmboss.Kernel
 
                 // create byte array to copy pixel values
                 int step = Depth / 8;
-                // Example: a 100 x 50 image at 24 bpp gives step 3 and 100 * 50 * 3 = 15000 bytes.
-                Pixels = new byte[PixelCount * step];
+                // Rows are Stride bytes apart, padded to a multiple of four: a 5 x 2 image at 24 bpp
+                // gives step 3 and a stride of 16, so 2 * 16 = 32 bytes.
+                Pixels = new byte[crtdata.Stride * Height];
                 // Scan0 is kept so UnlockBits writes back to the same locked memory.
                 crtptr = crtdata.Scan0;
 
@@ -175,9 +176,9 @@ namespace RhinoEmboss.Kernel
             int bytesPerPixel = Depth / 8;
 
             // Get start index of the specified pixel
-            int i = ((y * Width) + x) * bytesPerPixel;
+            int i = (y * crtdata.Stride) + (x * bytesPerPixel);
 
-            // Example: 24 bpp, Width 100, pixel (2, 1) starts at ((1 * 100) + 2) * 3 = 306. x must
+            // Example: 24 bpp, Width 100 (stride 300), pixel (2, 1) starts at 300 + 2 * 3 = 306. x must
             // lie in 0..Width-1 and y in 0..Height-1; this check rejects only indices past the end
             // of the array.
             if (i > Pixels.Length - bytesPerPixel)
@@ -222,7 +223,7 @@ namespace RhinoEmboss.Kernel
             int cCount = Depth / 8;
 
             // Get start index of the specified pixel
-            int i = ((y * Width) + x) * cCount;
+            int i = (y * crtdata.Stride) + (x * cCount);
 
             // Writes only to Pixels; the bitmap changes when UnlockBits copies the buffer back.
             if (Depth == 32) // For 32 bpp set Red, Green, Blue and Alpha

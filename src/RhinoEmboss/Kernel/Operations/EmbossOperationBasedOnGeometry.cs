@@ -45,7 +45,7 @@ namespace RhinoEmboss.Kernel.Operations
 
         public List<Mesh> GetGeomtryMesh()
         {
-            if (_meshes == null || _meshes.Any())
+            if (_meshes == null || !_meshes.Any())
             {
                 Initialize();
             }
@@ -128,13 +128,16 @@ namespace RhinoEmboss.Kernel.Operations
 
         private void InitializeOutLineCurves()
         {
-            // If there are still no meshes after a rebuild, the method returns and _outLineCurves
-            // keeps its previous value, which is null if it was never built.
+            // If there are still no meshes after a rebuild, the method returns with _outLineCurves
+            // null, as before it was ever built, so no outlines of earlier geometry remain.
             if (_meshes == null || !_meshes.Any())
             {
                 Initialize();
                 if (_meshes == null || !_meshes.Any())
+                {
+                    _outLineCurves = null;
                     return;
+                }
             }
             _outLineCurves = new List<List<PolylineCurve>>();
             foreach (Mesh mesh in _meshes)
