@@ -120,5 +120,35 @@ namespace RhinoEmboss.Tests
             Assert.Equal(before, RhinoEmbossPlugIn.ThePlugIn.Project.HeightsDataForShader[0]);
             Assert.False(row.buttonXUndo.Enabled);
         }
+
+        [Fact]
+        public void ASculptRowIsMadeWithoutTheDefaultBrushAndDuplicatedWithItsHeights()
+        {
+            OperationControl row = AddFromSelectedCurve()[0];
+            Call(row, typeof(OperationControl), "ChangeOperationType", typeof(EmbossOperationSculpt));
+            var sculpt = Assert.IsType<EmbossOperationSculpt>(RhinoEmbossPlugIn.ThePlugIn.Project.Operations[0]);
+            sculpt.HeightsDataForShaderAlone = new[] { 1f, 2f };
+
+            row.buttonDuplicate.PerformClick();
+            var copy = Assert.IsType<EmbossOperationSculpt>(RhinoEmbossPlugIn.ThePlugIn.Project.Operations[1]);
+            Assert.Equal(new[] { 1f, 2f }, copy.HeightsDataForShaderAlone);
+        }
+
+        [Fact]
+        public void AGeometryRowIsDuplicatedWithItsObjectsAndSide()
+        {
+            Guid id = RhinoDoc.ActiveDoc.Objects.AddMesh(Mesh.CreateFromPlane(Plane.WorldXY, new Interval(0, 10), new Interval(0, 10), 1, 1));
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            RhinoDoc.ActiveDoc.Objects.Select(id, true);
+            Call(_panel, typeof(RhinoEmbossMainUserControl), "AddProfileOperation", null, EventArgs.Empty);
+            var geometry = Assert.IsType<EmbossOperationBasedOnGeometry>(Rows()[0].Operation);
+            geometry.Side = Kernel.Interfaces.Side.Down;
+
+            Rows()[0].buttonDuplicate.PerformClick();
+            var copy = Assert.IsType<EmbossOperationBasedOnGeometry>(Rows()[1].Operation);
+            Assert.Equal(new[] { id }, copy.GeometryIds);
+            Assert.Equal(Kernel.Interfaces.Side.Down, copy.Side);
+            Assert.NotSame(geometry.CurvesID, copy.CurvesID);
+        }
     }
 }

@@ -163,10 +163,13 @@ namespace RhinoEmboss.Kernel.Operations
             EmbossOperationBasedOnGeometry newEmbossOperationBasedCurve = new EmbossOperationBasedOnGeometry();
             newEmbossOperationBasedCurve.Color = Color;
             newEmbossOperationBasedCurve.Enable = Enable;
-            newEmbossOperationBasedCurve.CurvesID = CurvesID;
+            newEmbossOperationBasedCurve.CurvesID = new List<Guid>(CurvesID);
             newEmbossOperationBasedCurve.NeedToBeCalculate = NeedToBeCalculate;
             newEmbossOperationBasedCurve.Position = Position;
             newEmbossOperationBasedCurve.OperationType = OperationType;
+            newEmbossOperationBasedCurve.DeleteInsideNestedCurves = DeleteInsideNestedCurves;
+            newEmbossOperationBasedCurve._side = _side;
+            newEmbossOperationBasedCurve.GeometryIds = new List<Guid>(GeometryIds);
             return newEmbossOperationBasedCurve;
         }
     }

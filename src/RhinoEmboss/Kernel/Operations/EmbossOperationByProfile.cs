@@ -100,7 +100,7 @@ namespace RhinoEmboss.Kernel.Operations
                              ShowGumballs = ShowGumballs,
                              Height = Height,
                              _brush = _brush,
-                             CurvesID = CurvesID,
+                             CurvesID = new List<Guid>(CurvesID),
                              Offset = _offset,
                              NeedToBeCalculate = NeedToBeCalculate,
                              Position = Position

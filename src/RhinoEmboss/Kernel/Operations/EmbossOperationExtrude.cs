@@ -66,7 +66,7 @@ namespace RhinoEmboss.Kernel.Operations
             emb.Enable = Enable;
             emb.ShowGumballs = ShowGumballs;
             emb.Height = Height;
-            emb.CurvesID = CurvesID;
+            emb.CurvesID = new List<Guid>(CurvesID);
             emb.NeedToBeCalculate = NeedToBeCalculate;
             emb.Position = Position;
             return emb;

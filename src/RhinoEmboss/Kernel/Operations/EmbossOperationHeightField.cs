@@ -113,7 +113,7 @@ namespace RhinoEmboss.Kernel.Operations
                 IntervalY = IntervalY,
                 Plane = Plane,
                 BoundingBox = BoundingBox,
-                CurvesID = CurvesID,
+                CurvesID = new List<Guid>(CurvesID),
                 NeedToBeCalculate = NeedToBeCalculate,
                 Position = Position
             };

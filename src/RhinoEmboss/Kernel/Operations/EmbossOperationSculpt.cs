@@ -30,12 +30,12 @@ namespace RhinoEmboss.Kernel.Operations
 
             ScaleCircle();
             // The default brush is library entry 26, taken only when the library holds at least 27
-            // brushes.
+            // brushes; otherwise brush and shape curve stay null until Brush is set.
             if (RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.Brushes.Count > 26)
             {
                 brush = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.Brushes[26];
             }
-            shapeCurve = brush.Curve;
+            shapeCurve = brush?.Curve;
         }
         /// <summary>
         /// Gets the curve with the shape of the operation 
@@ -68,7 +68,7 @@ namespace RhinoEmboss.Kernel.Operations
         {
             EmbossOperationSculpt result;
             var op = new EmbossOperationSculpt();
-            op.brush = brush.Duplicate();
+            op.brush = brush?.Duplicate();
             result = op;
             if (_scaledCircle != null)
             {
@@ -88,14 +88,15 @@ namespace RhinoEmboss.Kernel.Operations
             {
                 result.Bitmap = new Bitmap(Bitmap);
             }
-            if (result.HeightsDataForShaderAlone != null)
+            if (this.HeightsDataForShaderAlone != null)
             {
-                result.HeightsDataForShaderAlone = this.HeightsDataForShaderAlone;
+                result.HeightsDataForShaderAlone = (float[])this.HeightsDataForShaderAlone.Clone();
             }
             result.Color = this.Color;
+            result.Enable = this.Enable;
             result.CurvesID = this.CurvesID;
             result.Height = this.Height;
-            return null;
+            return result;
         }
         /// <summary>
         /// Gets or sets the height of the operation between 0 and 1
