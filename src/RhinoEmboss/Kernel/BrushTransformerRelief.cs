@@ -40,10 +40,9 @@ namespace RhinoEmboss.Kernel
         }
         public double Offset
         {
-            // Setting Offset does not rebuild the scaled relief curve; only the IsClosed setter
-            // calls BrushBBox.
+            // Setting Offset rebuilds the scaled relief curve, as the IsClosed setter does.
             get { return this.BrushOffset; }
-            set { this._offset = value; }
+            set { this._offset = value; BrushBBox(); }
         }
         public bool IsClosed
         {

@@ -313,7 +313,7 @@ namespace RhinoEmboss.Kernel
       else
       {
         // Only strict AInsideB counts, so curves that cross or coincide are not nested.
-        if (Curve.PlanarClosedCurveRelationship(a, b, Plane.WorldXY, 0.001) == RegionContainment.AInsideB)
+        if (Curve.PlanarClosedCurveRelationship(a, b, this.m_Plane, 0.001) == RegionContainment.AInsideB)
         {
           return true;
         }

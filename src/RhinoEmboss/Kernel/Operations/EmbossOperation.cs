@@ -410,13 +410,16 @@ namespace RhinoEmboss.Kernel.Operations
                 // heights under 25 give 0.
                 var pen = new System.Drawing.Pen(actual.Value, (float)(size.Height / 25));
                 graphics.DrawPolygon(pen, closeCurves[i].Key);
+                pen.Dispose();
             }
             for (var i = 0; i < openCurves.Count; i++)
             {
                 var actual = openCurves[i];
                 var pen = new System.Drawing.Pen(actual.Value, (float)(size.Height / 25));
                 graphics.DrawCurve(pen, openCurves[i].Key);
+                pen.Dispose();
             }
+            graphics.Dispose();
             #endregion
             // Rotate180FlipX is a vertical flip, turning Y-up model coordinates into top-down
             // image rows.
