@@ -32,7 +32,7 @@ namespace Resources
 
         public void ComputePlane(Vertex v0, Vertex v1, Vertex v2)
         {
-            double AB0 = (v0.Y - v1.Y) * (v2.Z - v0.Z) - (v1.Z - v0.Z) * (v2.Y - v0.Y);
+            double AB0 = (v1.Y - v0.Y) * (v2.Z - v0.Z) - (v1.Z - v0.Z) * (v2.Y - v0.Y);
             double AB1 = (v1.Z - v0.Z) * (v2.X - v0.X) - (v1.X - v0.X) * (v2.Z - v0.Z);
             double AB2 = (v1.X - v0.X) * (v2.Y - v0.Y) - (v1.Y - v0.Y) * (v2.X - v0.X);
             double len = Math.Sqrt(AB0 * AB0 + AB1 * AB1 + AB2 * AB2);

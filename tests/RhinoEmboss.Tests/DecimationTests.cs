@@ -46,5 +46,16 @@ namespace RhinoEmboss.Tests
             double[] at = { 10, 10, 0, 1 };
             Assert.Equal(0, Enumerable.Range(0, 16).Sum(i => corner[i] * at[i / 4] * at[i % 4]), 9);
         }
+
+        [Fact]
+        public void ATiltedFlatPatchCostsNothingAtItsInnerVertex()
+        {
+            // The patch leans along X and Y, so its faces' normals have an X part.
+            var mesh = new DecimationMesh(Mesh.CreateFromPlane(new Plane(Point3d.Origin, new Vector3d(-1, -1, 2)), new Interval(-10, 10), new Interval(-10, 10), 2, 2));
+
+            Matrix inner = mesh.vertices.Single(v => System.Math.Abs(v.X) < 1e-9 && System.Math.Abs(v.Y) < 1e-9).Quadric;
+            double[] at = { 0, 0, 0, 1 };
+            Assert.Equal(0, Enumerable.Range(0, 16).Sum(i => inner[i] * at[i / 4] * at[i % 4]), 9);
+        }
     }
 }
