@@ -76,7 +76,7 @@ namespace Resources
       a.Color = this.Color;
       a.Enable = this.Enable;
       a.Height = this.Height;
-      a.CurvesID = this.CurvesID;
+      a.CurvesID = new List<Guid>(this.CurvesID);
       a.NeedToBeCalculate = this.NeedToBeCalculate;
       a.Position = this.Position;
       a.DeleteInsideNestedCurves = this.DeleteInsideNestedCurves;
@@ -184,7 +184,9 @@ namespace Resources
       }
 
       // libgdiplus loses an in-place flip of a bitmap that was drawn on; a clone keeps it.
+      var grayImage = tempImage;
       tempImage = tempImage.Clone(new Rectangle(Point.Empty, tempImage.Size), tempImage.PixelFormat);
+      grayImage.Dispose();
       // Rotate180FlipX amounts to a top-to-bottom flip.
       tempImage.RotateFlip(RotateFlipType.Rotate180FlipX);
 
@@ -210,6 +212,8 @@ namespace Resources
           ((IDisposable)graphic).Dispose();
         }
       }
+
+      tempImage.Dispose();
 
       // A fresh copy is returned, and the bitmap used as the drawing target is disposed.
       var muyGrande = new Bitmap(result);
