@@ -27,8 +27,7 @@ namespace Resources
             Enable = true;
             Color = Color.FromArgb(214, 224, 236);
             CurvesID = new List<Guid>();
-            // Starts as an empty list, which GetGeometry returns as is; only an explicit
-            // calculation fills it.
+            // Starts as an empty list, which GetGeometry fills on its first call.
             Geometry = new List<Brep>();
             outlineCurves = new List<List<PolylineCurve>>();
             NeedToBeCalculate = true;
@@ -42,9 +41,7 @@ namespace Resources
 
         public List<Brep> GetGeometry()
         {
-            // Only null triggers a recalculation. An empty list counts as already calculated here,
-            // unlike the two getters below.
-            if (Geometry == null)
+            if (Geometry == null || !Geometry.Any())
                 CalculateOutlines();
             return Geometry;
         }
@@ -82,7 +79,10 @@ namespace Resources
                 Geometry = new List<Brep>(Geometry),
                 outlineCurves = new List<List<PolylineCurve>>(outlineCurves),
                 NeedToBeCalculate = NeedToBeCalculate,
-                Position = Position
+                Position = Position,
+                Side = Side,
+                MinCurrentZ = MinCurrentZ,
+                MaxCurrentZ = MaxCurrentZ
             };
             if (CurvesID != null)
                 _duplicate.CurvesID = new List<Guid>(CurvesID);
