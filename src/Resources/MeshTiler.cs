@@ -599,6 +599,9 @@ namespace Resources
 
                                 states[index] = MeshTiler.TileState.Crossing;
                                 break;
+                            // Once Crossing, a tile stays Crossing for all later curves.
+                            case MeshTiler.TileState.Crossing:
+                                break;
                             default:
                                 throw new ArgumentOutOfRangeException();
                         }
