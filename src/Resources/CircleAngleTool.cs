@@ -119,7 +119,7 @@ namespace Resources
         {
         get
             {
-            Point3d center = m_plane.Origin;
+            Point3d center = m_unitCircle.Center;
             return center.DistanceTo(m_plane.Origin);
             }
 
@@ -167,8 +167,9 @@ namespace Resources
             }
         set
             {
-            // Each true adds one subscription to the static pipeline events and each false removes
-            // one, so two trues in a row draw the overlay twice.
+            // The static pipeline events are hooked or unhooked only on a change, so two trues in
+            // a row draw the overlay once.
+            if (cenabled == value) return;
             cenabled = value; // private inside the class
                               // call c Mouse call back set enabled (bool)
             Enabled = value; // c Mouse call back- public override bool Enabled { get; set;}
