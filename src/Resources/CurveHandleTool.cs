@@ -136,10 +136,8 @@ namespace Resources
         {
             set
             {
-                // Every assignment reverses the curve once, whatever the value, so setting true
-                // twice brings the curve back to its first direction.
-                this.isReversed = value;
-                this.ReverseCurve();
+                // The curve is reversed only when the value differs from its present direction.
+                if (value != this.isReversed) this.ReverseCurve();
             }
         }
 
@@ -201,7 +199,6 @@ namespace Resources
             set
             {
                 this.curveDomain = value;
-                this.curveDomain = this.curve.Domain;
                 this.dragCurve = this.curve.Trim(this.curveDomain);
             }
         }
@@ -211,8 +208,9 @@ namespace Resources
             get { return this.active; }
             set
             {
-                // Enabled switches the mouse callback. Each true adds the overlay handlers again,
-                // and each false removes only one copy.
+                // Enabled switches the mouse callback. The overlay handlers are added or removed only
+                // on a change, so they are never hooked twice.
+                if (this.active == value) return;
                 this.active = value;
                 this.Enabled = value;
                 if (this.active)
@@ -262,6 +260,7 @@ namespace Resources
         private void ReverseCurve()
         {
             this.curve.Reverse();
+            this.isReversed = !this.isReversed;
             // Tells the overlay which end of the already-reversed curve to anchor the tangent
             // arrow to.
             this.directionFlipped = !this.directionFlipped;
@@ -385,7 +384,7 @@ namespace Resources
             bool hasLine = e.View.ActiveViewport.GetFrustumLine(viewportPoint.X, viewportPoint.Y,
                 out frustumLine);
             // The point takes priority over the tangent arrow when both are under the cursor.
-            if (this.pointHovered)
+            if (this.pointHovered && this.draggable)
             {
                 Point3d pointOnCurve;
                 Point3d pointOnLine;

@@ -122,7 +122,7 @@ namespace RhinoEmboss.Commands.TextOnCurve
         private void buttonFlip_Click(object sender, EventArgs e)
         {
             if (_curveHandle != null)
-                _curveHandle.ReverseDirection = true;
+                _curveHandle.ReverseDirection = !_curveHandle.IsReversed;
         }
 
         private void CurveHandleChanged(object sender, EventArgs e)
