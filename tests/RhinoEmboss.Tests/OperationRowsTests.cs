@@ -120,5 +120,34 @@ namespace RhinoEmboss.Tests
             Assert.Equal(before, RhinoEmbossPlugIn.ThePlugIn.Project.HeightsDataForShader[0]);
             Assert.False(row.buttonXUndo.Enabled);
         }
+
+        [Fact]
+        public void ADeletedCurveLeavesBothAPlacedImageAndItsDuplicate()
+        {
+            RhinoEmbossPlugIn.ThePlugIn.Project.PlaceImageBitmap = new System.Drawing.Bitmap(10, 10);
+            OperationControl row = AddFromSelectedCurve()[0];
+            Call(row, typeof(OperationControl), "ChangeOperationType", typeof(Resources.EmbossOperationBasic));
+            row.buttonDuplicate.PerformClick();
+            EmbossOperation[] operations = Rows().Select(r => r.Operation).ToArray();
+            foreach (EmbossOperation operation in operations) operation.NeedToBeCalculate = false;
+
+            RhinoDoc.ActiveDoc.Objects.Delete(operations[0].CurvesID[0], true);
+            typeof(RhinoApp).GetMethod("RaiseIdle", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Assert.All(operations, operation => Assert.True(operation.NeedToBeCalculate && !operation.CurvesID.Any()));
+        }
+
+        [Fact]
+        public void ADuplicatedRevolutionKeepsTheSideChosenInTheSettings()
+        {
+            OperationControl row = AddFromSelectedCurve()[0];
+            Call(row, typeof(OperationControl), "ChangeOperationType", typeof(Resources.OutlineOperation));
+            row.buttonSettings.PerformClick();
+            OperationSettingsDlg dialog = Application.OpenForms.OfType<OperationSettingsDlg>().Single();
+            ((ComboBox)dialog.Controls.Find("comboBoxExSide", true)[0]).SelectedIndex = 1;
+            row.HideSettings();
+
+            row.buttonDuplicate.PerformClick();
+            Assert.Equal(RhinoEmboss.Kernel.Interfaces.Side.Down, ((Resources.OutlineOperation)Rows()[1].Operation).Side);
+        }
     }
 }
