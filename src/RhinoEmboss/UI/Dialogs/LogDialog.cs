@@ -35,7 +35,8 @@ namespace RhinoEmboss.UI.Dialogs
         private void OnCopyClick(object sender, System.EventArgs e)
         {
             Clipboard.Clear();
-            Clipboard.SetText(LogTextBox.Text);
+            if (LogTextBox.Text.Length > 0)
+                Clipboard.SetText(LogTextBox.Text);
             DialogResult result = MessageBox.Show(StringTable2.GetString(28394),
                                                     StringTable2.GetString(3365),
                                                     MessageBoxButtons.OK,
@@ -44,8 +45,8 @@ namespace RhinoEmboss.UI.Dialogs
 
         private void OnDialogLoad(object sender, System.EventArgs e)
         {
-            // A missing or unreadable log file makes ReadAllLines throw here.
-            string[] allLines = File.ReadAllLines(RhinoEmbossPlugIn.ThePlugIn.LogFilePath);
+            // A log file not written yet shows an empty log.
+            string[] allLines = File.Exists(RhinoEmbossPlugIn.ThePlugIn.LogFilePath) ? File.ReadAllLines(RhinoEmbossPlugIn.ThePlugIn.LogFilePath) : new string[0];
             LogTextBox.Clear();
             foreach (string line in allLines)
             {
