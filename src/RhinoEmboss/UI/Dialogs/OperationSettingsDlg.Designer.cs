@@ -881,7 +881,7 @@ namespace RhinoEmboss.UI.Dialogs
 
         public void HideMe()
         {
-            this.Visible = true;
+            this.Visible = false;
         }
 
         /// <summary>
