@@ -50,8 +50,10 @@ namespace RhinoEmboss.UI.Dialogs
     private void backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
     {
       // Compute runs on the worker thread, so its progress events reach the bar through
-      // progressChange, which marshals onto the UI thread.
-      bool orderOk = createProgressBitmap.Compute();
+      // progressChange, which marshals onto the UI thread. The computed object is the result, as
+      // an accept pressed meanwhile replaces createProgressBitmap.
+      bool orderOk = ((From3DtoBitmap)e.Argument).Compute();
+      e.Result = e.Argument;
     }
 
     /// <summary>
@@ -61,10 +63,14 @@ namespace RhinoEmboss.UI.Dialogs
     {
       // Each generatePreview call subscribes once; unsubscribing here keeps a finished computation
       // from driving the bar again.
-      createProgressBitmap.onChange -= backgroundWorker_ProgressChanged;
-      if (createProgressBitmap.Bitmap != null)
-        imgPreview.BackgroundImage = createProgressBitmap.Bitmap;
+      From3DtoBitmap computed = e.Error == null ? (From3DtoBitmap)e.Result : createProgressBitmap;
+      computed.onChange -= backgroundWorker_ProgressChanged;
+      if (computed.Bitmap != null)
+        imgPreview.BackgroundImage = computed.Bitmap;
       progressBar.Value = 0;
+      // A preview asked for while this one was computed is computed now.
+      if (computed != createProgressBitmap)
+        backgroundWorker.RunWorkerAsync(createProgressBitmap);
     }
 
     private void ToolMapDlg_FormClosed(object sender, FormClosedEventArgs e)
@@ -90,7 +96,7 @@ namespace RhinoEmboss.UI.Dialogs
       createProgressBitmap.onChange += backgroundWorker_ProgressChanged;
 
       if (!backgroundWorker.IsBusy)
-        backgroundWorker.RunWorkerAsync();
+        backgroundWorker.RunWorkerAsync(createProgressBitmap);
     }
 
     private void onBtnClose(object sender, EventArgs e)
