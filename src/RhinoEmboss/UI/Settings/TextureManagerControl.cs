@@ -121,11 +121,11 @@ namespace RhinoEmboss.UI.Settings
         if (!RhinoEmbossPlugIn.ThePlugIn.TextureLibrary.ExistByName(Path.GetFileNameWithoutExtension(fileName)))
         {
           bool ret = RhinoEmbossPlugIn.ThePlugIn.TextureLibrary.AddNewTexture(fileName);
+          if (!ret)
+            MessageBox.Show(Resources.StringResources.sThere_is_a_problem_with_this_resource_file);
           RefreshTextures();
         }
       }
-      else
-        MessageBox.Show(Resources.StringResources.sThere_is_a_problem_with_this_resource_file);
 
     }
 
