@@ -145,6 +145,8 @@ namespace RhinoEmboss.UI.Settings
             // Only file drops are handled; each file name without its extension becomes the brush
             // name.
             string[] files = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+            if (files == null)
+                return;
 
             foreach (string file in files)
             {
