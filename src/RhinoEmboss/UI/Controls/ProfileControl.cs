@@ -229,6 +229,9 @@ namespace RhinoEmboss.UI.Controls
                     }
                 }
             }
+            pn.Dispose();
+            clip.Dispose();
+            border.Dispose();
         }
 
         private void profileControl_MouseDown(object sender, MouseEventArgs e)
@@ -288,9 +291,12 @@ namespace RhinoEmboss.UI.Controls
             if (_adjusting)
             {
                 if (_closestPt < 0) { return; }
-                // Replacing the entry keeps the point's break flag. Paint re-sorts Points by X on
-                // every refresh, so _closestPt indexes the sorted order.
-                Points[_closestPt] = new ProfilePoint(mp, Points[_closestPt].IsBreak);
+                // Replacing the entry keeps the point's break flag. Points is sorted by X again here,
+                // as Paint does, and _closestPt follows the dragged point to its new place.
+                var moved = new ProfilePoint(mp, Points[_closestPt].IsBreak);
+                Points[_closestPt] = moved;
+                SortPts();
+                _closestPt = Points.IndexOf(moved);
                 Refresh();
                 return;
             }
