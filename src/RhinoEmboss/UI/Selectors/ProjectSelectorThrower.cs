@@ -23,6 +23,7 @@ namespace RhinoEmboss.UI.Selectors
             var selectorDlg = new SelectorProjectDlg(rhinoObjects);
 
             DialogResult dlgResult = selectorDlg.ShowDialog(RhinoApp.MainApplicationWindow);
+            selectorDlg.Dispose();
 
             return selectorDlg.SelectedRhinohObject;
         }

@@ -311,6 +311,7 @@ namespace RhinoEmboss.UI.Selectors
         {
           RefreshList();
         }
+        dlg.Dispose();
       }
     }
 
@@ -371,6 +372,7 @@ namespace RhinoEmboss.UI.Selectors
       BrushEditorDlg dlg = new BrushEditorDlg(null);
       // The list is rebuilt whatever the editor returns.
       DialogResult dlgResult = dlg.ShowDialog();
+      dlg.Dispose();
 
       RefreshList();
     }
