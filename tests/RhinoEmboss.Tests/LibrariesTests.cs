@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -9,7 +10,10 @@ using Rhino.Commands;
 using Rhino.Geometry;
 using RhinoEmboss.Commands;
 using RhinoEmboss.Commands.TextureCreator;
+using RhinoEmboss.Kernel;
 using RhinoEmboss.Kernel.Libraries;
+using RhinoEmboss.UI.Dialogs;
+using RhinoEmboss.UI.Settings;
 using Xunit;
 
 namespace RhinoEmboss.Tests
@@ -29,6 +33,24 @@ namespace RhinoEmboss.Tests
             _plugIn.TempFolder = Directory.CreateDirectory(Path.Combine(home, "Temp")).FullName;
             _plugIn.BrushLibrary = new BrushLibrary(true);
             _plugIn.TextureLibrary = new TexturesLibrary();
+        }
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+
+        /// <summary>
+        /// Hands each modal window (message box, file dialog) to answer while the returned timer runs.
+        /// </summary>
+        private static System.Windows.Forms.Timer Answer(Action<Form> answer)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 20 };
+            timer.Tick += (s, e) =>
+            {
+                Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (modal != null) answer(modal);
+            };
+            timer.Start();
+            return timer;
         }
 
         private static void Select(GeometryBase geometry)
@@ -112,6 +134,71 @@ namespace RhinoEmboss.Tests
             Assert.True(image.GetPixel(30, 25).R > 200);
             Assert.True(image.GetPixel(5, 95).R < image.GetPixel(190, 95).R);
             Assert.True(image.GetPixel(190, 95).R < 100);
+        }
+
+        [Fact]
+        public void BrushManagerRemovesTheSelectedBrushAndItsFile()
+        {
+            _plugIn.BrushLibrary.SaveOrReplace(new BrushTemplate(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(1, 1, 0) }), "Ridge"));
+            using (var form = new Form())
+            using (Answer(modal => modal.DialogResult = DialogResult.Yes))
+            {
+                var control = new BrushManagerControl();
+                form.Controls.Add(control);
+                form.Show();
+                control.RefreshBrushes();
+                var list = Field<ListView>(control, "beListView1");
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "Ridge").Selected = true;
+                Field<Button>(control, "btnRemove").PerformClick();
+            }
+            Assert.DoesNotContain("Ridge", _plugIn.BrushLibrary.Brushes.Select(b => b.Name));
+            Assert.DoesNotContain("Ridge", new BrushLibrary(true).Brushes.Select(b => b.Name));
+        }
+
+        [Fact]
+        public void TextDroppedOnTheBrushManagerAddsNothing()
+        {
+            int brushes = _plugIn.BrushLibrary.Brushes.Count;
+            using (var control = new BrushManagerControl())
+            {
+                var drop = new DragEventArgs(new DataObject(DataFormats.Text, "Ridge"), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field<ListView>(control, "beListView1"), new object[] { drop });
+            }
+            Assert.Equal(brushes, _plugIn.BrushLibrary.Brushes.Count);
+        }
+
+        [Fact]
+        public void CancellingTheAddTextureFileDialogShowsNoMessage()
+        {
+            var modals = new List<Form>();
+            using (var control = new TextureManagerControl())
+            using (Answer(modal => { modals.Add(modal); ((IButtonControl)modal.CancelButton ?? modal.AcceptButton).PerformClick(); }))
+            {
+                Field<Button>(control, "btnAddTexture").PerformClick();
+            }
+            Assert.Single(modals);
+        }
+
+        [Fact]
+        public void APreviewAskedForWhileAnotherIsComputedComesInItsSize()
+        {
+            var mesh = Mesh.CreateFromPlane(Plane.WorldXY, new Interval(0, 40), new Interval(0, 20), 2, 1);
+            for (int k = 0; k < mesh.Vertices.Count; k++)
+                mesh.Vertices[k] = new Point3f(mesh.Vertices[k].X, mesh.Vertices[k].Y, mesh.Vertices[k].X / 40);
+            using (var dlg = new ToBitmapDlg(RhinoDoc.ActiveDoc, mesh))
+            {
+                // Showing starts the 256 x 256 preview; accept asks for one 64 wide before it ends.
+                dlg.Show();
+                Field<NumericUpDown>(dlg, "numParameter0").Value = 64;
+                Field<Button>(dlg, "btnAccept").PerformClick();
+                var preview = Field<PictureBox>(dlg, "imgPreview");
+                for (int i = 0; i < 1000 && (preview.BackgroundImage == null || preview.BackgroundImage.Width != 64); i++)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(10);
+                }
+                Assert.Equal(new Size(64, 256), preview.BackgroundImage?.Size);
+            }
         }
     }
 }
