@@ -352,8 +352,8 @@ namespace RhinoEmboss.UI.Selectors
         bool removed = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.Brushes.Remove(foundBrush);
 
         // delete related files
-        string foundPath = System.IO.Path.Combine(RhinoEmbossPlugIn.ThePlugIn.UserFolder, foundBrush.Name + ".brush.json");
-        // Each brush is stored as its name plus ".brush.json" in the user folder. A missing file
+        string foundPath = System.IO.Path.Combine(RhinoEmbossPlugIn.ThePlugIn.BrushesFolder, foundBrush.Name + ".zBRUSH");
+        // Each brush is stored as its name plus ".zBRUSH" in the brushes folder. A missing file
         // is simply skipped.
         if (System.IO.File.Exists(foundPath))
           System.IO.File.Delete(foundPath);
