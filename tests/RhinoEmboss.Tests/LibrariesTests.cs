@@ -28,6 +28,7 @@ namespace RhinoEmboss.Tests
         public LibrariesTests()
         {
             string home = Environment.GetEnvironmentVariable("HOME");
+            _plugIn.UserFolder = home;
             _plugIn.BrushesFolder = Directory.CreateDirectory(Path.Combine(home, "Brushes")).FullName;
             _plugIn.TexturesFolder = Directory.CreateDirectory(Path.Combine(home, "Textures")).FullName;
             _plugIn.TempFolder = Directory.CreateDirectory(Path.Combine(home, "Temp")).FullName;
@@ -199,6 +200,19 @@ namespace RhinoEmboss.Tests
                 }
                 Assert.Equal(new Size(64, 256), preview.BackgroundImage?.Size);
             }
+        }
+
+        [Fact]
+        public void BrushDeletedInTheSelectorStaysDeletedAfterARestart()
+        {
+            _plugIn.BrushLibrary.SaveOrReplace(new BrushTemplate(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(1, 1, 0) }), "Ridge"));
+            using (var dlg = new UI.Selectors.SelectorBrushDlg(null))
+            {
+                dlg.Show();
+                Field<ListView>(dlg, "listViewBrushes").Items.Cast<ListViewItem>().Single(i => i.Text == "Ridge").Selected = true;
+                Field<Button>(dlg, "buttonXDelete").PerformClick();
+            }
+            Assert.DoesNotContain("Ridge", new BrushLibrary(true).Brushes.Select(b => b.Name));
         }
     }
 }
