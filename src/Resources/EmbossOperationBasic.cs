@@ -80,6 +80,8 @@ namespace Resources
       a.NeedToBeCalculate = this.NeedToBeCalculate;
       a.Position = this.Position;
       a.DeleteInsideNestedCurves = this.DeleteInsideNestedCurves;
+      a.ZStart = this.ZStart;
+      a.OperationType = this.OperationType;
 
       dupli = a;
 

@@ -179,5 +179,23 @@ namespace RhinoEmboss.Tests
             row.buttonDuplicate.PerformClick();
             Assert.Equal(RhinoEmboss.Kernel.Interfaces.Side.Down, ((Resources.OutlineOperation)Rows()[1].Operation).Side);
         }
+
+        [Fact]
+        public void RestoringTheSettingsGivesTheOperationBackItsValues()
+        {
+            OperationControl row = AddFromSelectedCurve()[0];
+            EmbossOperation operation = row.Operation;
+            operation.OperationType = OperationType.Substract;
+            operation.ZStart = 2;
+            row.buttonSettings.PerformClick();
+            OperationSettingsDlg dialog = Application.OpenForms.OfType<OperationSettingsDlg>().Single();
+            ((NumericUpDown)dialog.Controls.Find("numS2_Z0", true)[0]).Value = 5;
+            ((ComboBox)dialog.Controls.Find("cbxS1_OperationType", true)[0]).SelectedIndex = 0;
+            Assert.Equal(5, operation.ZStart);
+
+            ((Button)dialog.Controls.Find("buttonMetadata", true)[0]).PerformClick();
+            Assert.Equal(2, operation.ZStart);
+            Assert.Equal(OperationType.Substract, operation.OperationType);
+        }
     }
 }

@@ -102,6 +102,9 @@ namespace RhinoEmboss.Kernel.Operations
                              _brush = _brush,
                              CurvesID = new List<Guid>(CurvesID),
                              Offset = _offset,
+                             ZStart = ZStart,
+                             OperationType = OperationType,
+                             DeleteInsideNestedCurves = DeleteInsideNestedCurves,
                              NeedToBeCalculate = NeedToBeCalculate,
                              Position = Position
                          };

@@ -67,6 +67,9 @@ namespace RhinoEmboss.Kernel.Operations
             emb.ShowGumballs = ShowGumballs;
             emb.Height = Height;
             emb.CurvesID = new List<Guid>(CurvesID);
+            emb.ZStart = ZStart;
+            emb.OperationType = OperationType;
+            emb.DeleteInsideNestedCurves = DeleteInsideNestedCurves;
             emb.NeedToBeCalculate = NeedToBeCalculate;
             emb.Position = Position;
             return emb;

@@ -114,6 +114,8 @@ namespace RhinoEmboss.Kernel.Operations
                 Plane = Plane,
                 BoundingBox = BoundingBox,
                 CurvesID = new List<Guid>(CurvesID),
+                ZStart = ZStart,
+                OperationType = OperationType,
                 NeedToBeCalculate = NeedToBeCalculate,
                 Position = Position
             };

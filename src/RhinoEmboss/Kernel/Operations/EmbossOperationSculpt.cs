@@ -94,8 +94,10 @@ namespace RhinoEmboss.Kernel.Operations
             }
             result.Color = this.Color;
             result.Enable = this.Enable;
-            result.CurvesID = this.CurvesID;
+            result.CurvesID = this.CurvesID == null ? null : new System.Collections.Generic.List<System.Guid>(this.CurvesID);
             result.Height = this.Height;
+            result.ZStart = this.ZStart;
+            result.OperationType = this.OperationType;
             return result;
         }
         /// <summary>

@@ -766,11 +766,25 @@ namespace RhinoEmboss.UI.Dialogs
         #endregion
 
         /// <summary>
-        /// Restores the copy of the operation and closes
+        /// Gives the operation back the values of its copy and closes
         /// </summary>
         private void buttonMetadata_Click(object sender, EventArgs e)
         {
-            _operation = _objectOperation;
+            // The caller holds the operation itself, so the copy's values are written back into it.
+            if (_objectOperation != null)
+            {
+                _operation.Color = _objectOperation.Color;
+                _operation.ZStart = _objectOperation.ZStart;
+                _operation.OperationType = _objectOperation.OperationType;
+                _operation.DeleteInsideNestedCurves = _objectOperation.DeleteInsideNestedCurves;
+                if (_operation is IHeightProvider) (_operation as IHeightProvider).Height = (_objectOperation as IHeightProvider).Height;
+                if (_operation is EmbossOperationByProfile) (_operation as EmbossOperationByProfile).Offset = (_objectOperation as EmbossOperationByProfile).Offset;
+                if (_operation is EmbossOperationMouse) (_operation as EmbossOperationMouse).Size = (_objectOperation as EmbossOperationMouse).Size;
+                if (_operation is EmbossOperationHeightField) (_operation as EmbossOperationHeightField).Angle = (_objectOperation as EmbossOperationHeightField).Angle;
+                if (_operation is IGeometricBased) (_operation as IGeometricBased).Side = (_objectOperation as IGeometricBased).Side;
+                _operation.NeedToBeCalculate = true;
+                if (OnSettingsDialogChange != null) OnSettingsDialogChange(this, null);
+            }
             this.Close();
         }
 
