@@ -26,36 +26,34 @@ namespace RhinoEmboss.UI.Dialogs
 
             try
             {
-                using (System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage())
-                using (System.Net.Mail.SmtpClient SmtpServer =
-                    new System.Net.Mail.SmtpClient(Resources.StringTable2.Get(25104)))
-                {
-                    mail.From =
-                        new System.Net.Mail.MailAddress(Resources.StringTable2.Get(25147));
-                    mail.To.Add(Resources.StringTable2.Get(25188));
-                    mail.Subject = string.Format(Resources.StringTable2.Get(25237),
-                        RhinoEmbossPlugIn.ThePlugIn.Version.ToString(CultureInfo.InvariantCulture));
-                    // Replies go to the user rather than the sending account. An empty or malformed
-                    // address throws here and is reported by the catch below.
-                    mail.ReplyToList.Add(userEmail);
-                    mail.Body = string.Format(Resources.StringTable2.Get(25290),
-                        userEmail);
-                    // The log file is opened when the attachment is created, so a missing file throws
-                    // here before anything is sent.
-                    System.Net.Mail.Attachment attachment = new System.Net.Mail.Attachment(RhinoEmbossPlugIn.ThePlugIn.LogFilePath);
-                    mail.Attachments.Add(attachment);
-                    SmtpServer.Port = 587;
-                    SmtpServer.Credentials = new System.Net.NetworkCredential(Resources.StringTable2.Get(25147),
-                        Resources.StringTable2.Get(25309));
+                using System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage();
+                using System.Net.Mail.SmtpClient SmtpServer =
+                    new System.Net.Mail.SmtpClient(Resources.StringTable2.Get(25104));
+                mail.From =
+                    new System.Net.Mail.MailAddress(Resources.StringTable2.Get(25147));
+                mail.To.Add(Resources.StringTable2.Get(25188));
+                mail.Subject = string.Format(Resources.StringTable2.Get(25237),
+                    RhinoEmbossPlugIn.ThePlugIn.Version.ToString(CultureInfo.InvariantCulture));
+                // Replies go to the user rather than the sending account. An empty or malformed
+                // address throws here and is reported by the catch below.
+                mail.ReplyToList.Add(userEmail);
+                mail.Body = string.Format(Resources.StringTable2.Get(25290),
+                    userEmail);
+                // The log file is opened when the attachment is created, so a missing file throws
+                // here before anything is sent.
+                System.Net.Mail.Attachment attachment = new System.Net.Mail.Attachment(RhinoEmbossPlugIn.ThePlugIn.LogFilePath);
+                mail.Attachments.Add(attachment);
+                SmtpServer.Port = 587;
+                SmtpServer.Credentials = new System.Net.NetworkCredential(Resources.StringTable2.Get(25147),
+                    Resources.StringTable2.Get(25309));
 
-                    SmtpServer.Send(mail);
+                SmtpServer.Send(mail);
 
-                    DialogResult MessageBoxResult =
-                        MessageBox.Show(Resources.StringTable2.Get(25326),
-                            Resources.StringTable2.Get(3365),
-                            MessageBoxButtons.OK,
-                            MessageBoxIcon.Information);
-                }
+                DialogResult MessageBoxResult =
+                    MessageBox.Show(Resources.StringTable2.Get(25326),
+                        Resources.StringTable2.Get(3365),
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
