@@ -274,7 +274,7 @@ namespace RhinoEmboss
         _updateLinkDownload = string.Empty;
 
         string url = Register.LoadOnCu(@"UpdateUrl");
-        if (string.IsNullOrEmpty(url)) url = @"http://updates.example/server/rh5/app/rhinoemboss.app";
+        if (string.IsNullOrEmpty(url)) url = @"https://updates.example/server/rh5/app/rhinoemboss.app";
         bool bIsThereServer = IsServerAvalible(url);
         WriteLog(bIsThereServer ? "Sussecc: Conect to server." : "Failure: Can not connect to server.");
 
