@@ -100,16 +100,11 @@ namespace RhinoEmboss.Tests
             Serve(plugIn.Version + ";http://127.0.0.1/download");
             Assert.Contains("latest version", Printed(plugIn.ConnectIXVANORServer));
             Assert.False(plugIn.IsNewVersionAvailable);
-        }
 
-        [Fact]
-        public void UpdateCheckComparesTheVersionsPartByPart()
-        {
-            var plugIn = new RhinoEmbossPlugIn { LogFilePath = Path.GetTempFileName() };
+            // Versions are compared part by part, whatever their digit counts.
             Serve("1.0.2;http://127.0.0.1/download");
             plugIn.ConnectIXVANORServer();
             Assert.True(plugIn.IsNewVersionAvailable);
-
             Serve("1.0.0.15;http://127.0.0.1/download");
             plugIn.ConnectIXVANORServer();
             Assert.False(plugIn.IsNewVersionAvailable);
