@@ -460,13 +460,14 @@ namespace RhinoEmboss.Commands.EmbossControls
         }
 
         /// <summary>
-        /// The worker is passed by ref so the field is created only once. RunWorkerAsync throws on
-        /// a worker that is still busy, hence the IsBusy check.
+        /// The worker is passed by ref so the field is created once, and again when the last one
+        /// is still ending a cancelled blink. RunWorkerAsync throws on a worker that is still busy,
+        /// hence the IsBusy check.
         /// </summary>
         private void StartBlinking(ref System.ComponentModel.BackgroundWorker worker,
                                                   DevComponents.DotNetBar.ButtonX button)
         {
-            if(worker == null)
+            if(worker == null || worker.CancellationPending)
             {
                 worker = new System.ComponentModel.BackgroundWorker {WorkerSupportsCancellation = true};
                 worker.DoWork += BlinkButtonWork;
@@ -479,8 +480,8 @@ namespace RhinoEmboss.Commands.EmbossControls
         }
 
         /// <summary>
-        /// One worker per operation control, created on first use and kept in the dictionary for
-        /// later starts.
+        /// One worker per operation control, created on first use, or when the last one is still
+        /// ending a cancelled blink, and kept in the dictionary for later starts.
         /// </summary>
         private void StartOperationBlinking(RhinoEmboss.UI.Controls.OperationControl operationControl)
         {
@@ -489,12 +490,12 @@ namespace RhinoEmboss.Commands.EmbossControls
                 backgroundWorkers = new System.Collections.Generic.Dictionary<RhinoEmboss.UI.Controls.OperationControl, System.ComponentModel.BackgroundWorker>();
             }
             
-            if(!backgroundWorkers.ContainsKey(operationControl))
+            if(!backgroundWorkers.ContainsKey(operationControl) || backgroundWorkers[operationControl].CancellationPending)
             {
                 var newWorker = new System.ComponentModel.BackgroundWorker {
                     WorkerSupportsCancellation = true };
                 newWorker.DoWork += BlinkOperationWork;
-                backgroundWorkers.Add(operationControl, newWorker);
+                backgroundWorkers[operationControl] = newWorker;
             }
             
             var worker = backgroundWorkers[operationControl];
