@@ -23,6 +23,8 @@ namespace RhinoEmboss.UI.Selectors
     public class SelectorProjectDlg : Form
     {
         readonly List<RhinoObject> _rhinoObjects;
+        // The rendered previews, freed with the dialog, since the image list does not free them.
+        readonly List<Bitmap> _previews = new List<Bitmap>();
         public RhinoObject SelectedRhinohObject;
         private IContainer components;
         public System.Windows.Forms.ImageList imageListPreview;
@@ -62,6 +64,7 @@ namespace RhinoEmboss.UI.Selectors
                         // The preview is rendered at the image list size, 80 by 60.
                         Graphical.GetPreviewImage(meshobj.Id, imageListPreview.ImageSize.Width, imageListPreview.ImageSize.Height, out imgBitmap);
                         imageListPreview.Images.Add(key, imgBitmap);
+                        _previews.Add(imgBitmap);
                         ListViewItem item = new ListViewItem(key, key);
                         ListViewItem lvwitem = listViewProjects.Items.Add(item);
                         // Tag carries the object that OnDoubleClick reads back.
@@ -100,6 +103,7 @@ namespace RhinoEmboss.UI.Selectors
             {
                 if (components != null)
                     components.Dispose();
+                _previews.ForEach(preview => preview.Dispose());
             }
             base.Dispose(disposing);
         }
