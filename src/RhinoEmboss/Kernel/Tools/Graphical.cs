@@ -67,7 +67,7 @@ namespace RhinoEmboss.Kernel.Tools
             int num = value.R;
             num = (num << 8) + value.G;
             num = (num << 8) + value.B;
-            return ((double) num) / 16777216;
+            return ((double) num) / RgbMax;
         }
 
         /// <summary>
@@ -82,7 +82,7 @@ namespace RhinoEmboss.Kernel.Tools
             {
                 return Color.FromArgb(0xff, 0xff, 0xff);
             }
-            int num = (int)(16777216L * percentage);
+            int num = (int)(RgbMax * percentage);
             int r = (num >> 0x10) & 0xff;
             int g = (num >> 8) & 0xff;
             int b = num & 0xff;
@@ -128,7 +128,7 @@ namespace RhinoEmboss.Kernel.Tools
                 return false;
             }
             // The selection state is recorded here because UnselectAll below clears it.
-            bool flag2 = RhinoDoc.ActiveDoc.Objects.Find(objectID).IsSelected(false) == 1;
+            bool wasSelected = RhinoDoc.ActiveDoc.Objects.Find(objectID).IsSelected(false) == 1;
             Rhino.Geometry.BoundingBox box = RhinoDoc.ActiveDoc.Objects.Find(objectID).Geometry.GetBoundingBox(true);
             bool constructionGridVisible = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ConstructionGridVisible;
             bool constructionAxesVisible = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ConstructionAxesVisible;
@@ -145,7 +145,7 @@ namespace RhinoEmboss.Kernel.Tools
             if (!RhinoDoc.ActiveDoc.Objects.Find(objectID).Visible)
             {
                 visible = false;
-                bool shown = RhinoDoc.ActiveDoc.Objects.Show(objectID, true);
+                RhinoDoc.ActiveDoc.Objects.Show(objectID, true);
             }
             ObjectEnumeratorSettings settings = new ObjectEnumeratorSettings
             {
@@ -154,12 +154,12 @@ namespace RhinoEmboss.Kernel.Tools
             List<Guid> list = new List<Guid>();
             // Only objects that are visible now are hidden and recorded, so the restore step shows
             // exactly those objects again.
-            foreach (RhinoObject obj2 in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
+            foreach (RhinoObject obj in RhinoDoc.ActiveDoc.Objects.GetObjectList(settings))
             {
-                if (obj2.Id != objectID)
+                if (obj.Id != objectID)
                 {
-                    list.Add(obj2.Id);
-                    bool flag = RhinoDoc.ActiveDoc.Objects.Hide(obj2.Id, true);
+                    list.Add(obj.Id);
+                    RhinoDoc.ActiveDoc.Objects.Hide(obj.Id, true);
                 }
             }
             // The camera is copied before SetToPlanView and ZoomBoundingBox move it, so it can be
@@ -170,9 +170,9 @@ namespace RhinoEmboss.Kernel.Tools
             Vector3d cameraUp = new Vector3d(RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.CameraUp);
             // The view looks down on world XY through the centre of the box, then zooms so the
             // object fills the frame.
-            bool ok = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetToPlanView(box.Center, Plane.WorldXY.XAxis, Plane.WorldXY.YAxis, false);
-            ok = RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ZoomBoundingBox(box);
-            int num2 = RhinoDoc.ActiveDoc.Objects.UnselectAll();
+            RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetToPlanView(box.Center, Plane.WorldXY.XAxis, Plane.WorldXY.YAxis, false);
+            RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.ZoomBoundingBox(box);
+            RhinoDoc.ActiveDoc.Objects.UnselectAll();
             // Drawing stays off while the capture is taken and the hidden objects are shown again.
             // A single redraw follows once everything is restored.
             RhinoView.EnableDrawing = false;
@@ -183,9 +183,9 @@ namespace RhinoEmboss.Kernel.Tools
                 RhinoDoc.ActiveDoc.Objects.Show(objectid, true);
             }
             RhinoView.EnableDrawing = true;
-            if (flag2)
+            if (wasSelected)
             {
-                ok = RhinoDoc.ActiveDoc.Objects.Select(objectID, true);
+                RhinoDoc.ActiveDoc.Objects.Select(objectID, true);
             }
             if (constructionGridVisible)
             {
@@ -197,7 +197,7 @@ namespace RhinoEmboss.Kernel.Tools
             }
             if (!visible)
             {
-                ok = RhinoDoc.ActiveDoc.Objects.Hide(objectID, true);
+                RhinoDoc.ActiveDoc.Objects.Hide(objectID, true);
             }
             RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetCameraLocation(location, false);
             RhinoDoc.ActiveDoc.Views.ActiveView.ActiveViewport.SetCameraDirection(direction, false);
