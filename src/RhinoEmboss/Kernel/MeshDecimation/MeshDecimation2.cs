@@ -16,8 +16,8 @@ namespace RhinoEmboss.Kernel.MeshDecimation
         {
             // Merging identical points lets neighbouring faces share vertex indices, so each edge
             // has one pair key. Vertices left unused are then culled.
-            bool combine = inMesh.Vertices.CombineIdentical(true, true);
-            int removed = inMesh.Vertices.CullUnused();
+            inMesh.Vertices.CombineIdentical(true, true);
+            inMesh.Vertices.CullUnused();
 
             reductionFactor = factor;
 
@@ -32,7 +32,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
             MutateMesh((int)(meshM.Faces.Count * reductionFactor));
 
             Mesh writtenMesh = meshM.ConvertToRmesh();
-            Guid meshID = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(writtenMesh);
+            Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(writtenMesh);
         }
 
         private void RegisterBits()
@@ -157,7 +157,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                 int i = minPair.First, j = minPair.Second;
 
                 double newX, newY, newZ;
-                double err = MeasureErrorByStationMerge(i, j, out newX, out newY, out newZ);
+                MeasureErrorByStationMerge(i, j, out newX, out newY, out newZ);
 
 
 
@@ -177,11 +177,11 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                 for (int faceIndex = meshM.Faces.Count - 1; faceIndex >= 0; faceIndex--)
                 {
                     TriangleFace curFace = meshM.Faces[faceIndex];
-                    bool flag = (curFace.VertexA == i || curFace.VertexB == i || curFace.VertexC == i);
+                    bool holdsI = (curFace.VertexA == i || curFace.VertexB == i || curFace.VertexC == i);
 
                     if (curFace.VertexA == j)
                     {
-                        if (flag)
+                        if (holdsI)
                         {
                             // A face that holds both i and j becomes degenerate after the
                             // collapse, so it is dropped instead of rewritten.
@@ -194,7 +194,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     }
                     else if (curFace.VertexB == j)
                     {
-                        if (flag)
+                        if (holdsI)
                         {
                             removeFaceIndex.Add(faceIndex);
                         }
@@ -206,7 +206,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     }
                     else if (curFace.VertexC == j)
                     {
-                        if (flag)
+                        if (holdsI)
                         {
                             removeFaceIndex.Add(faceIndex);
                         }
@@ -223,7 +223,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     meshM.Faces.RemoveAt(index);
                 }
 
-                bool deleteFlag = produitBits.Remove(minPair);
+                produitBits.Remove(minPair);
 
                 List<DMesh.Pair> addQueue = new List<DMesh.Pair>();
                 List<DMesh.Pair> delQueue = new List<DMesh.Pair>();
@@ -274,7 +274,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
 
                 foreach (DMesh.Pair key in delQueue)
                 {
-                    bool dist = produitBits.Remove(key);
+                    produitBits.Remove(key);
                 }
 
                 // Re-scoring comes after the merge, so every pair touching i uses the combined
