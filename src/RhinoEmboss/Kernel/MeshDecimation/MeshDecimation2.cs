@@ -10,7 +10,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
     {
         private double reductionFactor;
         private DecimationMesh meshM;
-        private Dictionary<DMesh.Pair, double> produitBits;
+        private Dictionary<DMesh.Pair, double> pairErrors;
 
         public MeshDecimation2(Mesh inMesh, double factor)
         {
@@ -24,8 +24,8 @@ namespace RhinoEmboss.Kernel.MeshDecimation
             meshM = new DecimationMesh(inMesh);
 
             // Pair keys are matched with the Pair comparer instead of by reference.
-            produitBits = new Dictionary<DMesh.Pair, double>(new DMesh.Pair.EqualityComparer());
-            RegisterBits();
+            pairErrors = new Dictionary<DMesh.Pair, double>(new DMesh.Pair.EqualityComparer());
+            RegisterPairs();
 
             // The cast truncates, so 1000 faces with factor 0.3 gives a target of 300. A factor of
             // 1 or more leaves the mesh unchanged.
@@ -35,7 +35,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
             Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(writtenMesh);
         }
 
-        private void RegisterBits()
+        private void RegisterPairs()
         {
             foreach (TriangleFace face in meshM.Faces)
             {
@@ -51,13 +51,13 @@ namespace RhinoEmboss.Kernel.MeshDecimation
         {
             DMesh.Pair p = new DMesh.Pair(i, j);
 
-            if (!produitBits.ContainsKey(p))
+            if (!pairErrors.ContainsKey(p))
             {
                 double val = MeasureErrorByStationMerge(i, j);
 
                 if (val >= 0)
                 {
-                    produitBits.Add(p, val);
+                    pairErrors.Add(p, val);
                 }
             }
         }
@@ -223,7 +223,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     meshM.Faces.RemoveAt(index);
                 }
 
-                produitBits.Remove(minPair);
+                pairErrors.Remove(minPair);
 
                 List<DMesh.Pair> addQueue = new List<DMesh.Pair>();
                 List<DMesh.Pair> delQueue = new List<DMesh.Pair>();
@@ -231,7 +231,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
 
                 // Changes are queued because the dictionary cannot be modified while it is being
                 // enumerated.
-                foreach (KeyValuePair<DMesh.Pair, double> pair in produitBits)
+                foreach (KeyValuePair<DMesh.Pair, double> pair in pairErrors)
                 {
                     
                     if (pair.Key.First == i || pair.Key.Second == i)
@@ -245,7 +245,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     {
                         var newPair = new DMesh.Pair(i, pair.Key.Second);
 
-                        if (produitBits.ContainsKey(newPair))
+                        if (pairErrors.ContainsKey(newPair))
                         {
                             updateQueue.Add(newPair);
                         }
@@ -260,7 +260,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     {
                         var newPair = new DMesh.Pair(i, pair.Key.First);
 
-                        if (produitBits.ContainsKey(newPair))
+                        if (pairErrors.ContainsKey(newPair))
                         {
                             updateQueue.Add(newPair);
                         }
@@ -274,19 +274,19 @@ namespace RhinoEmboss.Kernel.MeshDecimation
 
                 foreach (DMesh.Pair key in delQueue)
                 {
-                    produitBits.Remove(key);
+                    pairErrors.Remove(key);
                 }
 
                 // Re-scoring comes after the merge, so every pair touching i uses the combined
                 // quadric and the new position of i.
                 foreach (DMesh.Pair p in updateQueue)
                 {
-                    produitBits[p] = MeasureErrorByStationMerge(p.First, p.Second);
+                    pairErrors[p] = MeasureErrorByStationMerge(p.First, p.Second);
                 }
 
                 foreach (DMesh.Pair p in addQueue)
                 {
-                    produitBits.Add(p, MeasureErrorByStationMerge(p.First, p.Second));
+                    pairErrors.Add(p, MeasureErrorByStationMerge(p.First, p.Second));
                 }
                 #endregion          
             }
@@ -302,7 +302,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
             double minValue = double.MaxValue;
             DMesh.Pair lowKey = null;
 
-            foreach (var entry in produitBits)
+            foreach (var entry in pairErrors)
             {
                 if (entry.Value < minValue)
                 {
