@@ -26,7 +26,7 @@ namespace RhinoEmboss.Kernel.OpenGL
     /// This is the specular exponent. Nothing here checks its range, and OpenGL's fixed-function
     /// GL_SHININESS only accepts 0 to 128.
     /// </summary>
-    float m_shininness;
+    float m_shininess;
 
     #endregion
 
@@ -86,10 +86,10 @@ namespace RhinoEmboss.Kernel.OpenGL
       set { m_specularB = value; }
     }
 
-    public float Shininness
+    public float Shininess
     {
-      get { return m_shininness; }
-      set { m_shininness = value; }
+      get { return m_shininess; }
+      set { m_shininess = value; }
     }
 
     #endregion
@@ -108,7 +108,7 @@ namespace RhinoEmboss.Kernel.OpenGL
       SetSpecular(0.393548f, 0.271906f, 0.166721f);
 
       // GetOpenGLMaterial never sets shininess, so every preset inherits this 25.6.
-      Shininness = 25.6f;
+      Shininess = 25.6f;
     }
 
     #endregion
