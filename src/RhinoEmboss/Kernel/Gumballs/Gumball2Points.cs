@@ -77,8 +77,7 @@ namespace RhinoEmboss.Kernel.Gumballs
                 do
                 {
                     comparand = eventHandler;
-                    var value2 = (EventHandler) Delegate.Combine(comparand, value);
-                    eventHandler = Interlocked.CompareExchange(ref _onChange, value2, comparand);
+                    eventHandler = Interlocked.CompareExchange(ref _onChange, (EventHandler) Delegate.Combine(comparand, value), comparand);
                 } while (eventHandler != comparand);
             }
             remove
@@ -88,8 +87,7 @@ namespace RhinoEmboss.Kernel.Gumballs
                 do
                 {
                     comparand = eventHandler;
-                    var value2 = (EventHandler) Delegate.Remove(comparand, value);
-                    eventHandler = Interlocked.CompareExchange(ref _onChange, value2, comparand);
+                    eventHandler = Interlocked.CompareExchange(ref _onChange, (EventHandler) Delegate.Remove(comparand, value), comparand);
                 } while (eventHandler != comparand);
             }
         }
@@ -107,8 +105,7 @@ namespace RhinoEmboss.Kernel.Gumballs
                 do
                 {
                     comparand = eventHandler;
-                    var value2 = (EventHandler) Delegate.Combine(comparand, value);
-                    eventHandler = Interlocked.CompareExchange(ref _onDragging, value2, comparand);
+                    eventHandler = Interlocked.CompareExchange(ref _onDragging, (EventHandler) Delegate.Combine(comparand, value), comparand);
                 } while (eventHandler != comparand);
             }
             remove
@@ -118,8 +115,7 @@ namespace RhinoEmboss.Kernel.Gumballs
                 do
                 {
                     comparand = eventHandler;
-                    var value2 = (EventHandler) Delegate.Remove(comparand, value);
-                    eventHandler = Interlocked.CompareExchange(ref _onDragging, value2, comparand);
+                    eventHandler = Interlocked.CompareExchange(ref _onDragging, (EventHandler) Delegate.Remove(comparand, value), comparand);
                 } while (eventHandler != comparand);
             }
         }
@@ -154,7 +150,7 @@ namespace RhinoEmboss.Kernel.Gumballs
         /// Applies a transformation to both points and the base plane.
         /// </summary>
         /// <param name="trans">The new tranformation to be aplied.</param>
-        public void ApplyTranformation(Transform trans)
+        public void ApplyTransformation(Transform trans)
         {
             // Points and plane take the same transform, so the corners stay on the plane used for
             // mouse picking.
