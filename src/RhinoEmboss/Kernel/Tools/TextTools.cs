@@ -426,9 +426,9 @@ namespace RhinoEmboss.Kernel.Tools
         {
             try
             {
-                if (((object)railCrv) == null)
+                if (railCrv == null)
                 {
-                    return (false);
+                    return false;
                 }
                 if (string.IsNullOrEmpty(str))
                     return false;
@@ -475,7 +475,7 @@ namespace RhinoEmboss.Kernel.Tools
                         targetCrv = new LineCurve(new Point3d(0, 0, 0), new Point3d(pv_Lx, 0, 0));
                         break;
                 }
-                if (((object)targetCrv) == null)
+                if (targetCrv == null)
                 {
                     return false;
                 }
@@ -537,7 +537,7 @@ namespace RhinoEmboss.Kernel.Tools
         {
             try
             {
-                if (((object)railCrv) == null)
+                if (railCrv == null)
                 {
                     return false;
                 }
@@ -580,7 +580,7 @@ namespace RhinoEmboss.Kernel.Tools
                         targetCrv = new LineCurve(new Point3d(0, 0, 0), new Point3d(box_Lx, 0, 0));
                         break;
                 }
-                if (((object)targetCrv) == null)
+                if (targetCrv == null)
                 {
                     return false;
                 }
