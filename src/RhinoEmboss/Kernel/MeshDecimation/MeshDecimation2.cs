@@ -10,32 +10,32 @@ namespace RhinoEmboss.Kernel.MeshDecimation
     {
         private double reductionFactor;
         private DecimationMesh meshM;
-        private Dictionary<DMesh.Pair, double> produitBits;
+        private Dictionary<DMesh.Pair, double> pairErrors;
 
         public MeshDecimation2(Mesh inMesh, double factor)
         {
             // Merging identical points lets neighbouring faces share vertex indices, so each edge
             // has one pair key. Vertices left unused are then culled.
-            bool combine = inMesh.Vertices.CombineIdentical(true, true);
-            int removed = inMesh.Vertices.CullUnused();
+            inMesh.Vertices.CombineIdentical(true, true);
+            inMesh.Vertices.CullUnused();
 
             reductionFactor = factor;
 
             meshM = new DecimationMesh(inMesh);
 
             // Pair keys are matched with the Pair comparer instead of by reference.
-            produitBits = new Dictionary<DMesh.Pair, double>(new DMesh.Pair.EqualityComparer());
-            RegisterBits();
+            pairErrors = new Dictionary<DMesh.Pair, double>(new DMesh.Pair.EqualityComparer());
+            RegisterPairs();
 
             // The cast truncates, so 1000 faces with factor 0.3 gives a target of 300. A factor of
             // 1 or more leaves the mesh unchanged.
             MutateMesh((int)(meshM.Faces.Count * reductionFactor));
 
             Mesh writtenMesh = meshM.ConvertToRmesh();
-            Guid meshID = Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(writtenMesh);
+            Rhino.RhinoDoc.ActiveDoc.Objects.AddMesh(writtenMesh);
         }
 
-        private void RegisterBits()
+        private void RegisterPairs()
         {
             foreach (TriangleFace face in meshM.Faces)
             {
@@ -51,13 +51,13 @@ namespace RhinoEmboss.Kernel.MeshDecimation
         {
             DMesh.Pair p = new DMesh.Pair(i, j);
 
-            if (!produitBits.ContainsKey(p))
+            if (!pairErrors.ContainsKey(p))
             {
                 double val = MeasureErrorByStationMerge(i, j);
 
                 if (val >= 0)
                 {
-                    produitBits.Add(p, val);
+                    pairErrors.Add(p, val);
                 }
             }
         }
@@ -157,7 +157,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                 int i = minPair.First, j = minPair.Second;
 
                 double newX, newY, newZ;
-                double err = MeasureErrorByStationMerge(i, j, out newX, out newY, out newZ);
+                MeasureErrorByStationMerge(i, j, out newX, out newY, out newZ);
 
 
 
@@ -177,11 +177,11 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                 for (int faceIndex = meshM.Faces.Count - 1; faceIndex >= 0; faceIndex--)
                 {
                     TriangleFace curFace = meshM.Faces[faceIndex];
-                    bool flag = (curFace.VertexA == i || curFace.VertexB == i || curFace.VertexC == i);
+                    bool holdsI = (curFace.VertexA == i || curFace.VertexB == i || curFace.VertexC == i);
 
                     if (curFace.VertexA == j)
                     {
-                        if (flag)
+                        if (holdsI)
                         {
                             // A face that holds both i and j becomes degenerate after the
                             // collapse, so it is dropped instead of rewritten.
@@ -194,7 +194,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     }
                     else if (curFace.VertexB == j)
                     {
-                        if (flag)
+                        if (holdsI)
                         {
                             removeFaceIndex.Add(faceIndex);
                         }
@@ -206,7 +206,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     }
                     else if (curFace.VertexC == j)
                     {
-                        if (flag)
+                        if (holdsI)
                         {
                             removeFaceIndex.Add(faceIndex);
                         }
@@ -223,7 +223,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     meshM.Faces.RemoveAt(index);
                 }
 
-                bool deleteFlag = produitBits.Remove(minPair);
+                pairErrors.Remove(minPair);
 
                 List<DMesh.Pair> addQueue = new List<DMesh.Pair>();
                 List<DMesh.Pair> delQueue = new List<DMesh.Pair>();
@@ -231,7 +231,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
 
                 // Changes are queued because the dictionary cannot be modified while it is being
                 // enumerated.
-                foreach (KeyValuePair<DMesh.Pair, double> pair in produitBits)
+                foreach (KeyValuePair<DMesh.Pair, double> pair in pairErrors)
                 {
                     
                     if (pair.Key.First == i || pair.Key.Second == i)
@@ -245,7 +245,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     {
                         var newPair = new DMesh.Pair(i, pair.Key.Second);
 
-                        if (produitBits.ContainsKey(newPair))
+                        if (pairErrors.ContainsKey(newPair))
                         {
                             updateQueue.Add(newPair);
                         }
@@ -260,7 +260,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
                     {
                         var newPair = new DMesh.Pair(i, pair.Key.First);
 
-                        if (produitBits.ContainsKey(newPair))
+                        if (pairErrors.ContainsKey(newPair))
                         {
                             updateQueue.Add(newPair);
                         }
@@ -274,19 +274,19 @@ namespace RhinoEmboss.Kernel.MeshDecimation
 
                 foreach (DMesh.Pair key in delQueue)
                 {
-                    bool dist = produitBits.Remove(key);
+                    pairErrors.Remove(key);
                 }
 
                 // Re-scoring comes after the merge, so every pair touching i uses the combined
                 // quadric and the new position of i.
                 foreach (DMesh.Pair p in updateQueue)
                 {
-                    produitBits[p] = MeasureErrorByStationMerge(p.First, p.Second);
+                    pairErrors[p] = MeasureErrorByStationMerge(p.First, p.Second);
                 }
 
                 foreach (DMesh.Pair p in addQueue)
                 {
-                    produitBits.Add(p, MeasureErrorByStationMerge(p.First, p.Second));
+                    pairErrors.Add(p, MeasureErrorByStationMerge(p.First, p.Second));
                 }
                 #endregion          
             }
@@ -302,7 +302,7 @@ namespace RhinoEmboss.Kernel.MeshDecimation
             double minValue = double.MaxValue;
             DMesh.Pair lowKey = null;
 
-            foreach (var entry in produitBits)
+            foreach (var entry in pairErrors)
             {
                 if (entry.Value < minValue)
                 {
