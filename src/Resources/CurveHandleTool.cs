@@ -183,7 +183,7 @@ namespace Resources
             {
                 // Dragging only moves handlePoint, so the parameter is found again from that point
                 // each time it is read.
-                bool found = this.curve.ClosestPoint(this.handlePoint, out this.curveParameter);
+                this.curve.ClosestPoint(this.handlePoint, out this.curveParameter);
                 return this.curveParameter;
             }
             set
@@ -264,7 +264,7 @@ namespace Resources
             // Tells the overlay which end of the already-reversed curve to anchor the tangent
             // arrow to.
             this.directionFlipped = !this.directionFlipped;
-            bool reversed = this.dragCurve.Reverse();
+            this.dragCurve.Reverse();
             this.curveDomain.Reverse();
             // Raised with null event args.
             if (this.DirectionReversed != null) this.DirectionReversed(this, null);
@@ -279,7 +279,7 @@ namespace Resources
             // kept.
             if (e.Viewport.GetWorldToScreenScale(this.handlePoint,
                 out scale))
-                if (scale > 1.490116119385E-08)
+                if (scale > RhinoMath.SqrtEpsilon)
                     this.pickRadius = 20.0 / scale;
             if (this.pointVisible)
             {
@@ -299,7 +299,7 @@ namespace Resources
                 if (this.directionFlipped)
                 {
                     tangent = this.curve.TangentAtEnd;
-                    bool tangentReversed = tangent.Reverse();
+                    tangent.Reverse();
                     start = this.curve.PointAtEnd;
                 }
                 // The tangent is unit length, so the arrow is three pick radii long, which is
@@ -381,7 +381,7 @@ namespace Resources
                 return;
             System.Drawing.Point viewportPoint = e.ViewportPoint;
             Line frustumLine;
-            bool hasLine = e.View.ActiveViewport.GetFrustumLine(viewportPoint.X, viewportPoint.Y,
+            e.View.ActiveViewport.GetFrustumLine(viewportPoint.X, viewportPoint.Y,
                 out frustumLine);
             // The point takes priority over the tangent arrow when both are under the cursor.
             if (this.pointHovered && this.draggable)
@@ -392,7 +392,7 @@ namespace Resources
                 // Stops the click from also reaching Rhino's own handling while the handle is
                 // being grabbed.
                 e.Cancel = true;
-                bool found = this.dragCurve.ClosestPoints(lineCurve, out pointOnCurve,
+                this.dragCurve.ClosestPoints(lineCurve, out pointOnCurve,
                     out pointOnLine);
                 this.dragging = true;
             }
