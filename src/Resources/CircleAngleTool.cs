@@ -32,7 +32,7 @@ namespace Resources
     private Point3d m_pGrab; //p int that is the starting point of the grab
     private Point3d m_pRotate;// the actual point of rotation
 
-    private double m_radians;
+    private double m_degrees;
     #endregion
 
     /// <summary>
@@ -110,7 +110,7 @@ namespace Resources
         get
             {
             // The stored value is already in degrees, converted in OnMouseMove.
-            return m_radians;
+            return m_degrees;
             }
         }
 
@@ -247,10 +247,10 @@ namespace Resources
 		  // based on new mouse moveset
 		  Rhino.Geometry.Vector3d v1 = m_pGrab - m_unitCircle.Center;
 		  Rhino.Geometry.Vector3d v2 = m_pRotate - m_unitCircle.Center;
-		  // VectorAngle measures within m_plane and the result is converted, so m_radians holds
-		  // degrees; a quarter turn from the grab point gives 90.
-		  m_radians = Rhino.RhinoMath.ToDegrees(Rhino.Geometry.Vector3d.VectorAngle(v1, v2, m_plane));
-		  Rhino.RhinoApp.WriteLine($"radians = {m_radians}");
+		  // VectorAngle measures within m_plane and the result is converted to degrees; a quarter
+		  // turn from the grab point gives 90.
+		  m_degrees = Rhino.RhinoMath.ToDegrees(Rhino.Geometry.Vector3d.VectorAngle(v1, v2, m_plane));
+		  Rhino.RhinoApp.WriteLine($"radians = {m_degrees}");
 		  if (m_changeAngle != null)
           {
 		    // Fires on every move during a drag, with null event args; listeners read
