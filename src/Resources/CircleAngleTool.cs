@@ -12,8 +12,8 @@ namespace Resources
   class CircleAngleTool : Rhino.UI.MouseCallback
     {
     // class wide fields
-    System.Drawing.Color cgreypdn;
-    System.Drawing.Color crotateEnabled;
+    System.Drawing.Color ccircle;
+    System.Drawing.Color chighlight;
     System.Drawing.Color cpointPicked;
     System.Drawing.Color ccurrentPoint;
 
@@ -41,8 +41,8 @@ namespace Resources
     /// </summary>
     public CircleAngleTool(Plane pl)
         {
-      cgreypdn = System.Drawing.Color.DarkBlue;
-      crotateEnabled = System.Drawing.Color.YellowGreen;
+      ccircle = System.Drawing.Color.DarkBlue;
+      chighlight = System.Drawing.Color.YellowGreen;
       m_plane = pl;
       cpointPicked = System.Drawing.Color.BlueViolet;
       ccurrentPoint = System.Drawing.Color.CornflowerBlue;
@@ -135,8 +135,8 @@ namespace Resources
     // CircleColor
     public System.Drawing.Color CircleColor
         {
-        get { return cgreypdn; }
-        set { cgreypdn = value; }
+        get { return ccircle; }
+        set { ccircle = value; }
         }
 
     public Plane Plane
@@ -154,8 +154,8 @@ namespace Resources
     // HighlightColor
     public System.Drawing.Color HighlightColor
         {
-        get { return crotateEnabled; }
-        set { crotateEnabled = value; }
+        get { return chighlight; }
+        set { chighlight = value; }
         }
 
     // Active
@@ -330,7 +330,7 @@ namespace Resources
         // Mouse handling hit-tests against the circle from the most recent draw.
         m_unitCircle = new Circle(m_plane, m_plane.Origin, unitScale * 2.0);
        
-        e.Display.DrawCircle(m_unitCircle, cgreypdn);
+        e.Display.DrawCircle(m_unitCircle, ccircle);
 
 		// draw lines from the center to the grab point and the rotation point
 		if (m_isNewPoint)
