@@ -70,8 +70,6 @@ namespace Resources
     /// <returns>Duplicated object</returns>
     public override EmbossOperation Duplicate()
     {
-      EmbossOperationBasic dupli;
-
       EmbossOperationBasic a = new EmbossOperationBasic();
       a.Color = this.Color;
       a.Enable = this.Enable;
@@ -83,15 +81,13 @@ namespace Resources
       a.ZStart = this.ZStart;
       a.OperationType = this.OperationType;
 
-      dupli = a;
-
       if (this.Bitmap != null)
       {
         // The image is copied, so the duplicate owns its own Bitmap.
-        dupli.Bitmap = new Bitmap(this.Bitmap);
+        a.Bitmap = new Bitmap(this.Bitmap);
       }
 
-      return dupli;
+      return a;
     }
 
     /// <summary>
@@ -181,7 +177,7 @@ namespace Resources
       {
         if (other != null)
         {
-          ((IDisposable)other).Dispose();
+          other.Dispose();
         }
       }
 
@@ -211,17 +207,17 @@ namespace Resources
       {
         if (graphic != null)
         {
-          ((IDisposable)graphic).Dispose();
+          graphic.Dispose();
         }
       }
 
       tempImage.Dispose();
 
       // A fresh copy is returned, and the bitmap used as the drawing target is disposed.
-      var muyGrande = new Bitmap(result);
+      var copy = new Bitmap(result);
       result.Dispose();
 
-      return muyGrande;
+      return copy;
     }
     #endregion
   }
