@@ -130,8 +130,7 @@ namespace Resources
                                     if (joined != null && joined.Length == 1 && joined[0].IsClosed)
                                     {
                                         var polylines = new List<PolylineCurve> { joined[0].ToPolyline(0, 0, Math.PI, 0, 0, 0.01, 0.01, 0, true) };
-                                        var outline = polylines;
-                                        outlineCurves.Add(outline);
+                                        outlineCurves.Add(polylines);
                                     }
                                 }
                             }
