@@ -107,10 +107,10 @@ namespace Resources
                 // Handled here, so Rhino's default mouse handling is suppressed.
                 e.Cancel = true;
                 Line line = e.View.ActiveViewport.ClientToWorld(e.ViewportPoint);
-                double num;
-                if (Intersection.LinePlane(line, Plane.WorldXY, out num))
+                double t;
+                if (Intersection.LinePlane(line, Plane.WorldXY, out t))
                 {
-                    this.currentPoint = line.PointAt(num);
+                    this.currentPoint = line.PointAt(t);
                     this.currentPoint.Z = 0.0;
                 }
                 else
