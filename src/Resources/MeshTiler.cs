@@ -122,18 +122,16 @@ namespace Resources
         /// </summary>
         private void Rebuild()
         {
-            double num1 = Math.Ceiling(this.Width / (this.cellSize * (double)this.Divisions));
-            int num2 = (int)num1;
-            this.totalWidth = (double)num2 * this.cellSize * (double)this.Divisions;
-            this.tileWidth = this.totalWidth / (double)this.Divisions;
-            double num3 = Math.Ceiling(this.Height / (this.cellSize * (double)this.Divisions));
-            int num4 = (int)num3;
-            this.totalHeight = (double)num4 * this.cellSize * (double)this.Divisions;
-            this.tileHeight = this.totalHeight / (double)this.Divisions;
-            int x1 = (int)(this.tileWidth / this.cellSize);
-            int x2 = (int)(this.tileHeight / this.cellSize);
-            Mesh grid = this.CreateGrid(x1, x2, this.cellSize);
-            bool flag = this.BuildTiles(grid, this.Divisions);
+            int cellsAcross = (int)Math.Ceiling(this.Width / (this.cellSize * this.Divisions));
+            this.totalWidth = cellsAcross * this.cellSize * this.Divisions;
+            this.tileWidth = this.totalWidth / this.Divisions;
+            int cellsDown = (int)Math.Ceiling(this.Height / (this.cellSize * this.Divisions));
+            this.totalHeight = cellsDown * this.cellSize * this.Divisions;
+            this.tileHeight = this.totalHeight / this.Divisions;
+            int columns = (int)(this.tileWidth / this.cellSize);
+            int rows = (int)(this.tileHeight / this.cellSize);
+            Mesh grid = this.CreateGrid(columns, rows, this.cellSize);
+            this.BuildTiles(grid, this.Divisions);
         }
 
         private Mesh CreateGrid(
@@ -145,18 +143,18 @@ namespace Resources
             // Each cell adds its own four corners, and the weld after the loop merges shared ones.
             // A 3 by 2 grid goes from 24 vertices to 12. The corners run clockwise when seen from
             // +Z.
-            for (int index1 = 0; index1 < columns; ++index1)
+            for (int column = 0; column < columns; ++column)
             {
-                for (int index2 = 0; index2 < rows; ++index2)
+                for (int row = 0; row < rows; ++row)
                 {
-                    int num1 = mesh.Vertices.Add(new Point3d((double)index1 * cellSize, (double)index2 * cellSize, 0.0));
-                    int num2 = mesh.Vertices.Add(new Point3d((double)index1 * cellSize, (double)(index2 + 1) * cellSize, 0.0));
-                    int num3 = mesh.Vertices.Add(new Point3d((double)(index1 + 1) * cellSize, (double)(index2 + 1) * cellSize, 0.0));
-                    int num4 = mesh.Vertices.Add(new Point3d((double)(index1 + 1) * cellSize, (double)index2 * cellSize, 0.0));
-                    int num5 = mesh.Faces.AddFace(num1, num2, num3, num4);
+                    int a = mesh.Vertices.Add(new Point3d(column * cellSize, row * cellSize, 0.0));
+                    int b = mesh.Vertices.Add(new Point3d(column * cellSize, (row + 1) * cellSize, 0.0));
+                    int c = mesh.Vertices.Add(new Point3d((column + 1) * cellSize, (row + 1) * cellSize, 0.0));
+                    int d = mesh.Vertices.Add(new Point3d((column + 1) * cellSize, row * cellSize, 0.0));
+                    mesh.Faces.AddFace(a, b, c, d);
                 }
             }
-            bool flag = mesh.Faces.ConvertQuadsToTriangles();
+            mesh.Faces.ConvertQuadsToTriangles();
             mesh.Vertices.CombineIdentical(true, true);
             mesh.Normals.ComputeNormals();
             return mesh;
@@ -171,19 +169,19 @@ namespace Resources
         {
             this.meshes = new List<Mesh>();
             this.tileBoxes = new List<BoundingBox>();
-            BoundingBox boundingBox1 = tile.GetBoundingBox(true);
+            BoundingBox tileBox = tile.GetBoundingBox(true);
             this.tilesBox = BoundingBox.Empty;
-            double num1 = Math.Abs(boundingBox1.Max.X - boundingBox1.Min.X);
-            double num2 = Math.Abs(boundingBox1.Max.Y - boundingBox1.Min.Y);
-            for (int index1 = 0; index1 < count; ++index1)
+            double stepX = Math.Abs(tileBox.Max.X - tileBox.Min.X);
+            double stepY = Math.Abs(tileBox.Max.Y - tileBox.Min.Y);
+            for (int column = 0; column < count; ++column)
             {
-                for (int index2 = 0; index2 < count; ++index2)
+                for (int row = 0; row < count; ++row)
                 {
                     Mesh mesh = tile.DuplicateMesh();
-                    Vector3d vector3d = new Vector3d(num1 * (double)index1, num2 * (double)index2, 0.0);
-                    if (vector3d.IsValid)
+                    Vector3d offset = new Vector3d(stepX * column, stepY * row, 0.0);
+                    if (offset.IsValid)
                     {
-                        bool flag = mesh.Transform(Transform.Translation(vector3d));
+                        mesh.Transform(Transform.Translation(offset));
                         BoundingBox boundingBox2 = mesh.GetBoundingBox(true);
                         this.tilesBox.Union(boundingBox2);
                         this.Meshes.Add(mesh);
@@ -194,14 +192,14 @@ namespace Resources
             // the boundary's centre, Z included, so flat tiles sit at the boundary's mid height.
             // Because of the rounding in Rebuild, the block can be larger than the boundary and
             // overhangs it evenly.
-            Vector3d vector3d1 = new Vector3d(this.boundary.Center - this.tilesBox.Center);
+            Vector3d shift = new Vector3d(this.boundary.Center - this.tilesBox.Center);
             // The boxes gathered above describe positions before the shift. tileBoxes is filled
             // only here, in the same order as meshes.
             this.tilesBox = BoundingBox.Empty;
             int index3 = 0;
             while (index3 < this.meshes.Count)
             {
-                bool flag = this.meshes[index3].Transform(Transform.Translation(vector3d1));
+                this.meshes[index3].Transform(Transform.Translation(shift));
                 BoundingBox boundingBox = this.meshes[index3].GetBoundingBox(true);
                 this.tileBoxes.Add(boundingBox);
                 this.tilesBox.Union(boundingBox);
@@ -264,7 +262,7 @@ namespace Resources
             {
                 PolylineCurve polylineCurve = new PolylineCurve(new[] { point3d1, point3d2, point3d3, point3d4, point3d1 });
                 Point3d point3d = default(Point3d), point3d5 = default(Point3d);
-                bool flag = curve.ClosestPoints(polylineCurve, out point3d, out point3d5);
+                curve.ClosestPoints(polylineCurve, out point3d, out point3d5);
                 if (point3d.DistanceTo(point3d5) > tolerance)
                 {
                     return true;
@@ -326,7 +324,7 @@ namespace Resources
             {
                 PolylineCurve polylineCurve = new PolylineCurve(new[] { point3d1, point3d2, point3d3, point3d4, point3d1 });
                 Point3d point3d = default(Point3d), point3d5 = default(Point3d);
-                bool flag = curve.ClosestPoints(polylineCurve, out point3d, out point3d5);
+                curve.ClosestPoints(polylineCurve, out point3d, out point3d5);
                 if (point3d.DistanceTo(point3d5) > tolerance)
                 {
                     return true;
@@ -372,7 +370,7 @@ namespace Resources
 
                 PolylineCurve polylineCurve = new PolylineCurve(new[] { point3d1, point3d2, point3d3, point3d4, point3d1 });
                 Point3d point3d = default(Point3d), point3d5 = default(Point3d);
-                bool flag = curve.ClosestPoints(polylineCurve, out point3d, out point3d5);
+                curve.ClosestPoints(polylineCurve, out point3d, out point3d5);
                 if (point3d.DistanceTo(point3d5) > tolerance)
                 {
                     return true;
@@ -405,11 +403,11 @@ namespace Resources
             // groups count as outer outlines and the even ones as holes. An empty group does not
             // flip it.
             bool isHole = false;
-            foreach (List<PolylineCurve> enumerable in curveGroups)
+            foreach (List<PolylineCurve> group in curveGroups)
             {
-                if (Enumerable.Any(enumerable))
+                if (group.Any())
                 {
-                    foreach (Curve curve in enumerable)
+                    foreach (Curve curve in group)
                     {
                         // Every curve is tested against every tile, so cost grows with curves
                         // times tiles.
@@ -644,7 +642,7 @@ namespace Resources
 
             if (index < this.meshes.Count)
             {
-                bool flag = this.meshes[index].Transform(transform);
+                this.meshes[index].Transform(transform);
             }
             else
             {
@@ -680,7 +678,7 @@ namespace Resources
                 // For Add, offset is a Z shift. Otherwise it is a floor height.
                 if (operationType == RhinoEmboss.Kernel.Operations.OperationType.Add)
                 {
-                    bool flag = this.TranslateTile(index1, offset);
+                    this.TranslateTile(index1, offset);
                 }
                 else
                 {
@@ -695,7 +693,7 @@ namespace Resources
                         for (int index2 = 0; index2 < mesh.Vertices.Count; ++index2)
                         {
                             Point3f point3f = mesh.Vertices[index2];
-                            if ((double)point3f.Z < offset)
+                            if (point3f.Z < offset)
                             {
                                 // Vertices are single precision, so the floor height is rounded to
                                 // float.
@@ -753,14 +751,9 @@ namespace Resources
             clone.boundary = new BoundingBox(this.boundary.GetCorners());
             clone.height = this.height;
             clone.meshes = new List<Mesh>();
-            using (IEnumerator<Mesh> enumerator = this.meshes.GetEnumerator())
+            foreach (Mesh mesh in this.meshes)
             {
-                while (enumerator.MoveNext())
-                {
-                    Mesh mesh = enumerator.Current;
-                    Mesh copy = mesh.DuplicateMesh();
-                    clone.meshes.Add(copy);
-                }
+                clone.meshes.Add(mesh.DuplicateMesh());
             }
             clone.tilesBox = new BoundingBox(this.tilesBox.GetCorners());
             clone.divisions = this.divisions;
@@ -775,17 +768,17 @@ namespace Resources
         /// </summary>
         public Mesh MergeTiles()
         {
-            Mesh mesh1 = new Mesh();
-            foreach (Mesh mesh2 in this.meshes)
+            Mesh merged = new Mesh();
+            foreach (Mesh tile in this.meshes)
             {
-                mesh1.Append(mesh2);
+                merged.Append(tile);
             }
 
-            bool flag1 = mesh1.Vertices.CombineIdentical(true, true);
-            bool flag2 = mesh1.FaceNormals.ComputeFaceNormals();
+            merged.Vertices.CombineIdentical(true, true);
+            merged.FaceNormals.ComputeFaceNormals();
             // Normals are computed after the weld, so they average across tiles that were joined.
-            bool flag3 = mesh1.Normals.ComputeNormals();
-            return mesh1;
+            merged.Normals.ComputeNormals();
+            return merged;
         }
 
         public enum TileState
