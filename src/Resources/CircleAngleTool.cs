@@ -12,8 +12,8 @@ namespace Resources
   class CircleAngleTool : Rhino.UI.MouseCallback
     {
     // class wide fields
-    System.Drawing.Color cgreypdn;
-    System.Drawing.Color crotateEnabled;
+    System.Drawing.Color ccircle;
+    System.Drawing.Color chighlight;
     System.Drawing.Color cpointPicked;
     System.Drawing.Color ccurrentPoint;
 
@@ -32,7 +32,7 @@ namespace Resources
     private Point3d m_pGrab; //p int that is the starting point of the grab
     private Point3d m_pRotate;// the actual point of rotation
 
-    private double m_radians;
+    private double m_degrees;
     #endregion
 
     /// <summary>
@@ -41,8 +41,8 @@ namespace Resources
     /// </summary>
     public CircleAngleTool(Plane pl)
         {
-      cgreypdn = System.Drawing.Color.DarkBlue;
-      crotateEnabled = System.Drawing.Color.YellowGreen;
+      ccircle = System.Drawing.Color.DarkBlue;
+      chighlight = System.Drawing.Color.YellowGreen;
       m_plane = pl;
       cpointPicked = System.Drawing.Color.BlueViolet;
       ccurrentPoint = System.Drawing.Color.CornflowerBlue;
@@ -110,7 +110,7 @@ namespace Resources
         get
             {
             // The stored value is already in degrees, converted in OnMouseMove.
-            return m_radians;
+            return m_degrees;
             }
         }
 
@@ -135,8 +135,8 @@ namespace Resources
     // CircleColor
     public System.Drawing.Color CircleColor
         {
-        get { return cgreypdn; }
-        set { cgreypdn = value; }
+        get { return ccircle; }
+        set { ccircle = value; }
         }
 
     public Plane Plane
@@ -154,8 +154,8 @@ namespace Resources
     // HighlightColor
     public System.Drawing.Color HighlightColor
         {
-        get { return crotateEnabled; }
-        set { crotateEnabled = value; }
+        get { return chighlight; }
+        set { chighlight = value; }
         }
 
     // Active
@@ -247,10 +247,10 @@ namespace Resources
 		  // based on new mouse moveset
 		  Rhino.Geometry.Vector3d v1 = m_pGrab - m_unitCircle.Center;
 		  Rhino.Geometry.Vector3d v2 = m_pRotate - m_unitCircle.Center;
-		  // VectorAngle measures within m_plane and the result is converted, so m_radians holds
-		  // degrees; a quarter turn from the grab point gives 90.
-		  m_radians = Rhino.RhinoMath.ToDegrees(Rhino.Geometry.Vector3d.VectorAngle(v1, v2, m_plane));
-		  Rhino.RhinoApp.WriteLine($"radians = {m_radians}");
+		  // VectorAngle measures within m_plane and the result is converted to degrees; a quarter
+		  // turn from the grab point gives 90.
+		  m_degrees = Rhino.RhinoMath.ToDegrees(Rhino.Geometry.Vector3d.VectorAngle(v1, v2, m_plane));
+		  Rhino.RhinoApp.WriteLine($"radians = {m_degrees}");
 		  if (m_changeAngle != null)
           {
 		    // Fires on every move during a drag, with null event args; listeners read
@@ -330,7 +330,7 @@ namespace Resources
         // Mouse handling hit-tests against the circle from the most recent draw.
         m_unitCircle = new Circle(m_plane, m_plane.Origin, unitScale * 2.0);
        
-        e.Display.DrawCircle(m_unitCircle, cgreypdn);
+        e.Display.DrawCircle(m_unitCircle, ccircle);
 
 		// draw lines from the center to the grab point and the rotation point
 		if (m_isNewPoint)
