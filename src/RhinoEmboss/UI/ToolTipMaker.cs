@@ -7,7 +7,7 @@ namespace RhinoEmboss.UI
   /// </summary>
   public static class ToolTipMaker
   {
-    public static ToolTip GetToopTip()
+    public static ToolTip GetToolTip()
     {
       return new ToolTip { AutoPopDelay = 5000, InitialDelay = 500, ReshowDelay = 100, ShowAlways = true };
     }

@@ -642,7 +642,7 @@ namespace RhinoEmboss.Commands.TextureCreator
                 {
                     InputBoxDlg inputbox = new InputBoxDlg
                     {
-                        Titul = StringResources.sTexture_name,
+                        Title = StringResources.sTexture_name,
                         TopicText = StringResources.sPlease_type_a_name_for_this_new_texture,
                     };
 

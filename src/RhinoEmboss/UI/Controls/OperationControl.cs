@@ -64,7 +64,7 @@ namespace RhinoEmboss.UI.Controls
       InitializeComponent();
       _operation = operation;
 
-      ToolTip toolTip = ToolTipMaker.GetToopTip();
+      ToolTip toolTip = ToolTipMaker.GetToolTip();
       toolTip.SetToolTip(buttonCurve, StringResources.sOpearation_Curve);
       toolTip.SetToolTip(buttonReliefType, StringResources.sOperation_type);
       toolTip.SetToolTip(buttonSettings, StringResources.sOperation_settings);

@@ -11,7 +11,7 @@ namespace RhinoEmboss.UI.Dialogs
 
         public string InputText = string.Empty;
         public string TopicText = string.Empty;
-        public string Titul = string.Empty;
+        public string Title = string.Empty;
 
         #endregion Fields
 
@@ -44,7 +44,7 @@ namespace RhinoEmboss.UI.Dialogs
 
         private void OnDialogLoad(object sender, System.EventArgs e)
         {
-            Text = Titul;
+            Text = Title;
             TopicLabel.Text = TopicText;
 
             // A preset InputText prefills the box, and an empty one leaves it as designed.

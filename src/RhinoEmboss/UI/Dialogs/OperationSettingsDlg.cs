@@ -957,7 +957,7 @@ namespace RhinoEmboss.UI.Dialogs
                                 RhinoEmboss.Kernel.BrushTemplate b = new RhinoEmboss.Kernel.BrushTemplate(crv, RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.GetNewBrushName());
                                 InputBoxDlg inputBoxDlg = new InputBoxDlg();
                                 inputBoxDlg.TopicText = StringResources.sPlease_type_a_name;
-                                inputBoxDlg.Titul = StringResources.sBrush_Selector;
+                                inputBoxDlg.Title = StringResources.sBrush_Selector;
                                 inputBoxDlg.InputText = b.Name;
                                 if (inputBoxDlg.ShowDialog() == DialogResult.OK)
                                 {

@@ -105,7 +105,7 @@ namespace RhinoEmboss.UI.Dialogs
       if (createProgressBitmap.Bitmap != null)
       {
         InputBoxDlg test = new InputBoxDlg();
-        test.Titul = global::Resources.StringResources.sTexture_name;
+        test.Title = global::Resources.StringResources.sTexture_name;
         test.TopicText = global::Resources.StringResources.sPlease_type_a_name_for_this_new_texture;
         if (test.ShowDialog() == DialogResult.OK)
         {

@@ -5,7 +5,7 @@ namespace RhinoEmboss.UI.Selectors
         Any = 0,
         Open = 1,
         Closed = 2,
-        Plannar = 3,
+        Planar = 3,
         NonPlanar = 4,
         OpenPlanar = 5,
         ClosedPlanar = 6,

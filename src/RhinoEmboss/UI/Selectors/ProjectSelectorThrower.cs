@@ -25,7 +25,7 @@ namespace RhinoEmboss.UI.Selectors
             DialogResult dlgResult = selectorDlg.ShowDialog(RhinoApp.MainApplicationWindow);
             selectorDlg.Dispose();
 
-            return selectorDlg.SelectedRhinohObject;
+            return selectorDlg.SelectedRhinoObject;
         }
     }
 }

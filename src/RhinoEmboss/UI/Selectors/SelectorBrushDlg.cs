@@ -255,7 +255,7 @@ namespace RhinoEmboss.UI.Selectors
     /// </summary>
     private void AddToolTips()
     {
-      ToolTip toolTip = ToolTipMaker.GetToopTip();
+      ToolTip toolTip = ToolTipMaker.GetToolTip();
       toolTip.SetToolTip(this.buttonXAdd, Resources.StringResources.sAdd_brush_from_dialog);
       toolTip.SetToolTip(this.buttonXAddFromCurve, Resources.StringResources.sAdd_brush_from_curve);
       toolTip.SetToolTip(this.buttonXEdit, Resources.StringResources.sEdit_brush);

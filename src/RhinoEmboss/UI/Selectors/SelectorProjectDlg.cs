@@ -18,14 +18,14 @@ namespace RhinoEmboss.UI.Selectors
 {
     /// <summary>
     /// Lists the given projects as preview tiles after a leading New Project tile;
-    /// SelectedRhinohObject holds the choice.
+    /// SelectedRhinoObject holds the choice.
     /// </summary>
     public class SelectorProjectDlg : Form
     {
         readonly List<RhinoObject> _rhinoObjects;
         // The rendered previews, freed with the dialog, since the image list does not free them.
         readonly List<Bitmap> _previews = new List<Bitmap>();
-        public RhinoObject SelectedRhinohObject;
+        public RhinoObject SelectedRhinoObject;
         private IContainer components;
         public System.Windows.Forms.ImageList imageListPreview;
         private DevComponents.DotNetBar.PanelEx panelEx1;
@@ -75,7 +75,7 @@ namespace RhinoEmboss.UI.Selectors
         }
 
         /// <summary>
-        /// SelectedRhinohObject is set only for a project tile; it stays null for the New Project
+        /// SelectedRhinoObject is set only for a project tile; it stays null for the New Project
         /// tile or an empty selection, and the dialog closes in every case.
         /// </summary>
         private void OnDoubleClick(object sender, EventArgs e)
@@ -90,7 +90,7 @@ namespace RhinoEmboss.UI.Selectors
                 else
                 {
                     object selectedprojectdata = listViewProjects.SelectedItems[0].Tag;
-                    SelectedRhinohObject = selectedprojectdata as RhinoObject;
+                    SelectedRhinoObject = selectedprojectdata as RhinoObject;
                 }
             }
             Close();

@@ -207,7 +207,7 @@ namespace RhinoEmboss.UI.Settings
                         // curve.
                         InputBoxDlg inputDlg = new InputBoxDlg()
                      {
-                         Titul = global::Resources.StringResources.sRhinoEmboss,
+                         Title = global::Resources.StringResources.sRhinoEmboss,
                          TopicText = global::Resources.StringResources.sPlease_type_a_name,
                          InputText = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.GetNewBrushName(),
                      };
