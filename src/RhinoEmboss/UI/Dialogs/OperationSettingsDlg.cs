@@ -193,7 +193,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.btnS4_CloseButton.Size = new System.Drawing.Size(20, 20);
             this.btnS4_CloseButton.TabIndex = 33;
             this.btnS4_CloseButton.UseVisualStyleBackColor = false;
-            this.btnS4_CloseButton.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.btnS4_CloseButton.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button2
             // 
@@ -205,7 +205,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button2.Size = new System.Drawing.Size(20, 20);
             this.button2.TabIndex = 34;
             this.button2.UseVisualStyleBackColor = false;
-            this.button2.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button2.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button3
             // 
@@ -217,7 +217,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button3.Size = new System.Drawing.Size(20, 20);
             this.button3.TabIndex = 35;
             this.button3.UseVisualStyleBackColor = false;
-            this.button3.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button3.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button4
             // 
@@ -229,7 +229,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button4.Size = new System.Drawing.Size(20, 20);
             this.button4.TabIndex = 36;
             this.button4.UseVisualStyleBackColor = false;
-            this.button4.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button4.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button5
             // 
@@ -241,7 +241,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button5.Size = new System.Drawing.Size(20, 20);
             this.button5.TabIndex = 37;
             this.button5.UseVisualStyleBackColor = false;
-            this.button5.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button5.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button6
             // 
@@ -253,7 +253,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button6.Size = new System.Drawing.Size(20, 20);
             this.button6.TabIndex = 39;
             this.button6.UseVisualStyleBackColor = false;
-            this.button6.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button6.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // panel1
             // 
@@ -656,7 +656,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.Close();
         }
 
-        private void UserSettingsDlg_Click(object sender, EventArgs e)
+        private void ColorButton_Click(object sender, EventArgs e)
         {
             Button btn = sender as Button;
             if (btn != null)

@@ -303,7 +303,7 @@ namespace RhinoEmboss.UI.Dialogs
       this.MinimizeBox = false;
       this.Name = "ToBitmapDlg";
       this.Text = "ToBitmap";
-      this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ToolMapDlg_FormClosed);
+      this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ToBitmapDlg_FormClosed);
       this.Load += new System.EventHandler(this.ToBitmapDlg_Load);
       this.panelExFondo.ResumeLayout(false);
       this.panelPreview.ResumeLayout(false);

@@ -73,7 +73,7 @@ namespace RhinoEmboss.UI.Dialogs
         backgroundWorker.RunWorkerAsync(createProgressBitmap);
     }
 
-    private void ToolMapDlg_FormClosed(object sender, FormClosedEventArgs e)
+    private void ToBitmapDlg_FormClosed(object sender, FormClosedEventArgs e)
     {
       // Load enables the gumball; closing turns it off again.
       gumball.EnableGumball = false;

@@ -84,7 +84,7 @@ namespace RhinoEmboss.UI.Settings
             this.btnRemove.Size = new System.Drawing.Size(27, 26);
             this.btnRemove.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.btnRemove.TabIndex = 66;
-            this.btnRemove.Click += new System.EventHandler(this.buttonItem2_Click);
+            this.btnRemove.Click += new System.EventHandler(this.btnRemove_Click);
             // btnAdd
             this.btnAdd.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.btnAdd.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
@@ -95,7 +95,7 @@ namespace RhinoEmboss.UI.Settings
             this.btnAdd.Size = new System.Drawing.Size(27, 26);
             this.btnAdd.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.btnAdd.TabIndex = 65;
-            this.btnAdd.Click += new System.EventHandler(this.buttonItem1_Click);
+            this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
             // BrushManagerControl
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -188,7 +188,7 @@ namespace RhinoEmboss.UI.Settings
             RefreshBrushes();
         }
 
-        private void buttonItem1_Click(object sender, EventArgs e)
+        private void btnAdd_Click(object sender, EventArgs e)
         {
             // Released first so the following viewport pick receives the mouse.
             bool res=Rhino.RhinoApp.ReleaseMouseCapture();
@@ -234,7 +234,7 @@ namespace RhinoEmboss.UI.Settings
             }
         }
 
-        private void buttonItem2_Click(object sender, EventArgs e)
+        private void btnRemove_Click(object sender, EventArgs e)
         {
             // Only a single or empty selection proceeds; with none, the prompt asks about 0 items
             // and nothing is deleted.
