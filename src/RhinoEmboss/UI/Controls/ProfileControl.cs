@@ -39,7 +39,7 @@ namespace RhinoEmboss.UI.Controls
                 }
                 ProfileCurve.ProfilePointsList.AddRange(Points);
                 Curve rc;
-                var success = ProfileCurve.ToRhinoCurve(out rc);
+                ProfileCurve.ToRhinoCurve(out rc);
                 if (rc == null || !rc.IsValid) { return null; }
                 if (_brush == null) { _brush = new BrushTemplate(rc); }
                 else { _brush.Curve = rc; }
@@ -53,10 +53,10 @@ namespace RhinoEmboss.UI.Controls
                 else
                 {
                     var ln = new LineCurve(new Point3d(1, 1, 0), new Point3d(0, 0, 0));
-                    _brush = new BrushTemplate((Curve)ln.ToNurbsCurve());
+                    _brush = new BrushTemplate(ln.ToNurbsCurve());
                 }
                 if (ProfileCurve == null) { ProfileCurve = new ProfileCurve(); }
-                var success = ProfileCurve.FromRhinoCurve(_brush.Curve);
+                ProfileCurve.FromRhinoCurve(_brush.Curve);
                 // Points becomes the same list instance as ProfileCurve.ProfilePointsList until
                 // something replaces either one.
                 Points = ProfileCurve.ProfilePointsList;
@@ -192,9 +192,7 @@ namespace RhinoEmboss.UI.Controls
                     case 1:
                         break;
                     case 2:
-                        var pt1 = pts[0];
-                        var pt2 = pts[1];
-                        border.AddLine((PointF)pt1, pt2);
+                        border.AddLine(pts[0], pts[1]);
                         g.FillPath(_fill, clip);
                         g.DrawLine(_pen, pts[0], pts[1]);
                         break;
@@ -405,10 +403,8 @@ namespace RhinoEmboss.UI.Controls
 
         private float GetDist(PointF pa, PointF pb)
         {
-            var pt = pa;
-            var pe = pb;
-            var dx = pe.X - pt.X;
-            var dy = pe.Y - pt.Y;
+            var dx = pb.X - pa.X;
+            var dy = pb.Y - pa.Y;
             var dist = System.Math.Sqrt(dx * dx + dy * dy);
             return (float)dist;
         }
