@@ -53,7 +53,7 @@ namespace RhinoEmboss.UI.Dialogs
                 InputBox.Text = InputText;
             }
 
-            bool focusVal = InputBox.Focus();
+            InputBox.Focus();
         }
 
         private void OnInputTextChanged(object sender, System.EventArgs e)

@@ -24,7 +24,7 @@ namespace RhinoEmboss.UI.Dialogs
         private void OnSendClick(object sender, System.EventArgs e)
         {
             SendEmailDlg dlg = new SendEmailDlg();
-            DialogResult result = dlg.ShowDialog();
+            dlg.ShowDialog();
         }
 
         private void OnCloseClick(object sender, System.EventArgs e)
@@ -37,10 +37,10 @@ namespace RhinoEmboss.UI.Dialogs
             Clipboard.Clear();
             if (LogTextBox.Text.Length > 0)
                 Clipboard.SetText(LogTextBox.Text);
-            DialogResult result = MessageBox.Show(StringTable2.GetString(28394),
-                                                    StringTable2.GetString(3365),
-                                                    MessageBoxButtons.OK,
-                                                    MessageBoxIcon.Warning);
+            MessageBox.Show(StringTable2.GetString(28394),
+                            StringTable2.GetString(3365),
+                            MessageBoxButtons.OK,
+                            MessageBoxIcon.Warning);
         }
 
         private void OnDialogLoad(object sender, System.EventArgs e)

@@ -856,7 +856,7 @@ namespace RhinoEmboss.UI.Dialogs
                 if (_operation is EmbossOperationSmooth)
                 {
                     EmbossOperationSmooth op = _operation as EmbossOperationSmooth;
-                    numS6_Strength.Value = (decimal)op.Strength;
+                    numS6_Strength.Value = op.Strength;
                 }
             }
             else if (_operation is EmbossOperationHeightField)
@@ -941,11 +941,11 @@ namespace RhinoEmboss.UI.Dialogs
 
                 while (true)
                 {
-                    DialogResult res = dialogBrush.ShowDialog();
+                    dialogBrush.ShowDialog();
                     if (!dialogBrush.IsSelectingCurve) break;
 
                     ObjRef retObjReference;
-                    Result rescr = RhinoGet.GetOneObject(StringResources.sSelect_a_Curve, false, ObjectType.Curve, out retObjReference);
+                    RhinoGet.GetOneObject(StringResources.sSelect_a_Curve, false, ObjectType.Curve, out retObjReference);
                     if (retObjReference != null)
                     {
                         Curve crv = retObjReference.Geometry() as Curve;
@@ -988,7 +988,7 @@ namespace RhinoEmboss.UI.Dialogs
 
         private void buttonSettings_Click(object sender, EventArgs e)
         {
-            bool done = LocalizedScriptRunner.RunLocalizedScript("Setting to apply");
+            LocalizedScriptRunner.RunLocalizedScript("Setting to apply");
         }
     }
 }

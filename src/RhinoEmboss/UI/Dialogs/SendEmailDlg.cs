@@ -49,22 +49,20 @@ namespace RhinoEmboss.UI.Dialogs
 
                 SmtpServer.Send(mail);
 
-                DialogResult MessageBoxResult =
-                    MessageBox.Show(Resources.StringTable2.Get(25326),
-                        Resources.StringTable2.Get(3365),
-                        MessageBoxButtons.OK,
-                        MessageBoxIcon.Information);
+                MessageBox.Show(Resources.StringTable2.Get(25326),
+                    Resources.StringTable2.Get(3365),
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Information);
             }
             catch (Exception ex)
             {
                 // Every failure, whether address, attachment, connection or login, is shown with
                 // the full exception text. Nothing is retried.
                 string message = string.Format(Resources.StringTable2.Get(25423), ex.ToString());
-                DialogResult MessageBoxResult =
-                    MessageBox.Show(message,
-                        Resources.StringTable2.Get(3365),
-                        MessageBoxButtons.OK,
-                        MessageBoxIcon.Error);
+                MessageBox.Show(message,
+                    Resources.StringTable2.Get(3365),
+                    MessageBoxButtons.OK,
+                    MessageBoxIcon.Error);
             }
             // The dialog closes after both success and failure.
             Close();

@@ -52,7 +52,7 @@ namespace RhinoEmboss.UI.Dialogs
       // Compute runs on the worker thread, so its progress events reach the bar through
       // progressChange, which marshals onto the UI thread. The computed object is the result, as
       // an accept pressed meanwhile replaces createProgressBitmap.
-      bool orderOk = ((From3DtoBitmap)e.Argument).Compute();
+      ((From3DtoBitmap)e.Argument).Compute();
       e.Result = e.Argument;
     }
 
@@ -119,7 +119,7 @@ namespace RhinoEmboss.UI.Dialogs
 
           Bitmap toSave = new Bitmap(createProgressBitmap.Bitmap);
           toSave.Save(targetPath);
-          bool add = RhinoEmbossPlugIn.ThePlugIn.TextureLibrary.AddNewTexture(targetPath);
+          RhinoEmbossPlugIn.ThePlugIn.TextureLibrary.AddNewTexture(targetPath);
         }
       }
 
@@ -133,7 +133,7 @@ namespace RhinoEmboss.UI.Dialogs
 
     private void onBtnInfo(object sender, EventArgs e)
     {
-      bool opened = global::Resources.LocalizedScriptRunner.RunLocalizedScript("http://www.relief-tutorials.example/tutorial-en/");
+      global::Resources.LocalizedScriptRunner.RunLocalizedScript("http://www.relief-tutorials.example/tutorial-en/");
     }
   }
 }

@@ -10,8 +10,6 @@ namespace RhinoEmboss.UI.Selectors
     {
         public static bool IsOpen;
 
-        static ProjectSelectorThrower() {}
-
         /// <summary>
         /// Returns null when IsOpen is set or the list is empty; otherwise returns the dialog's
         /// selection whatever the dialog result.
@@ -22,7 +20,7 @@ namespace RhinoEmboss.UI.Selectors
             if (!rhinoObjects.Any()) return null;
             var selectorDlg = new SelectorProjectDlg(rhinoObjects);
 
-            DialogResult dlgResult = selectorDlg.ShowDialog(RhinoApp.MainApplicationWindow);
+            selectorDlg.ShowDialog(RhinoApp.MainApplicationWindow);
             selectorDlg.Dispose();
 
             return selectorDlg.SelectedRhinoObject;

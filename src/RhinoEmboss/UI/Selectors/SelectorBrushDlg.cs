@@ -285,8 +285,7 @@ namespace RhinoEmboss.UI.Selectors
       ListViewItem listItem = listViewBrushes.SelectedItems[0];
       // Each item's Text is the brush name, so the template is recovered by a name lookup in the
       // library.
-      BrushTemplate brush = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.FindByName(listItem.Text);
-      _brush = brush;
+      _brush = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.FindByName(listItem.Text);
       this.Close();
     }
 
@@ -349,7 +348,7 @@ namespace RhinoEmboss.UI.Selectors
           return;
 
         // removes from library list
-        bool removed = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.Brushes.Remove(foundBrush);
+        RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.Brushes.Remove(foundBrush);
 
         // delete related files
         string foundPath = System.IO.Path.Combine(RhinoEmbossPlugIn.ThePlugIn.BrushesFolder, foundBrush.Name + ".zBRUSH");
@@ -371,7 +370,7 @@ namespace RhinoEmboss.UI.Selectors
     {
       BrushEditorDlg dlg = new BrushEditorDlg(null);
       // The list is rebuilt whatever the editor returns.
-      DialogResult dlgResult = dlg.ShowDialog();
+      dlg.ShowDialog();
       dlg.Dispose();
 
       RefreshList();

@@ -66,7 +66,7 @@ namespace RhinoEmboss.UI.Selectors
                         imageListPreview.Images.Add(key, imgBitmap);
                         _previews.Add(imgBitmap);
                         ListViewItem item = new ListViewItem(key, key);
-                        ListViewItem lvwitem = listViewProjects.Items.Add(item);
+                        listViewProjects.Items.Add(item);
                         // Tag carries the object that OnDoubleClick reads back.
                         item.Tag = meshobj;
                     }
@@ -89,8 +89,7 @@ namespace RhinoEmboss.UI.Selectors
                 }
                 else
                 {
-                    object selectedprojectdata = listViewProjects.SelectedItems[0].Tag;
-                    SelectedRhinoObject = selectedprojectdata as RhinoObject;
+                    SelectedRhinoObject = listViewProjects.SelectedItems[0].Tag as RhinoObject;
                 }
             }
             Close();

@@ -123,7 +123,7 @@ namespace RhinoEmboss.UI.Settings
                 crtImageList.Images.Add(brush.Name, brush.GetBitmap(crtImageList.ImageSize));
                 // The item's image key is the brush name, so each item finds its thumbnail by
                 // name, and names act as keys.
-                var item = beListView1.Items.Add(brush.Name, brush.Name);
+                beListView1.Items.Add(brush.Name, brush.Name);
 
             }
         }
@@ -171,7 +171,7 @@ namespace RhinoEmboss.UI.Settings
             // failed path is listed on its own line, followed by ';'.
             if (filescount == savecount)
             {
-                DialogResult res = MessageBox.Show(String.Format(
+                MessageBox.Show(String.Format(
                     "{0}, {1} {2}", global::Resources.StringResources.sCongratulations, filescount, global::Resources.StringResources.sFiles_added_to_the_library), global::Resources.StringResources.sRhinoEmboss);
             }
             else
@@ -180,7 +180,7 @@ namespace RhinoEmboss.UI.Settings
                 foreach (string file in badsaves)
                     nosaved += file + ';' + '\r';
 
-                DialogResult res = MessageBox.Show(String.Format(
+                MessageBox.Show(String.Format(
                     "{0}:\r\r{1}", global::Resources.StringResources.sAll_the_files_are_added_except, nosaved), global::Resources.StringResources.sRhinoEmboss);
             }
 
@@ -191,9 +191,9 @@ namespace RhinoEmboss.UI.Settings
         private void btnAdd_Click(object sender, EventArgs e)
         {
             // Released first so the following viewport pick receives the mouse.
-            bool res=Rhino.RhinoApp.ReleaseMouseCapture();
+            Rhino.RhinoApp.ReleaseMouseCapture();
             ObjRef[] objrefs;
-            var getres = RhinoGet.GetMultipleObjects(global::Resources.StringResources.sSelect_Curves, false, ObjectType.Curve, out objrefs);
+            RhinoGet.GetMultipleObjects(global::Resources.StringResources.sSelect_Curves, false, ObjectType.Curve, out objrefs);
             if (objrefs == null)
                 return;
             foreach (var objref in objrefs)
@@ -212,7 +212,7 @@ namespace RhinoEmboss.UI.Settings
                          InputText = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.GetNewBrushName(),
                      };
 
-                        DialogResult dlgResult = inputDlg.ShowDialog(Rhino.RhinoApp.MainApplicationWindow);
+                        inputDlg.ShowDialog(Rhino.RhinoApp.MainApplicationWindow);
                         if (inputDlg.DialogResult == DialogResult.OK)
                         {
                             if (RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.ExistByName(inputDlg.InputText))
@@ -224,7 +224,7 @@ namespace RhinoEmboss.UI.Settings
                             }
 
                             var brush = new Kernel.BrushTemplate(objref.Geometry() as Curve, inputDlg.InputText);
-                            bool resFile = brush.Save();
+                            brush.Save();
                             // Refreshed after each curve so the list already shows earlier saves
                             // if a later prompt is cancelled.
                             RefreshBrushes();
@@ -253,7 +253,7 @@ namespace RhinoEmboss.UI.Settings
             for (int i = 0; i < beListView1.SelectedItems.Count; i++)
             {
                 string name = beListView1.SelectedItems[i].Text;
-                bool ok = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.DeleteByName(name);
+                RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.DeleteByName(name);
             }
             RefreshBrushes();
         }
@@ -274,7 +274,7 @@ namespace RhinoEmboss.UI.Settings
             if (crvBrush == null)
                 return;
             // The curve goes into RhinoDoc.ActiveDoc; the redraw shows it at once.
-            Guid newCurveid = RhinoDoc.ActiveDoc.Objects.AddCurve(crvBrush);
+            RhinoDoc.ActiveDoc.Objects.AddCurve(crvBrush);
             Rhino.RhinoDoc.ActiveDoc.Views.Redraw();
         }
         #endregion

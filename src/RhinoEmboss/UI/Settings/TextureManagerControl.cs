@@ -35,7 +35,7 @@ namespace RhinoEmboss.UI.Settings
         this.imageList.Images.Add(texture.Name, texture.Bitmap);
         // The item's image key is the texture name, matching the key added to imageList above. The
         // item text is the name that OnRemoveTexture passes to DeleteByName.
-        var item = this.listViewTextures.Items.Add(texture.Name, texture.Name);
+        this.listViewTextures.Items.Add(texture.Name, texture.Name);
       }
     }
 
@@ -79,12 +79,10 @@ namespace RhinoEmboss.UI.Settings
           failedFile.Add(file);
       }
 
-      DialogResult result;
-
       // An empty file list gives 0 == 0 and shows the success message with a count of 0.
       if (counter == success)
-        result = MessageBox.Show(string.Format("{0} {1} {2}", Resources.StringResources.sCongratulations, counter, Resources.StringResources.sFiles_added_to_the_library),
-                                  Resources.StringResources.sRhinoEmboss);
+        MessageBox.Show(string.Format("{0} {1} {2}", Resources.StringResources.sCongratulations, counter, Resources.StringResources.sFiles_added_to_the_library),
+                        Resources.StringResources.sRhinoEmboss);
       else
       {
         string s = string.Empty;
@@ -92,8 +90,8 @@ namespace RhinoEmboss.UI.Settings
         foreach (var elem in failedFile)
           s += elem + System.Environment.NewLine;
 
-        result = MessageBox.Show(string.Format("{0}{1}", Resources.StringResources.sAll_the_files_are_added_except, s),
-                                   Resources.StringResources.sRhinoEmboss);
+        MessageBox.Show(string.Format("{0}{1}", Resources.StringResources.sAll_the_files_are_added_except, s),
+                        Resources.StringResources.sRhinoEmboss);
       }
 
       RefreshTextures();
