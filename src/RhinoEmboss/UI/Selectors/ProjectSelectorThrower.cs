@@ -10,8 +10,6 @@ namespace RhinoEmboss.UI.Selectors
     {
         public static bool IsOpen;
 
-        static ProjectSelectorThrower() {}
-
         /// <summary>
         /// Returns null when IsOpen is set or the list is empty; otherwise returns the dialog's
         /// selection whatever the dialog result.
@@ -22,10 +20,10 @@ namespace RhinoEmboss.UI.Selectors
             if (!rhinoObjects.Any()) return null;
             var selectorDlg = new SelectorProjectDlg(rhinoObjects);
 
-            DialogResult dlgResult = selectorDlg.ShowDialog(RhinoApp.MainApplicationWindow);
+            selectorDlg.ShowDialog(RhinoApp.MainApplicationWindow);
             selectorDlg.Dispose();
 
-            return selectorDlg.SelectedRhinohObject;
+            return selectorDlg.SelectedRhinoObject;
         }
     }
 }

@@ -84,7 +84,7 @@ namespace RhinoEmboss.UI.Settings
             this.btnRemove.Size = new System.Drawing.Size(27, 26);
             this.btnRemove.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.btnRemove.TabIndex = 66;
-            this.btnRemove.Click += new System.EventHandler(this.buttonItem2_Click);
+            this.btnRemove.Click += new System.EventHandler(this.btnRemove_Click);
             // btnAdd
             this.btnAdd.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
             this.btnAdd.ColorTable = DevComponents.DotNetBar.eButtonColor.OrangeWithBackground;
@@ -95,7 +95,7 @@ namespace RhinoEmboss.UI.Settings
             this.btnAdd.Size = new System.Drawing.Size(27, 26);
             this.btnAdd.Style = DevComponents.DotNetBar.eDotNetBarStyle.StyleManagerControlled;
             this.btnAdd.TabIndex = 65;
-            this.btnAdd.Click += new System.EventHandler(this.buttonItem1_Click);
+            this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
             // BrushManagerControl
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -123,7 +123,7 @@ namespace RhinoEmboss.UI.Settings
                 crtImageList.Images.Add(brush.Name, brush.GetBitmap(crtImageList.ImageSize));
                 // The item's image key is the brush name, so each item finds its thumbnail by
                 // name, and names act as keys.
-                var item = beListView1.Items.Add(brush.Name, brush.Name);
+                beListView1.Items.Add(brush.Name, brush.Name);
 
             }
         }
@@ -171,7 +171,7 @@ namespace RhinoEmboss.UI.Settings
             // failed path is listed on its own line, followed by ';'.
             if (filescount == savecount)
             {
-                DialogResult res = MessageBox.Show(String.Format(
+                MessageBox.Show(String.Format(
                     "{0}, {1} {2}", global::Resources.StringResources.sCongratulations, filescount, global::Resources.StringResources.sFiles_added_to_the_library), global::Resources.StringResources.sRhinoEmboss);
             }
             else
@@ -180,7 +180,7 @@ namespace RhinoEmboss.UI.Settings
                 foreach (string file in badsaves)
                     nosaved += file + ';' + '\r';
 
-                DialogResult res = MessageBox.Show(String.Format(
+                MessageBox.Show(String.Format(
                     "{0}:\r\r{1}", global::Resources.StringResources.sAll_the_files_are_added_except, nosaved), global::Resources.StringResources.sRhinoEmboss);
             }
 
@@ -188,12 +188,12 @@ namespace RhinoEmboss.UI.Settings
             RefreshBrushes();
         }
 
-        private void buttonItem1_Click(object sender, EventArgs e)
+        private void btnAdd_Click(object sender, EventArgs e)
         {
             // Released first so the following viewport pick receives the mouse.
-            bool res=Rhino.RhinoApp.ReleaseMouseCapture();
+            Rhino.RhinoApp.ReleaseMouseCapture();
             ObjRef[] objrefs;
-            var getres = RhinoGet.GetMultipleObjects(global::Resources.StringResources.sSelect_Curves, false, ObjectType.Curve, out objrefs);
+            RhinoGet.GetMultipleObjects(global::Resources.StringResources.sSelect_Curves, false, ObjectType.Curve, out objrefs);
             if (objrefs == null)
                 return;
             foreach (var objref in objrefs)
@@ -207,12 +207,12 @@ namespace RhinoEmboss.UI.Settings
                         // curve.
                         InputBoxDlg inputDlg = new InputBoxDlg()
                      {
-                         Titul = global::Resources.StringResources.sRhinoEmboss,
+                         Title = global::Resources.StringResources.sRhinoEmboss,
                          TopicText = global::Resources.StringResources.sPlease_type_a_name,
                          InputText = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.GetNewBrushName(),
                      };
 
-                        DialogResult dlgResult = inputDlg.ShowDialog(Rhino.RhinoApp.MainApplicationWindow);
+                        inputDlg.ShowDialog(Rhino.RhinoApp.MainApplicationWindow);
                         if (inputDlg.DialogResult == DialogResult.OK)
                         {
                             if (RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.ExistByName(inputDlg.InputText))
@@ -224,7 +224,7 @@ namespace RhinoEmboss.UI.Settings
                             }
 
                             var brush = new Kernel.BrushTemplate(objref.Geometry() as Curve, inputDlg.InputText);
-                            bool resFile = brush.Save();
+                            brush.Save();
                             // Refreshed after each curve so the list already shows earlier saves
                             // if a later prompt is cancelled.
                             RefreshBrushes();
@@ -234,7 +234,7 @@ namespace RhinoEmboss.UI.Settings
             }
         }
 
-        private void buttonItem2_Click(object sender, EventArgs e)
+        private void btnRemove_Click(object sender, EventArgs e)
         {
             // Only a single or empty selection proceeds; with none, the prompt asks about 0 items
             // and nothing is deleted.
@@ -253,7 +253,7 @@ namespace RhinoEmboss.UI.Settings
             for (int i = 0; i < beListView1.SelectedItems.Count; i++)
             {
                 string name = beListView1.SelectedItems[i].Text;
-                bool ok = RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.DeleteByName(name);
+                RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.DeleteByName(name);
             }
             RefreshBrushes();
         }
@@ -274,7 +274,7 @@ namespace RhinoEmboss.UI.Settings
             if (crvBrush == null)
                 return;
             // The curve goes into RhinoDoc.ActiveDoc; the redraw shows it at once.
-            Guid newCurveid = RhinoDoc.ActiveDoc.Objects.AddCurve(crvBrush);
+            RhinoDoc.ActiveDoc.Objects.AddCurve(crvBrush);
             Rhino.RhinoDoc.ActiveDoc.Views.Redraw();
         }
         #endregion

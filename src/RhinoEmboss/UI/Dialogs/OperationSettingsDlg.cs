@@ -193,7 +193,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.btnS4_CloseButton.Size = new System.Drawing.Size(20, 20);
             this.btnS4_CloseButton.TabIndex = 33;
             this.btnS4_CloseButton.UseVisualStyleBackColor = false;
-            this.btnS4_CloseButton.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.btnS4_CloseButton.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button2
             // 
@@ -205,7 +205,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button2.Size = new System.Drawing.Size(20, 20);
             this.button2.TabIndex = 34;
             this.button2.UseVisualStyleBackColor = false;
-            this.button2.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button2.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button3
             // 
@@ -217,7 +217,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button3.Size = new System.Drawing.Size(20, 20);
             this.button3.TabIndex = 35;
             this.button3.UseVisualStyleBackColor = false;
-            this.button3.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button3.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button4
             // 
@@ -229,7 +229,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button4.Size = new System.Drawing.Size(20, 20);
             this.button4.TabIndex = 36;
             this.button4.UseVisualStyleBackColor = false;
-            this.button4.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button4.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button5
             // 
@@ -241,7 +241,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button5.Size = new System.Drawing.Size(20, 20);
             this.button5.TabIndex = 37;
             this.button5.UseVisualStyleBackColor = false;
-            this.button5.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button5.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // button6
             // 
@@ -253,7 +253,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.button6.Size = new System.Drawing.Size(20, 20);
             this.button6.TabIndex = 39;
             this.button6.UseVisualStyleBackColor = false;
-            this.button6.Click += new System.EventHandler(this.UserSettingsDlg_Click);
+            this.button6.Click += new System.EventHandler(this.ColorButton_Click);
             // 
             // panel1
             // 
@@ -656,7 +656,7 @@ namespace RhinoEmboss.UI.Dialogs
             this.Close();
         }
 
-        private void UserSettingsDlg_Click(object sender, EventArgs e)
+        private void ColorButton_Click(object sender, EventArgs e)
         {
             Button btn = sender as Button;
             if (btn != null)
@@ -856,7 +856,7 @@ namespace RhinoEmboss.UI.Dialogs
                 if (_operation is EmbossOperationSmooth)
                 {
                     EmbossOperationSmooth op = _operation as EmbossOperationSmooth;
-                    numS6_Strength.Value = (decimal)op.Strength;
+                    numS6_Strength.Value = op.Strength;
                 }
             }
             else if (_operation is EmbossOperationHeightField)
@@ -941,11 +941,11 @@ namespace RhinoEmboss.UI.Dialogs
 
                 while (true)
                 {
-                    DialogResult res = dialogBrush.ShowDialog();
+                    dialogBrush.ShowDialog();
                     if (!dialogBrush.IsSelectingCurve) break;
 
                     ObjRef retObjReference;
-                    Result rescr = RhinoGet.GetOneObject(StringResources.sSelect_a_Curve, false, ObjectType.Curve, out retObjReference);
+                    RhinoGet.GetOneObject(StringResources.sSelect_a_Curve, false, ObjectType.Curve, out retObjReference);
                     if (retObjReference != null)
                     {
                         Curve crv = retObjReference.Geometry() as Curve;
@@ -957,7 +957,7 @@ namespace RhinoEmboss.UI.Dialogs
                                 RhinoEmboss.Kernel.BrushTemplate b = new RhinoEmboss.Kernel.BrushTemplate(crv, RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.GetNewBrushName());
                                 InputBoxDlg inputBoxDlg = new InputBoxDlg();
                                 inputBoxDlg.TopicText = StringResources.sPlease_type_a_name;
-                                inputBoxDlg.Titul = StringResources.sBrush_Selector;
+                                inputBoxDlg.Title = StringResources.sBrush_Selector;
                                 inputBoxDlg.InputText = b.Name;
                                 if (inputBoxDlg.ShowDialog() == DialogResult.OK)
                                 {
@@ -988,7 +988,7 @@ namespace RhinoEmboss.UI.Dialogs
 
         private void buttonSettings_Click(object sender, EventArgs e)
         {
-            bool done = LocalizedScriptRunner.RunLocalizedScript("Setting to apply");
+            LocalizedScriptRunner.RunLocalizedScript("Setting to apply");
         }
     }
 }
