@@ -723,7 +723,7 @@ namespace RhinoEmboss
           Mesh mesh = obj.Geometry as Mesh;
           if (mesh != null)
           {
-            if (mesh.UserDictionary.ContainsKey(Kernel.Langauge.ReadReliefEmbossRelevantInfo()))
+            if (mesh.UserDictionary.ContainsKey(Kernel.ProjectUserDictionary.PrimaryKey()))
             {
               bool result = RhinoEmbossMainUserControl.SaveInfoToRhinoObj(mesh, Guid.Empty);
             }

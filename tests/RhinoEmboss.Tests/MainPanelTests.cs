@@ -93,7 +93,7 @@ namespace RhinoEmboss.Tests
         private static List<RhinoObject> Meshes() =>
             RhinoDoc.ActiveDoc.Objects.GetObjectList(new ObjectEnumeratorSettings { HiddenObjects = true, ObjectTypeFilter = ObjectType.Mesh }).ToList();
 
-        private static bool IsProject(RhinoObject o) => o.Geometry.UserDictionary.ContainsKey(Langauge.ReadReliefEmbossRelevantInfo());
+        private static bool IsProject(RhinoObject o) => o.Geometry.UserDictionary.ContainsKey(ProjectUserDictionary.PrimaryKey());
 
         [Fact]
         public void BakeAddsTheReliefMeshAndEmptiesThePanel()

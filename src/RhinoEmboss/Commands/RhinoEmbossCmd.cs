@@ -109,7 +109,7 @@ namespace RhinoEmboss.Commands
                         { 
                             // This key marks an object as a project; the picker list and the
                             // selector dialog test the same key.
-                            if (geometry.UserDictionary.ContainsKey(Langauge.ReadReliefEmbossRelevantInfo()))
+                            if (geometry.UserDictionary.ContainsKey(ProjectUserDictionary.PrimaryKey()))
                             {
                                 resultSelection = pRhinoObject;
                                 selected = true;
@@ -132,7 +132,7 @@ namespace RhinoEmboss.Commands
                     if (pMeshitr.ObjectType != ObjectType.Mesh && pMeshitr.ObjectType != ObjectType.Brep)
                         continue;
                     if (pMeshitr.Geometry.UserDictionary != null)
-                        if (pMeshitr.Geometry.UserDictionary.ContainsKey(Langauge.ReadReliefEmbossRelevantInfo()))
+                        if (pMeshitr.Geometry.UserDictionary.ContainsKey(ProjectUserDictionary.PrimaryKey()))
                             MeshesWithDictReliefAndEmboss.Add(pMeshitr);
                 }
                 

@@ -55,7 +55,7 @@ namespace RhinoEmboss.UI.Selectors
                 if (meshobj.Geometry != null)
                 {
                     // Objects without the project key get no tile.
-                    if (meshobj.Geometry.UserDictionary.ContainsKey(Langauge.ReadReliefEmbossRelevantInfo()))
+                    if (meshobj.Geometry.UserDictionary.ContainsKey(ProjectUserDictionary.PrimaryKey()))
                     {
                         // Numbering follows the list index, not the tile count: if the second
                         // object is skipped, tiles read Project1, Project3.
