@@ -55,10 +55,10 @@ namespace RhinoEmboss.Kernel
             Ray3d ray = new Ray3d(point, vector);
             // A return of -1 means no hit. A miss is stored as a NaN height, and the method
             // returns true either way.
-            double num = Rhino.Geometry.Intersect.Intersection.MeshRay(geometry, ray);
-            if (num != -1.0)
+            double parameter = Rhino.Geometry.Intersect.Intersection.MeshRay(geometry, ray);
+            if (parameter != -1.0)
             {
-                intersectPoint = ray.PointAt(num);
+                intersectPoint = ray.PointAt(parameter);
                 // MinCurrentZ and MaxCurrentZ track only heights that were actually hit.
                 if (intersectPoint.Z < this.MinCurrentZ)
                 {
@@ -108,13 +108,13 @@ namespace RhinoEmboss.Kernel
             // One extra column and row are allocated. Only indices below Width and Height are
             // written.
             this._res = new double[this._size.Width + 1, this._size.Height + 1];
-            double num = Math.Abs((double) (box.Max.X - box.Min.X));
-            double num2 = Math.Abs((double) (box.Max.Y - box.Min.Y));
+            double width = Math.Abs(box.Max.X - box.Min.X);
+            double height = Math.Abs(box.Max.Y - box.Min.Y);
             // Step equals extent divided by pixel count. For example, a width of 100 over 200
             // pixels gives 0.5 per pixel. Samples start at Min.X, so the last one lies one step
             // short of Max.X.
-            double num3 = num / ((double) this._size.Width);
-            double num4 = num2 / ((double) this._size.Height);
+            double stepX = width / this._size.Width;
+            double stepY = height / this._size.Height;
             double x = box.Min.X;
             double y = box.Min.Y;
             // Row 0 samples the smallest Y. Bitmap row 0 is the top, so larger Y appears lower in
@@ -124,17 +124,17 @@ namespace RhinoEmboss.Kernel
                 for (int k = 0; k < this._size.Width; k++)
                 {
                     Point3d point = new Point3d(x, y, 0.0);
-                    Point3d vector1;
-                    this.IntersectMesh(this._geometry, point, out vector1);
-                    this._res[k, i] = vector1.Z;
-                    x += num3;
+                    Point3d hit;
+                    this.IntersectMesh(this._geometry, point, out hit);
+                    this._res[k, i] = hit.Z;
+                    x += stepX;
                 }
                 x = box.Min.X;
-                y += num4;
+                y += stepY;
             }
             if (this.Generate16MilionsBitmap)
             {
-                this.GenerateImage2();
+                this.GenerateColorImage();
             }
             else
             {
@@ -146,28 +146,28 @@ namespace RhinoEmboss.Kernel
         private void GenerateImage()
         {
             Bitmap bitmap = new Bitmap(this._size.Width, this._size.Height);
-            LockBitmap bitmap2 = new LockBitmap(bitmap);
-            bitmap2.LockBits();
+            LockBitmap locked = new LockBitmap(bitmap);
+            locked.LockBits();
             for (int i = 0; i < this._size.Height; i++)
             {
                 for (int j = 0; j < this._size.Width; j++)
                 {
                     // Clamped against the mesh's Z range: the lowest Z maps to 0 (black) and the
                     // highest maps to 255 (white).
-                    double num = this.Normalize(this._res[j, i]);
-                    int blue = (int) (num * 255.0);
-                    bitmap2.SetPixel(j, i, Color.FromArgb(blue, blue, blue));
+                    double level = this.Normalize(this._res[j, i]);
+                    int grey = (int) (level * 255.0);
+                    locked.SetPixel(j, i, Color.FromArgb(grey, grey, grey));
                 }
             }
-            bitmap2.UnlockBits();
+            locked.UnlockBits();
             this._bitmapRes = new Bitmap(bitmap);
         }
 
-        private void GenerateImage2()
+        private void GenerateColorImage()
         {
             Bitmap bitmap = new Bitmap(this._size.Width, this._size.Height);
-            LockBitmap bitmap2 = new LockBitmap(bitmap);
-            bitmap2.LockBits();
+            LockBitmap locked = new LockBitmap(bitmap);
+            locked.LockBits();
             for (int i = 0; i < this._size.Height; i++)
             {
                 for (int j = 0; j < this._size.Width; j++)
@@ -175,20 +175,20 @@ namespace RhinoEmboss.Kernel
                     // Misses become transparent in colour mode.
                     if (double.IsNaN(this._res[j, i]))
                     {
-                        bitmap2.SetPixel(j, i, Color.Transparent);
+                        locked.SetPixel(j, i, Color.Transparent);
                         continue;
                     }
-                    double num = this.Normalize2(this._res[j, i]);
-                    bitmap2.SetPixel(j, i, Graphical.DoubleToColor(num));
+                    double level = this.NormalizeToHits(this._res[j, i]);
+                    locked.SetPixel(j, i, Graphical.DoubleToColor(level));
                 }
             }
-            bitmap2.UnlockBits();
+            locked.UnlockBits();
             this._bitmapRes = new Bitmap(bitmap);
         }
 
         private double Normalize(double value)
         {
-            double num = value;
+            double z = value;
             // A miss (NaN) maps to 0 like the lowest Z.
             if (double.IsNaN(value) || value <= this._minStartZ)
             {
@@ -198,12 +198,12 @@ namespace RhinoEmboss.Kernel
             {
                 return 1.0;
             }
-            double num2 = this._maxStartZ - this._minStartZ;
-            num -= this._minStartZ;
-            return (num / num2);
+            double range = this._maxStartZ - this._minStartZ;
+            z -= this._minStartZ;
+            return (z / range);
         }
 
-        private double Normalize2(double value)
+        private double NormalizeToHits(double value)
         {
             // Scales over the range of hit Z. For example, a hit at 5 between 0 and 10 gives 0.5,
             // which becomes (128, 0, 0). The maximum itself gives 1.0, which becomes white; when
