@@ -321,25 +321,21 @@ namespace RhinoEmboss.Kernel.Operations
                 var actual = Rhino.RhinoDoc.ActiveDoc.Objects.Find(item);
                 if (actual != null) { desToCenter.Union(actual.Geometry.GetBoundingBox(false)); }
             }
-            var aux = desToCenter.Min;//point3d.Min 
 
             // Moves the lower-left corner of the curves' bounding box to the origin in X and Y; Z
             // is left unchanged.
-            var translation = Rhino.Geometry.Transform.Translation(new Rhino.Geometry.Vector3d(-aux.X, -desToCenter.Min.Y, 0));
-            aux = desToCenter.Max;
+            var translation = Rhino.Geometry.Transform.Translation(new Rhino.Geometry.Vector3d(-desToCenter.Min.X, -desToCenter.Min.Y, 0));
             // Inflate pads each side by half the extent, doubling the box: curves spanning 10 by 4
             // give a 20 by 8 box.
-            desToCenter.Inflate(Math.Abs(aux.X - desToCenter.Min.X) * 0.5, Math.Abs(desToCenter.Max.Y - desToCenter.Min.Y) * 0.5, 0);
+            desToCenter.Inflate(Math.Abs(desToCenter.Max.X - desToCenter.Min.X) * 0.5, Math.Abs(desToCenter.Max.Y - desToCenter.Min.Y) * 0.5, 0);
             var width = size.Width;
             var height = size.Height;
-            aux = desToCenter.Max;
-            var width2 = (double)Math.Abs(aux.X - desToCenter.Min.X);
-            aux = desToCenter.Max;
-            var height2 = (double)Math.Abs(aux.Y - desToCenter.Min.Y);
+            var boxWidth = Math.Abs(desToCenter.Max.X - desToCenter.Min.X);
+            var boxHeight = Math.Abs(desToCenter.Max.Y - desToCenter.Min.Y);
             // Uses one uniform factor, the smaller ratio, so the padded box fits both sides: 200
             // by 100 pixels over 20 by 8 gives 10 and 12.5, so 10 is used.
-            var resultWidth = width / width2;
-            var resultHeight = height / height2;
+            var resultWidth = width / boxWidth;
+            var resultHeight = height / boxHeight;
             if (resultHeight < resultWidth)
             {
                 resultWidth = resultHeight;
@@ -356,20 +352,18 @@ namespace RhinoEmboss.Kernel.Operations
                 if (actual == null) { return null; }
                 if (actual.ObjectType == Rhino.DocObjects.ObjectType.Curve)
                 {
-                    var geometria = actual.Geometry;
-                    var curve = (Rhino.Geometry.Curve)geometria;
-                    var aa = curve.DuplicateCurve();
-                    aa.Transform(translation);
+                    var curve = (Rhino.Geometry.Curve)actual.Geometry;
+                    var copy = curve.DuplicateCurve();
+                    copy.Transform(translation);
                     // Scaling is about the origin, so the translated curves stay in the positive
                     // quadrant.
-                    var result = aa.Scale(resultWidth);
+                    copy.Scale(resultWidth);
                     // Each curve is sampled at 50 equal segments, including the end points.
-                    var ts = aa.DivideByCount(50, true);
+                    var ts = copy.DivideByCount(50, true);
                     var points = new List<System.Drawing.PointF>();
-                    foreach (double item2 in ts)
+                    foreach (double t in ts)
                     {
-                        var parameter = (double)item2;
-                        var point = aa.PointAt(parameter);
+                        var point = copy.PointAt(t);
                         var point2 = new System.Drawing.PointF((float)point.X, (float)point.Y);
                         points.Add(point2);
                         // The box of the scaled sample points is used below to centre the drawing.
@@ -380,7 +374,7 @@ namespace RhinoEmboss.Kernel.Operations
                     var actualCurve = new KeyValuePair<System.Drawing.PointF[], System.Drawing.Color>(points.ToArray(), colorinicial);
                     // Closed curves are drawn as polygons, which close back to the first point.
                     // Open curves are drawn as a cardinal spline through the samples.
-                    if (aa.IsClosed)
+                    if (copy.IsClosed)
                     {
                         closeCurves.Add(actualCurve);
                     }
@@ -390,19 +384,17 @@ namespace RhinoEmboss.Kernel.Operations
                     }
                 }
             }
-            var result2 = new System.Drawing.Bitmap(size.Width, size.Height);
+            var image = new System.Drawing.Bitmap(size.Width, size.Height);
             #region Nuevo
-            var graphics = System.Drawing.Graphics.FromImage(result2);
+            var graphics = System.Drawing.Graphics.FromImage(image);
             graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-            var aa2 = bb.Max;
-            double desToX = aa2.X;
-            var aa3 = bb.Max;
-            double desToY = aa3.Y;
+            double desToX = bb.Max.X;
+            double desToY = bb.Max.Y;
             // Half the space left beyond bb.Max is used as the offset: a width of 200 with Max.X
             // of 100 shifts the drawing by 50.
-            var aa4 = (int)((size.Width - desToX) / 2);
-            var aa5 = (int)((size.Height - desToY) / 2);
-            graphics.TranslateTransform((float)aa4, (float)aa5);
+            var offsetX = (int)((size.Width - desToX) / 2);
+            var offsetY = (int)((size.Height - desToY) / 2);
+            graphics.TranslateTransform(offsetX, offsetY);
             for (var i = 0; i < closeCurves.Count; i++)
             {
                 var actual = closeCurves[i];
@@ -423,8 +415,8 @@ namespace RhinoEmboss.Kernel.Operations
             #endregion
             // Rotate180FlipX is a vertical flip, turning Y-up model coordinates into top-down
             // image rows.
-            result2.RotateFlip(System.Drawing.RotateFlipType.Rotate180FlipX);
-            return result2;
+            image.RotateFlip(System.Drawing.RotateFlipType.Rotate180FlipX);
+            return image;
         }
 
         /// <summary>
@@ -476,15 +468,15 @@ namespace RhinoEmboss.Kernel.Operations
                             var segmentsTol = 0;
                             if (!actualCurve.IsClosed)
                             {
-                                var result2 = actualCurve.ToPolyline(segmentsTol, 0, Math.PI, 0, 0, 0.01, 0.01, 0.0, true);
-                                _ = result2.Transform(Rhino.Geometry.Transform.PlanarProjection(Rhino.Geometry.Plane.WorldXY));
-                                openPolylinesCurve.Add(new Rhino.Geometry.PolylineCurve(result2));
+                                var polyline = actualCurve.ToPolyline(segmentsTol, 0, Math.PI, 0, 0, 0.01, 0.01, 0.0, true);
+                                _ = polyline.Transform(Rhino.Geometry.Transform.PlanarProjection(Rhino.Geometry.Plane.WorldXY));
+                                openPolylinesCurve.Add(new Rhino.Geometry.PolylineCurve(polyline));
                             }
                             else
                             {
-                                var result = actualCurve.ToPolyline(segmentsTol, 0, Math.PI, 0, 0, 0.01, 0.01, 0.0, true);
-                                _ = result.Transform(Rhino.Geometry.Transform.PlanarProjection(Rhino.Geometry.Plane.WorldXY));
-                                polylinesCurve.Add(new Rhino.Geometry.PolylineCurve(result));
+                                var polyline = actualCurve.ToPolyline(segmentsTol, 0, Math.PI, 0, 0, 0.01, 0.01, 0.0, true);
+                                _ = polyline.Transform(Rhino.Geometry.Transform.PlanarProjection(Rhino.Geometry.Plane.WorldXY));
+                                polylinesCurve.Add(new Rhino.Geometry.PolylineCurve(polyline));
                                 var bb = actualCurve.GetBoundingBox(true);
                                 desToCenter.Union(bb);
                             }
@@ -494,9 +486,9 @@ namespace RhinoEmboss.Kernel.Operations
             }
             // Only closed polylines are passed to SortCurvesOneLevel; open ones skip it and keep
             // document order.
-            var aa = new SortCurvesOneLevel(polylinesCurve);
+            var sorted = new SortCurvesOneLevel(polylinesCurve);
 
-            nestedCurves.AddRange(aa.Curves);
+            nestedCurves.AddRange(sorted.Curves);
 
             openCurves.AddRange(openPolylinesCurve);
         }
