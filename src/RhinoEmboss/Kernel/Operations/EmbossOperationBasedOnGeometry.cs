@@ -115,7 +115,7 @@ namespace RhinoEmboss.Kernel.Operations
                     {
                         // Objects without analysis meshes get them built with smooth parameters,
                         // then the read is repeated. It can still return null.
-                        int num = rhinoObject.CreateMeshes(MeshType.Analysis, MeshingParameters.Smooth, false);
+                        rhinoObject.CreateMeshes(MeshType.Analysis, MeshingParameters.Smooth, false);
                         meshes = rhinoObject.GetMeshes(MeshType.Analysis);
                     }
                     if (meshes != null)

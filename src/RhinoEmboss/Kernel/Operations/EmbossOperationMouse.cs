@@ -81,13 +81,13 @@ namespace RhinoEmboss.Kernel.Operations
             // A circle of radius 0.5 has diameter 1, so scaling by _size gives a diameter equal to
             // Size: Size 2 gives radius 1.
             var circle = new Circle(Plane.WorldXY, 0.5).ToNurbsCurve();
-            _scaledCircle = ((Curve)circle).ToNurbsCurve();
+            _scaledCircle = circle.ToNurbsCurve();
             _ = _scaledCircle.Scale(_size);
             // Arguments: max angle π, chord length ratio 10, tolerance 0.01, minimum edge 0.01,
             // maximum edge 10, start point kept.
             var result = _scaledCircle.ToPolyline(0, 0, Math.PI, 10, 0, 0.01, 0.01, 10.0, true);
             // The boolean result is discarded; the polyline is kept for display.
-            _ = ((Curve)result).TryGetPolyline(out _scaledShapePolyLine);
+            _ = result.TryGetPolyline(out _scaledShapePolyLine);
         }
         public override EmbossOperation Duplicate()
         {

@@ -66,10 +66,8 @@ namespace RhinoEmboss.Kernel.Operations
         }
         public override EmbossOperation Duplicate()
         {
-            EmbossOperationSculpt result;
-            var op = new EmbossOperationSculpt();
-            op.brush = brush?.Duplicate();
-            result = op;
+            var result = new EmbossOperationSculpt();
+            result.brush = brush?.Duplicate();
             if (_scaledCircle != null)
             {
                 result._scaledCircle = _scaledCircle.DuplicateCurve();
