@@ -64,9 +64,9 @@ namespace RhinoEmboss.Kernel
         /// </summary>
         private void BrushBBox()
         {
-            Curve size1 = _brush.Curve.DuplicateCurve();
+            Curve curve = _brush.Curve.DuplicateCurve();
 
-            BoundingBox bbox = size1.GetBoundingBox(true);
+            BoundingBox bbox = curve.GetBoundingBox(true);
             double dx = Math.Abs(bbox.Max.X - bbox.Min.X);
             double dy = Math.Abs(bbox.Max.Y - bbox.Min.Y);
             // Scales are taken about the world origin. A 2×4 profile with offset 10 and height 1
@@ -74,15 +74,15 @@ namespace RhinoEmboss.Kernel
             double scx = BrushOffset /dx;
             double scy = BrushHeight / dy;
 
-            size1.Transform(Rhino.Geometry.Transform.Scale(Rhino.Geometry.Plane.WorldXY, scx, scy,1));
+            curve.Transform(Rhino.Geometry.Transform.Scale(Rhino.Geometry.Plane.WorldXY, scx, scy,1));
             if (!_isClosed)
             {
                 Point3d base2 = new Point3d(BrushOffset / 2, BrushHeight / 2, 0);
                 // Half a turn about an X-parallel axis at mid-height maps y to height − y. With
                 // height 1, (3, 0.2) becomes (3, 0.8).
-                bool trr = size1.Rotate(Math.PI, Rhino.Geometry.Plane.WorldXY.XAxis, base2);
+                curve.Rotate(Math.PI, Rhino.Geometry.Plane.WorldXY.XAxis, base2);
             }
-            _reliefCurve = size1.DuplicateCurve();
+            _reliefCurve = curve.DuplicateCurve();
         }
         #endregion
 

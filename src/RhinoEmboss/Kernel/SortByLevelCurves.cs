@@ -50,7 +50,7 @@ namespace RhinoEmboss.Kernel
 
       // Sorting happens only here, so assigning Curves or the other lists afterwards never
       // re-sorts SortedClosedCurves.
-      bool doIt = this.DoSorting();
+      this.DoSorting();
     }
     #endregion
 
@@ -190,7 +190,7 @@ namespace RhinoEmboss.Kernel
       // First level
       int level = 1;
 
-      bool only = this.GetCurvesOverLevel(auxList, out uniqueLevel);
+      this.GetCurvesOverLevel(auxList, out uniqueLevel);
 
       while (uniqueLevel.Count > 0)
       {
@@ -218,10 +218,10 @@ namespace RhinoEmboss.Kernel
 
         foreach (PolylineCurve cu in uniqueLevel)
         {
-          bool remove = auxList.Remove(cu);
+          auxList.Remove(cu);
         }
 
-        only = this.GetCurvesOverLevel(auxList, out uniqueLevel);
+        this.GetCurvesOverLevel(auxList, out uniqueLevel);
         level++;
       }
 
