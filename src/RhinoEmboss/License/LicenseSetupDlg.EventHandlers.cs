@@ -123,7 +123,7 @@ namespace RhinoEmboss.License
 
         private void OfflineActivationClick(object sender, System.EventArgs e)
         {
-            RhinoEmboss.Commandos._8_General.License.OffLineDlg OffLine_Dlg = new RhinoEmboss.Commandos._8_General.License.OffLineDlg(this.license);
+            OffLineDlg OffLine_Dlg = new OffLineDlg(this.license);
             DialogResult dlgResult = OffLine_Dlg.ShowDialog();
             RefreshLicenseState();
         }

@@ -1,4 +1,4 @@
-namespace RhinoEmboss.Commandos._8_General.License {
+namespace RhinoEmboss.License {
     using DevComponents.DotNetBar;
     using DevComponents.DotNetBar.Controls;
     using DevComponents.Editors;

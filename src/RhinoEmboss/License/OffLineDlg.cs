@@ -8,7 +8,7 @@ using System;
 using System.Media;
 using System.Windows.Forms;
 
-namespace RhinoEmboss.Commandos._8_General.License
+namespace RhinoEmboss.License
 {
     public partial class OffLineDlg : Form
     {
