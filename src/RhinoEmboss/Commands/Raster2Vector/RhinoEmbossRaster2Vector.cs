@@ -56,14 +56,14 @@ namespace RhinoEmboss.Commands.Raster2Vector
                 control = (RhinoEmbossUserControl) rhinoEmbossControl.Controls[0];
 
 
-            if (control == null || control.GetType() != typeof(RaterToVectorUserControl))
+            if (control == null || control.GetType() != typeof(RasterToVectorUserControl))
             {
                 // Remove the already plugged comtrol
                 if (control != null)
                     control.KillControl(true);
                 
                 // Otherwise add the resoure manager
-                rhinoEmbossControl.Controls.Add(new RaterToVectorUserControl());
+                rhinoEmbossControl.Controls.Add(new RasterToVectorUserControl());
                 return Result.Success;
             }
 

@@ -16,7 +16,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
     /// <summary>
     /// User interface control for raster to vector conversion
     /// </summary>
-    public class RaterToVectorUserControl : RhinoEmbossUserControl
+    public class RasterToVectorUserControl : RhinoEmbossUserControl
     {
         #region members
 
@@ -52,7 +52,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
 
         #endregion
 
-        public RaterToVectorUserControl()
+        public RasterToVectorUserControl()
         {
             InitializeComponent();
             InitializeRhinoEmbossComponent();
@@ -73,7 +73,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private void InitializeComponent()
         {
 
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RaterToVectorUserControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RasterToVectorUserControl));
             this.progressBarTaskOperation = new DevComponents.DotNetBar.Controls.ProgressBarX();
             this.buttonPreview = new DevComponents.DotNetBar.ButtonX();
             this.buttonOk = new DevComponents.DotNetBar.ButtonX();
@@ -410,7 +410,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
             this.backgroundWorkerTask.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorkerOperation_DoWork);
             this.backgroundWorkerTask.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorkerOperation_RunWorkerCompleted);
             // 
-            // RaterToVectorUserControl
+            // RasterToVectorUserControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -428,7 +428,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
             this.Controls.Add(this.buttonHelp);
             this.Controls.Add(this.buttonCancel);
             this.Controls.Add(this.groupPanelChars);
-            this.Name = "RaterToVectorUserControl";
+            this.Name = "RasterToVectorUserControl";
             this.Size = new System.Drawing.Size(250, 450);
             this.Load += new System.EventHandler(this.RasterVectorLoad);
             this.groupPanelChars.ResumeLayout(false);
