@@ -228,7 +228,7 @@ namespace RhinoEmboss.Commands.EmbossControls
       this.placeImageButton.Name = StringTable2.GetString(27998);
       this.placeImageButton.Size = new Size(25, 25);
       this.placeImageButton.TabIndex = 52;
-      this.placeImageButton.Click += new EventHandler(this.HandleRecalculate);
+      this.placeImageButton.Click += new EventHandler(this.TogglePlaceImage);
       //
       // SettingsButton
       //

@@ -43,7 +43,7 @@ namespace RhinoEmboss.Commands.EmbossControls
                 displayState = new EmbossPolylineTool(RhinoEmbossPlugIn.ThePlugIn.Project.LowDensityMesh);
                 displayState.DrawStarted += SaveUndoState;
                 displayState.PointAdded += UpdateHeightsForMouseOperation;
-                displayState.DrawFinished += OnNoOpClicked;
+                displayState.DrawFinished += OnSculptDrawFinished;
                 displayState.DrawCancelled += DeactivateMouseTools;
             }
             else

@@ -436,7 +436,7 @@ namespace RhinoEmboss.Commands.EmbossControls
     /// <summary>
     /// The operation swaps with the one at Position + 1, so its Position grows by one.
     /// </summary>
-    private void OnMoveOperationUp(object sender, EventArgs e)
+    private void OnMoveOperationDown(object sender, EventArgs e)
     {
       EmbossOperation op = sender as EmbossOperation;
       if (op == null) return;
@@ -506,7 +506,7 @@ namespace RhinoEmboss.Commands.EmbossControls
     /// <summary>
     /// The operation swaps with the one at Position - 1, so its Position shrinks by one.
     /// </summary>
-    private void OnMoveOperationDown(object sender, EventArgs e)
+    private void OnMoveOperationUp(object sender, EventArgs e)
     {
       EmbossOperation op = sender as EmbossOperation;
       if (op == null) return;

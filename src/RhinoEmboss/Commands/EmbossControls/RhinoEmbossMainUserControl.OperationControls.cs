@@ -51,38 +51,38 @@
             ctrl.OnSculptSwitched += OnSwitchButtonSculptChanged;
             ctrl.OnDeleteClick += DeleteOperation;
             ctrl.OnVisibilityChanged += OnToggleOperationEnabled;
-            ctrl.OnMoveUpClick += OnMoveOperationDown;
-            ctrl.OnMoveDownClick += OnMoveOperationUp;
+            ctrl.OnMoveUpClick += OnMoveOperationUp;
+            ctrl.OnMoveDownClick += OnMoveOperationDown;
             ctrl.OnLabelNumClick += OnOperationRecalcRequested;
-            ctrl.OnShowSettings += OnProjectChanged;
+            ctrl.OnShowSettings += OnOperationSettingsShown;
             ctrl.OnOperationTypeChanged += UpdateCurvesForOperation;
-            ctrl.OnStartSelectingCurve += OnOperationMouseLeave;
-            ctrl.OnEndSelectingCurve += OnOperationMouseEnter;
+            ctrl.OnStartSelectingCurve += OnCurveSelectionStarted;
+            ctrl.OnEndSelectingCurve += OnCurveSelectionEnded;
             ctrl.OnDuplicateClick += DuplicateOperation;
             ctrl.OnSettingsChanged += SelectOperationControl;
             ctrl.OnShowGumballsShiftClick += SyncGumballsVisibility;
             ctrl.OnControlMouseEnter += DisableHighlightsExcept;
-            ctrl.OnPlaceImageRequired += ResetSculptState;
-            ctrl.OnUndoClick += OnSculptToolClicked;
+            ctrl.OnPlaceImageRequired += OnPlaceImageRequested;
+            ctrl.OnUndoClick += OnUndoClicked;
           }
           else
           {
             ctrl.OnSculptSwitched -= OnSwitchButtonSculptChanged;
             ctrl.OnDeleteClick -= DeleteOperation;
             ctrl.OnVisibilityChanged -= OnToggleOperationEnabled;
-            ctrl.OnMoveUpClick -= OnMoveOperationDown;
-            ctrl.OnMoveDownClick -= OnMoveOperationUp;
+            ctrl.OnMoveUpClick -= OnMoveOperationUp;
+            ctrl.OnMoveDownClick -= OnMoveOperationDown;
             ctrl.OnLabelNumClick -= OnOperationRecalcRequested;
-            ctrl.OnShowSettings -= OnProjectChanged;
+            ctrl.OnShowSettings -= OnOperationSettingsShown;
             ctrl.OnOperationTypeChanged -= UpdateCurvesForOperation;
-            ctrl.OnStartSelectingCurve -= OnOperationMouseLeave;
-            ctrl.OnEndSelectingCurve -= OnOperationMouseEnter;
+            ctrl.OnStartSelectingCurve -= OnCurveSelectionStarted;
+            ctrl.OnEndSelectingCurve -= OnCurveSelectionEnded;
             ctrl.OnDuplicateClick -= DuplicateOperation;
             ctrl.OnSettingsChanged -= SelectOperationControl;
             ctrl.OnShowGumballsShiftClick -= SyncGumballsVisibility;
             ctrl.OnControlMouseEnter -= DisableHighlightsExcept;
-            ctrl.OnPlaceImageRequired -= ResetSculptState;
-            ctrl.OnUndoClick -= OnSculptToolClicked;
+            ctrl.OnPlaceImageRequired -= OnPlaceImageRequested;
+            ctrl.OnUndoClick -= OnUndoClicked;
           }
         }
 
@@ -111,7 +111,7 @@
 
               if (add)
               {
-                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange += OnResetClicked;
+                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange += OnProjectChanged;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnComputeFinish +=
                     RefreshOperationsView;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnProgressChanged +=
@@ -127,7 +127,7 @@
               }
               else
               {
-                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange -= OnResetClicked;
+                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange -= OnProjectChanged;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnComputeFinish -=
                     RefreshOperationsView;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnProgressChanged -=

@@ -120,11 +120,11 @@ namespace RhinoEmboss.Commands.EmbossControls
     }
 
     /// <summary>
-    /// Event called when the project has changed; hides all settings.
+    /// Event called when an operation shows its settings; hides all settings.
     /// </summary>
     /// <param name="sender">The object who launched the event.</param>
     /// <param name="e">The event arguments.</param>
-    private void OnProjectChanged(object sender, EventArgs e)
+    private void OnOperationSettingsShown(object sender, EventArgs e)
     {
       this.HideAllSettings();
     }
@@ -315,13 +315,13 @@ namespace RhinoEmboss.Commands.EmbossControls
     }
 
     /// <summary>
-    /// Event called when the mouse enters an operation.
+    /// Event called when an operation has finished selecting its curves.
     /// </summary>
     /// <param name="sender">The object who launched the event.</param>
     /// <param name="e">The event arguments.</param>
-    private void OnOperationMouseEnter(object sender, EventArgs e)
+    private void OnCurveSelectionEnded(object sender, EventArgs e)
     {
-      // Set before the redraw so the viewport draws the hovered operation.
+      // Set before the redraw so the viewport draws the project again.
       this.displayHooked = true;
       var item = sender as OperationControl;
       if (item == null) return;
@@ -333,13 +333,13 @@ namespace RhinoEmboss.Commands.EmbossControls
     }
 
     /// <summary>
-    /// Event called when the mouse leaves an operation.
+    /// Event called when an operation starts selecting its curves.
     /// </summary>
     /// <param name="sender">The object who launched the event.</param>
     /// <param name="e">The event arguments.</param>
-    private void OnOperationMouseLeave(object sender, EventArgs e)
+    private void OnCurveSelectionStarted(object sender, EventArgs e)
     {
-      // Cleared before the redraw so the hover display disappears.
+      // Cleared before the redraw so the project is not drawn while curves are picked.
       this.displayHooked = false;
       RhinoDoc.ActiveDoc.Views.Redraw();
     }
@@ -366,7 +366,7 @@ namespace RhinoEmboss.Commands.EmbossControls
     /// </summary>
     /// <param name="sender">The object who launched the event.</param>
     /// <param name="e">The event arguments.</param>
-    private void OnSculptToolClicked(object sender, EventArgs e)
+    private void OnUndoClicked(object sender, EventArgs e)
     {
       var item = sender as OperationControl;
       if (item != null)
@@ -405,7 +405,7 @@ namespace RhinoEmboss.Commands.EmbossControls
     /// </summary>
     /// <param name="sender">The object who launched the event.</param>
     /// <param name="e">The event arguments.</param>
-    private void ResetSculptState(object sender, EventArgs e)
+    private void OnPlaceImageRequested(object sender, EventArgs e)
     {
       this.LoadPlaceImage();
     }
@@ -521,7 +521,7 @@ namespace RhinoEmboss.Commands.EmbossControls
     /// </summary>
     /// <param name="sender">The object who launched the event.</param>
     /// <param name="e">The event arguments.</param>
-    private void OnNoOpClicked(object sender, EventArgs e)
+    private void OnSculptDrawFinished(object sender, EventArgs e)
     {
     }
 
@@ -651,7 +651,7 @@ namespace RhinoEmboss.Commands.EmbossControls
     /// </summary>
     /// <param name="sender">The object who launched the event.</param>
     /// <param name="e">The event argument.</param>
-    private void OnResetClicked(object sender, EventArgs e)
+    private void OnProjectChanged(object sender, EventArgs e)
     {
       this.RefreshOperationControls();
       RhinoDoc.ActiveDoc.Views.Redraw();

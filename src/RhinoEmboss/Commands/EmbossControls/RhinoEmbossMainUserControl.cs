@@ -268,7 +268,7 @@ namespace RhinoEmboss.Commands.EmbossControls
       RhinoDoc.ActiveDoc.Views.Redraw();
     }
 
-    private void HandleRecalculate(object sender, EventArgs e)
+    private void TogglePlaceImage(object sender, EventArgs e)
     {
       LoadPlaceImage();
     }
