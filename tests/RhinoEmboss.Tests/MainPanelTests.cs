@@ -100,7 +100,7 @@ namespace RhinoEmboss.Tests
         {
             AddSquare();
             var before = Meshes();
-            Click("MoveBottomButton", null);
+            Click("OkButton", null);
             Wait(() => _panel.IsDisposed);
 
             RhinoObject relief = Assert.Single(Meshes().Except(before));
@@ -114,7 +114,7 @@ namespace RhinoEmboss.Tests
         public void SavedProjectIsHiddenInTheDocumentAndOfferedByTheProjectSelector()
         {
             AddSquare();
-            Click("SecondSettingsItem", modal => modal.Close());
+            Click("SaveProjectItem", modal => modal.Close());
             RhinoObject saved = RhinoDoc.ActiveDoc.Objects.Find(Field<Guid>("projectObjectId"));
             Assert.True(IsProject(saved));
             Assert.False(saved.Visible);
@@ -134,7 +134,7 @@ namespace RhinoEmboss.Tests
         public void CloseWithoutBakingSavesTheProjectWhenAskedAndEmptiesThePanel()
         {
             AddSquare();
-            Click("MoveDownButton", modal => modal.DialogResult = DialogResult.Yes);
+            Click("CloseButton", modal => modal.DialogResult = DialogResult.Yes);
             Assert.True(_panel.IsDisposed);
             Assert.Null(RhinoEmbossPlugIn.ThePlugIn.Project);
             RhinoObject saved = RhinoDoc.ActiveDoc.Objects.Find(Field<Guid>("projectObjectId"));
@@ -159,7 +159,7 @@ namespace RhinoEmboss.Tests
         {
             EmbossOperation operation = AddSquare();
             // Saving replaces the project object; the host follows a replace with a delete and an add.
-            Click("SecondSettingsItem", modal => modal.Close());
+            Click("SaveProjectItem", modal => modal.Close());
             operation.NeedToBeCalculate = false;
             RhinoDoc.ActiveDoc.Objects.Delete(operation.CurvesID[0], true);
             Assert.Single(operation.CurvesID);

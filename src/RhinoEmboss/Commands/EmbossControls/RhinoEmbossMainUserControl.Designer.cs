@@ -32,9 +32,9 @@ namespace RhinoEmboss.Commands.EmbossControls
       this.AddButton = new ButtonX();
       this.operationPanel = new Panel();
       this.RecomputeButton = new ButtonX();
-      this.MoveUpButton = new ButtonX();
-      this.MoveDownButton = new ButtonX();
-      this.MoveBottomButton = new ButtonX();
+      this.HelpButton = new ButtonX();
+      this.CloseButton = new ButtonX();
+      this.OkButton = new ButtonX();
       this.progressBar = new ProgressBarX();
       this.ToolsMoreIcon = new PictureBox();
       this.ContextMenu = new ContextMenuStrip(this.components);
@@ -46,8 +46,8 @@ namespace RhinoEmboss.Commands.EmbossControls
       this.ColorPicker = new ColorDialog();
       this.placeImageButton = new ButtonX();
       this.SettingsButton = new ButtonX();
-      this.FirstSettingsItem = new ButtonItem();
-      this.SecondSettingsItem = new ButtonItem();
+      this.SaveHeightfieldItem = new ButtonItem();
+      this.SaveProjectItem = new ButtonItem();
       ((ISupportInitialize)(this.ToolsMoreIcon)).BeginInit();
       this.ContextMenu.SuspendLayout();
       this.SuspendLayout();
@@ -116,44 +116,44 @@ namespace RhinoEmboss.Commands.EmbossControls
       this.RecomputeButton.Click += new EventHandler(this.StartPreview);
       this.RecomputeButton.DoubleClick += new EventHandler(this.MarkAllOperationsDirty);
       //
-      // MoveUpButton
+      // HelpButton
       //
-      this.MoveUpButton.AccessibleRole = AccessibleRole.PushButton;
-      this.MoveUpButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-      this.MoveUpButton.ColorTable = eButtonColor.OrangeWithBackground;
-      this.MoveUpButton.Image = (Image)resources.GetObject(StringTable2.GetString(4581));
-      this.MoveUpButton.Location = new Point(64, 416);
-      this.MoveUpButton.Name = StringTable2.GetString(4614);
-      this.MoveUpButton.Size = new Size(26, 32);
-      this.MoveUpButton.Style = eDotNetBarStyle.StyleManagerControlled;
-      this.MoveUpButton.TabIndex = 48;
-      this.MoveUpButton.Click += new EventHandler(this.ShowHelp);
+      this.HelpButton.AccessibleRole = AccessibleRole.PushButton;
+      this.HelpButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+      this.HelpButton.ColorTable = eButtonColor.OrangeWithBackground;
+      this.HelpButton.Image = (Image)resources.GetObject(StringTable2.GetString(4581));
+      this.HelpButton.Location = new Point(64, 416);
+      this.HelpButton.Name = StringTable2.GetString(4614);
+      this.HelpButton.Size = new Size(26, 32);
+      this.HelpButton.Style = eDotNetBarStyle.StyleManagerControlled;
+      this.HelpButton.TabIndex = 48;
+      this.HelpButton.Click += new EventHandler(this.ShowHelp);
       //
-      // MoveDownButton
+      // CloseButton
       //
-      this.MoveDownButton.AccessibleRole = AccessibleRole.PushButton;
-      this.MoveDownButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-      this.MoveDownButton.ColorTable = eButtonColor.OrangeWithBackground;
-      this.MoveDownButton.Image = (Image)resources.GetObject(StringTable2.GetString(4635));
-      this.MoveDownButton.Location = new Point(32, 416);
-      this.MoveDownButton.Name = StringTable2.GetString(4674);
-      this.MoveDownButton.Size = new Size(26, 32);
-      this.MoveDownButton.Style = eDotNetBarStyle.StyleManagerControlled;
-      this.MoveDownButton.TabIndex = 47;
-      this.MoveDownButton.Click += new EventHandler(this.CloseControl);
+      this.CloseButton.AccessibleRole = AccessibleRole.PushButton;
+      this.CloseButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+      this.CloseButton.ColorTable = eButtonColor.OrangeWithBackground;
+      this.CloseButton.Image = (Image)resources.GetObject(StringTable2.GetString(4635));
+      this.CloseButton.Location = new Point(32, 416);
+      this.CloseButton.Name = StringTable2.GetString(4674);
+      this.CloseButton.Size = new Size(26, 32);
+      this.CloseButton.Style = eDotNetBarStyle.StyleManagerControlled;
+      this.CloseButton.TabIndex = 47;
+      this.CloseButton.Click += new EventHandler(this.CloseControl);
       //
-      // MoveBottomButton
+      // OkButton
       //
-      this.MoveBottomButton.AccessibleRole = AccessibleRole.PushButton;
-      this.MoveBottomButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-      this.MoveBottomButton.ColorTable = eButtonColor.OrangeWithBackground;
-      this.MoveBottomButton.Image = (Image)resources.GetObject(StringTable2.GetString(4701));
-      this.MoveBottomButton.Location = new Point(0, 416);
-      this.MoveBottomButton.Name = StringTable2.GetString(4732);
-      this.MoveBottomButton.Size = new Size(26, 32);
-      this.MoveBottomButton.Style = eDotNetBarStyle.StyleManagerControlled;
-      this.MoveBottomButton.TabIndex = 46;
-      this.MoveBottomButton.Click += new EventHandler(this.RequestClose);
+      this.OkButton.AccessibleRole = AccessibleRole.PushButton;
+      this.OkButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+      this.OkButton.ColorTable = eButtonColor.OrangeWithBackground;
+      this.OkButton.Image = (Image)resources.GetObject(StringTable2.GetString(4701));
+      this.OkButton.Location = new Point(0, 416);
+      this.OkButton.Name = StringTable2.GetString(4732);
+      this.OkButton.Size = new Size(26, 32);
+      this.OkButton.Style = eDotNetBarStyle.StyleManagerControlled;
+      this.OkButton.TabIndex = 46;
+      this.OkButton.Click += new EventHandler(this.RequestClose);
       //
       // progressBar
       //
@@ -241,25 +241,25 @@ namespace RhinoEmboss.Commands.EmbossControls
       this.SettingsButton.Size = new Size(38, 25);
       this.SettingsButton.SubItems.AddRange(new BaseItem[]
         {
-          this.FirstSettingsItem,
-          this.SecondSettingsItem
+          this.SaveHeightfieldItem,
+          this.SaveProjectItem
         });
       this.SettingsButton.TabIndex = 6;
       this.SettingsButton.Click += new EventHandler(this.SettingsButton_Click);
       //
-      // FirstSettingsItem
+      // SaveHeightfieldItem
       //
-      this.FirstSettingsItem.GlobalItem = false;
-      this.FirstSettingsItem.Name = StringTable2.GetString(28031);
-      this.FirstSettingsItem.Text = StringTable2.GetString(28070);
-      this.FirstSettingsItem.Click += new EventHandler(this.ExportHeightfield);
+      this.SaveHeightfieldItem.GlobalItem = false;
+      this.SaveHeightfieldItem.Name = StringTable2.GetString(28031);
+      this.SaveHeightfieldItem.Text = StringTable2.GetString(28070);
+      this.SaveHeightfieldItem.Click += new EventHandler(this.ExportHeightfield);
       //
-      // SecondSettingsItem
+      // SaveProjectItem
       //
-      this.SecondSettingsItem.GlobalItem = false;
-      this.SecondSettingsItem.Name = StringTable2.GetString(28121);
-      this.SecondSettingsItem.Text = StringTable2.GetString(28164);
-      this.SecondSettingsItem.Click += new EventHandler(this.SaveProjectToRhino);
+      this.SaveProjectItem.GlobalItem = false;
+      this.SaveProjectItem.Name = StringTable2.GetString(28121);
+      this.SaveProjectItem.Text = StringTable2.GetString(28164);
+      this.SaveProjectItem.Click += new EventHandler(this.SaveProjectToRhino);
       //
       // RhinoEmbossMainUserControl
       //
@@ -267,10 +267,10 @@ namespace RhinoEmboss.Commands.EmbossControls
       this.AutoScaleMode = AutoScaleMode.Font;
       this.Controls.Add(this.placeImageButton);
       this.Controls.Add(this.cancelButton);
-      this.Controls.Add(this.MoveUpButton);
-      this.Controls.Add(this.MoveDownButton);
+      this.Controls.Add(this.HelpButton);
+      this.Controls.Add(this.CloseButton);
       this.Controls.Add(this.operationPanel);
-      this.Controls.Add(this.MoveBottomButton);
+      this.Controls.Add(this.OkButton);
       this.Controls.Add(this.SettingsButton);
       this.Controls.Add(this.progressBar);
       this.Controls.Add(this.VisibleToggleButton);

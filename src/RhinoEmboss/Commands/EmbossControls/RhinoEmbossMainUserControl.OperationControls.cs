@@ -95,8 +95,8 @@
             VisibleToggleButton.Tooltip     = StringResources.sShow_or_Hide_Relief;
             SettingsButton.Tooltip = StringResources.sProject_Settings;
             placeImageButton.Tooltip   = StringResources.sPlace_Image;
-            FirstSettingsItem.Text = StringResources.sSave_heightfield_image;
-            SecondSettingsItem.Text     = StringResources.sSave_Project;
+            SaveHeightfieldItem.Text = StringResources.sSave_heightfield_image;
+            SaveProjectItem.Text     = StringResources.sSave_Project;
           }
 
           #region ::ProjectEvents::
@@ -189,9 +189,9 @@
               RecomputeButton.Enabled = enabled;
               VisibleToggleButton.Enabled = enabled;
               SettingsButton.Enabled = enabled;
-              MoveBottomButton.Enabled = enabled;
-              MoveDownButton.Enabled = enabled;
-              MoveUpButton.Enabled = enabled;
+              OkButton.Enabled = enabled;
+              CloseButton.Enabled = enabled;
+              HelpButton.Enabled = enabled;
               // The cancel button is shown while the toolbar is disabled and hidden when it is
               // enabled; pass false to leave its visibility unchanged.
               if (disableRefreshButton)

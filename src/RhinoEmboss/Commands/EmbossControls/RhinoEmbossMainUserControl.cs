@@ -52,9 +52,9 @@ namespace RhinoEmboss.Commands.EmbossControls
     private DevComponents.DotNetBar.ButtonX AddButton;
     private System.Windows.Forms.Panel operationPanel;
     private DevComponents.DotNetBar.ButtonX RecomputeButton;
-    private DevComponents.DotNetBar.ButtonX MoveUpButton;
-    private DevComponents.DotNetBar.ButtonX MoveDownButton;
-    private DevComponents.DotNetBar.ButtonX MoveBottomButton;
+    private DevComponents.DotNetBar.ButtonX HelpButton;
+    private DevComponents.DotNetBar.ButtonX CloseButton;
+    private DevComponents.DotNetBar.ButtonX OkButton;
     private DevComponents.DotNetBar.Controls.ProgressBarX progressBar;
     private System.Windows.Forms.PictureBox ToolsMoreIcon;
     private System.Windows.Forms.ContextMenuStrip ContextMenu;
@@ -66,8 +66,8 @@ namespace RhinoEmboss.Commands.EmbossControls
     private System.Windows.Forms.ColorDialog ColorPicker;
     private DevComponents.DotNetBar.ButtonX placeImageButton;
     private DevComponents.DotNetBar.ButtonX SettingsButton;
-    private DevComponents.DotNetBar.ButtonItem FirstSettingsItem;
-    private DevComponents.DotNetBar.ButtonItem SecondSettingsItem;
+    private DevComponents.DotNetBar.ButtonItem SaveHeightfieldItem;
+    private DevComponents.DotNetBar.ButtonItem SaveProjectItem;
 
     #endregion
 
