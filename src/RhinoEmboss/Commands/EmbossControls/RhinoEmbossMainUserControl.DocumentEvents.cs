@@ -105,9 +105,9 @@ namespace RhinoEmboss.Commands.EmbossControls
         /// </summary>
         private void OnRhinoObjectDeleted(object sender, RhinoObjectEventArgs e)
         {
-            if (isBusy)
+            if (skipNextDelete)
             {
-                isBusy = false;
+                skipNextDelete = false;
                 return;
             }
             deletedObjectIds.Add(e.ObjectId);
@@ -115,9 +115,9 @@ namespace RhinoEmboss.Commands.EmbossControls
 
         private void OnRhinoObjectReplaced(object sender, RhinoReplaceObjectEventArgs e)
         {
-            curveIds.Add(e.ObjectId);
+            replacedObjectIds.Add(e.ObjectId);
             // Consumed and cleared by the next OnRhinoObjectDeleted call or by ResetOperations.
-            isBusy = true;
+            skipNextDelete = true;
         }
 
         private void OnRhinoObjectAdded(object sender, RhinoObjectEventArgs e)
@@ -142,11 +142,11 @@ namespace RhinoEmboss.Commands.EmbossControls
         /// </summary>
         private void OnApplicationIdle(object sender, System.EventArgs e)
         {
-            if (curveIds.Any())
+            if (replacedObjectIds.Any())
             {
                 // Changed curves keep their ids. Each operation using them is flagged for
                 // recalculation and reloads its curve geometry.
-                var operations = RhinoEmbossPlugIn.ThePlugIn.Project.OperationsUsingThisObjects(curveIds);
+                var operations = RhinoEmbossPlugIn.ThePlugIn.Project.OperationsUsingThisObjects(replacedObjectIds);
                 foreach (var operation in operations)
                 {
                     operation.NeedToBeCalculate = true;
@@ -178,7 +178,7 @@ namespace RhinoEmboss.Commands.EmbossControls
                         }
                     }
                 }
-                curveIds.Clear();
+                replacedObjectIds.Clear();
                 UpdateSecondaryBlink();
             }
 
@@ -314,7 +314,7 @@ namespace RhinoEmboss.Commands.EmbossControls
         private void ResetOperations()
         {
             projectObjectId = System.Guid.Empty;
-            isBusy = false;
+            skipNextDelete = false;
             // The controls are copied to an array first. Disposing a control removes it from its
             // parent's collection, which would skip entries if the live collection were iterated.
             foreach (object control in this.operationPanel.Controls.Cast<System.Windows.Forms.Control>().ToArray())
@@ -351,11 +351,11 @@ namespace RhinoEmboss.Commands.EmbossControls
 
             if (operationPanel.Controls.Count == 0)
             {
-                StartBlinking(ref previewWorker, AddButton);
+                StartBlinking(ref primaryBlinkWorker, AddButton);
             }
             else
             {
-                StopBlinking(ref previewWorker);
+                StopBlinking(ref primaryBlinkWorker);
             }
         }
 
@@ -384,11 +384,11 @@ namespace RhinoEmboss.Commands.EmbossControls
 
             if (needsCalculation || forceBlink)
             {
-                StartBlinking(ref exportWorker, RecomputeButton);
+                StartBlinking(ref secondaryBlinkWorker, RecomputeButton);
             }
             else
             {
-                StopBlinking(ref exportWorker);
+                StopBlinking(ref secondaryBlinkWorker);
             }
         }
 

@@ -383,24 +383,24 @@ namespace RhinoEmboss.Commands.EmbossControls
             }
           }
           displayState.Enabled = false;
-          if (cavityTools != null && cavityTools.Any())
+          if (sculptUndoBuffers != null && sculptUndoBuffers.Any())
           {
             // Matches are collected first so the loop never removes from the collection it is
             // enumerating.
             var opToDelete = new List<EmbossBuffers>();
-            foreach (var cavityTool in cavityTools)
+            foreach (var undoBuffer in sculptUndoBuffers)
             {
               // displayState.EmbossOperation still holds the operation set when sculpting started.
-              if (cavityTool.operation == displayState.EmbossOperation)
+              if (undoBuffer.operation == displayState.EmbossOperation)
               {
-                opToDelete.Add(cavityTool);
+                opToDelete.Add(undoBuffer);
               }
             }
 
             foreach (var toolToDelete in opToDelete)
             {
               toolToDelete.Dispose();
-              bool res = cavityTools.Remove(toolToDelete);
+              bool res = sculptUndoBuffers.Remove(toolToDelete);
             }
           }
           Rhino.RhinoDoc.ActiveDoc.Views.Redraw();

@@ -338,7 +338,7 @@ namespace RhinoEmboss.Commands.EmbossControls
                                 // data. After that only UpdateShader triggers a re-upload.
                                 // Clearing the flag here keeps the same data from being uploaded
                                 // twice in one frame.
-                                if (isLoaded == false)
+                                if (heightMapUploaded == false)
                                 {
                                     if (project.HeightsDataForShader != null)
                                     {
@@ -346,7 +346,7 @@ namespace RhinoEmboss.Commands.EmbossControls
                                         Shader.SetHeightMap(RhinoEmbossPlugIn.ThePlugIn.Project.HeightsDataForShader);
                                         // The uint casts drop any fractional part of X and Y.
                                         Shader.ChangeSize((uint)project.BitmapX, (uint)project.BitmapY, (uint)project.X, (uint)project.Y, (float)project.MaxZ, 1.0f);
-                                        isLoaded = true;
+                                        heightMapUploaded = true;
                                         project.UpdateShader = false;
                                     }
                                 }
@@ -357,7 +357,7 @@ namespace RhinoEmboss.Commands.EmbossControls
                                     Shader.ChangeSize((uint)project.BitmapX, (uint)project.BitmapY, (uint)project.X, (uint)project.Y, (float)project.MaxZ, 1.0f);
                                     project.UpdateShader = false;
                                 }
-                                if (isLoaded)
+                                if (heightMapUploaded)
                                 {
                                     Shader.UploadForFrameAndDraw();
                                 }

@@ -502,7 +502,7 @@ namespace RhinoEmboss.Commands.EmbossControls
         embossUndoOperations.FirstBuffer = array2;
         // Snapshots are appended, so the newest one for an operation is always the last match in
         // the list.
-        this.cavityTools.Add(embossUndoOperations);
+        this.sculptUndoBuffers.Add(embossUndoOperations);
 
         foreach (var item in this.operationPanel.Controls)
         {
@@ -533,17 +533,17 @@ namespace RhinoEmboss.Commands.EmbossControls
     /// <param name="embossOperationMouse">Operation who be concerned by the deformation.</param>
     private void UndoSculptStep(EmbossOperationMouse embossOperationMouse)
     {
-      if (this.cavityTools != null)
+      if (this.sculptUndoBuffers != null)
       {
-        if (this.cavityTools.Any())
+        if (this.sculptUndoBuffers.Any())
         {
           bool isThereSeveralOperations = false;
           int operationNum = -1;
           // Scans from the newest snapshot backwards. The first match is the one to restore. The
           // scan continues only to learn whether an older snapshot for the same operation remains.
-          for (int i = this.cavityTools.Count - 1; i >= 0; i--)
+          for (int i = this.sculptUndoBuffers.Count - 1; i >= 0; i--)
           {
-            if (this.cavityTools[i].operation == embossOperationMouse)
+            if (this.sculptUndoBuffers[i].operation == embossOperationMouse)
             {
               if (operationNum == -1)
               {
@@ -559,7 +559,7 @@ namespace RhinoEmboss.Commands.EmbossControls
 
           if (operationNum != -1)
           {
-            EmbossBuffers sculptUndo = this.cavityTools[operationNum];
+            EmbossBuffers sculptUndo = this.sculptUndoBuffers[operationNum];
             if (sculptUndo.operation != null)
             {
               // The snapshot arrays become the live buffers rather than being copied back.
@@ -569,7 +569,7 @@ namespace RhinoEmboss.Commands.EmbossControls
               // The shader is flagged so the restored heights are pushed before the redraw.
               RhinoEmbossPlugIn.ThePlugIn.Project.UpdateShader = true;
               RhinoDoc.ActiveDoc.Views.Redraw();
-              this.cavityTools.RemoveAt(operationNum);
+              this.sculptUndoBuffers.RemoveAt(operationNum);
             }
           }
 

@@ -18,10 +18,10 @@ namespace RhinoEmboss.Commands.EmbossControls
   {
     #region Fields
 
-    private readonly List<EmbossBuffers> cavityTools;
+    private readonly List<EmbossBuffers> sculptUndoBuffers;
     private List<int> gumballIndices;
     private readonly List<OperationControl> operationControls;
-    private readonly List<Guid> curveIds;
+    private readonly List<Guid> replacedObjectIds;
     private readonly List<Guid> deletedObjectIds;
 
     protected RhinoEmbossShader Shader;
@@ -35,12 +35,12 @@ namespace RhinoEmboss.Commands.EmbossControls
     private Size controlSize;
     private Guid StoredGuid;
     private Guid projectObjectId;
-    private bool isLoaded;
-    private bool isBusy;
+    private bool heightMapUploaded;
+    private bool skipNextDelete;
     private bool displayHooked;
     private bool meshVisualizationEnabled;
-    private BackgroundWorker previewWorker;
-    private BackgroundWorker exportWorker;
+    private BackgroundWorker primaryBlinkWorker;
+    private BackgroundWorker secondaryBlinkWorker;
     private Dictionary<OperationControl, BackgroundWorker> backgroundWorkers;
     #endregion
 
@@ -80,9 +80,9 @@ namespace RhinoEmboss.Commands.EmbossControls
       InitializeComponent();
 
       operationControls = new List<OperationControl>();
-      curveIds = new List<Guid>();
+      replacedObjectIds = new List<Guid>();
       deletedObjectIds = new List<Guid>();
-      isLoaded = false;
+      heightMapUploaded = false;
       meshVisualizationEnabled = true;
       controlSize = new Size(220, 50);
 
@@ -106,7 +106,7 @@ namespace RhinoEmboss.Commands.EmbossControls
         }
       }
 
-      cavityTools = new List<EmbossBuffers>();
+      sculptUndoBuffers = new List<EmbossBuffers>();
       displayHooked = true;
       PerformAutoScale();
     }
@@ -120,7 +120,7 @@ namespace RhinoEmboss.Commands.EmbossControls
       InitializeComponent();
 
       operationControls = new List<OperationControl>();
-      curveIds = new List<Guid>();
+      replacedObjectIds = new List<Guid>();
       deletedObjectIds = new List<Guid>();
       meshVisualizationEnabled = true;
       controlSize = new Size(220, 50);
@@ -132,7 +132,7 @@ namespace RhinoEmboss.Commands.EmbossControls
       RhinoEmbossPlugIn.ThePlugIn.Project = project;
       RhinoDoc.ActiveDoc.Views.Redraw();
 
-      cavityTools = new List<EmbossBuffers>();
+      sculptUndoBuffers = new List<EmbossBuffers>();
       displayHooked = true;
     }
 
@@ -302,8 +302,8 @@ namespace RhinoEmboss.Commands.EmbossControls
       }
       else
       {
-        StopBlinking(ref previewWorker);
-        StopBlinking(ref exportWorker);
+        StopBlinking(ref primaryBlinkWorker);
+        StopBlinking(ref secondaryBlinkWorker);
         foreach (var c in operationPanel.Controls)
         {
           if (c is OperationControl)
