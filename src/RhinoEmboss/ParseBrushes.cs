@@ -25,8 +25,8 @@ namespace RhinoEmboss
 
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
-            List<bool> source = new List<bool>();
-            List<bool> list2 = new List<bool>();
+            List<bool> saved = new List<bool>();
+            List<bool> failed = new List<bool>();
             foreach (BrushTemplate template in RhinoEmbossPlugIn.ThePlugIn.BrushLibrary.Brushes)
             {
                 Rhino.Geometry.Curve curve = template.Curve;
@@ -37,20 +37,20 @@ namespace RhinoEmboss
                 }
                 // A new template is built so that only the curve and the name carry into the saved
                 // data.
-                BrushTemplate item = new BrushTemplate(curve, template.Name);
-                if (item.Save())
+                BrushTemplate rebuilt = new BrushTemplate(curve, template.Name);
+                if (rebuilt.Save())
                 {
-                    source.Add(true);
+                    saved.Add(true);
                 }
                 else
                 {
-                    list2.Add(true);
+                    failed.Add(true);
                 }
             }
             // Both lists only ever hold true, so they act as counters; with an empty list the
             // alternative message is printed instead of a count.
-            RhinoApp.WriteLine(source.Any<bool>() ? string.Format(StringTable2.GetString(0xdd6), source.Count<bool>()) : StringTable2.GetString(0xdb3));
-            RhinoApp.WriteLine(list2.Any<bool>() ? string.Format(StringTable2.GetString(0xe26), list2.Count<bool>()) : StringTable2.GetString(0xe13));
+            RhinoApp.WriteLine(saved.Any() ? string.Format(StringTable2.GetString(0xdd6), saved.Count) : StringTable2.GetString(0xdb3));
+            RhinoApp.WriteLine(failed.Any() ? string.Format(StringTable2.GetString(0xe26), failed.Count) : StringTable2.GetString(0xe13));
             return Result.Success;
         }
 
