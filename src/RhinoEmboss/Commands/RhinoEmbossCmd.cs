@@ -101,7 +101,7 @@ namespace RhinoEmboss.Commands
             {
                 if ((rhinoSelectedObjects[0].ObjectType == Rhino.DocObjects.ObjectType.Mesh || rhinoSelectedObjects[0].ObjectType == Rhino.DocObjects.ObjectType.Brep))
                 {
-                    RhinoObject pRhinoObject = rhinoSelectedObjects[0] as RhinoObject;
+                    RhinoObject pRhinoObject = rhinoSelectedObjects[0];
                     if (pRhinoObject != null)
                     {
                         GeometryBase geometry = pRhinoObject.Geometry;
@@ -123,8 +123,7 @@ namespace RhinoEmboss.Commands
                 ObjectEnumeratorSettings ossettings = new ObjectEnumeratorSettings();
                 ossettings.HiddenObjects = true;
                 ossettings.ObjectTypeFilter = ObjectType.Brep | ObjectType.Mesh;
-                ObjectEnumeratorSettings oossettings = ossettings;
-                List<RhinoObject> Meshes = new List<RhinoObject>(doc.Objects.GetObjectList(oossettings));
+                List<RhinoObject> Meshes = new List<RhinoObject>(doc.Objects.GetObjectList(ossettings));
                 List<RhinoObject> MeshesWithDictReliefAndEmboss = new List<RhinoObject>();
 
                 foreach (RhinoObject pMeshitr in Meshes)
