@@ -284,10 +284,10 @@ namespace RhinoEmboss.Commands.Raster2Vector
                         if (convexCurvesArray[k].Kind == Raster2Vector.CurveKind.Bezier)
                         {
                             List<Point3d> listPnt = new List<Point3d>();
-                            listPnt.Add(new Point3d((double)convexCurvesArray[k].A.x * multiplierSize, (double)convexCurvesArray[k].A.y * multiplierSize, 0));
-                            listPnt.Add(new Point3d((double)convexCurvesArray[k].ControlPointA.x * multiplierSize, (double)convexCurvesArray[k].ControlPointA.y * multiplierSize, 0));
-                            listPnt.Add(new Point3d((double)convexCurvesArray[k].ControlPointB.x * multiplierSize, (double)convexCurvesArray[k].ControlPointB.y * multiplierSize, 0));
-                            listPnt.Add(new Point3d((double)convexCurvesArray[k].B.x * multiplierSize, (double)((float)convexCurvesArray[k].B.y * multiplierSize), 0));
+                            listPnt.Add(new Point3d(convexCurvesArray[k].A.x * multiplierSize, convexCurvesArray[k].A.y * multiplierSize, 0));
+                            listPnt.Add(new Point3d(convexCurvesArray[k].ControlPointA.x * multiplierSize, convexCurvesArray[k].ControlPointA.y * multiplierSize, 0));
+                            listPnt.Add(new Point3d(convexCurvesArray[k].ControlPointB.x * multiplierSize, convexCurvesArray[k].ControlPointB.y * multiplierSize, 0));
+                            listPnt.Add(new Point3d(convexCurvesArray[k].B.x * multiplierSize, (double)((float)convexCurvesArray[k].B.y * multiplierSize), 0));
 
                             // Four control points give a single cubic Bezier span.
                             Curve crvFit = Curve.CreateControlPointCurve(listPnt);
@@ -299,7 +299,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
                         }
                         else
                         {
-                            LineCurve crv = new LineCurve(new Line(new Point3d((double)convexCurvesArray[k].A.x * multiplierSize, (double)convexCurvesArray[k].A.y * multiplierSize, 0), new Point3d((double)convexCurvesArray[k].B.x * multiplierSize, (double)convexCurvesArray[k].B.y * multiplierSize, 0)));
+                            LineCurve crv = new LineCurve(new Line(new Point3d(convexCurvesArray[k].A.x * multiplierSize, convexCurvesArray[k].A.y * multiplierSize, 0), new Point3d(convexCurvesArray[k].B.x * multiplierSize, convexCurvesArray[k].B.y * multiplierSize, 0)));
                             rhinoCurvesList.Add(crv);
                             shapePath.AddLine((float)convexCurvesArray[k].A.x * multiplierSize, (float)convexCurvesArray[k].A.y * multiplierSize, (float)convexCurvesArray[k].B.x * multiplierSize, (float)convexCurvesArray[k].B.y * multiplierSize);
                         }
