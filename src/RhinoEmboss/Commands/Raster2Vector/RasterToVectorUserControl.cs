@@ -48,7 +48,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private string _imagen;
 
         // dialog values
-        private readonly IXVANORRaster2Vector _lo; 
+        private readonly IXVANORRaster2Vector _tracer; 
 
         #endregion
 
@@ -56,7 +56,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         {
             InitializeComponent();
             InitializeRhinoEmbossComponent();
-            _lo = new IXVANORRaster2Vector();
+            _tracer = new IXVANORRaster2Vector();
         }
         #region Windows.Forms.Designer
 
@@ -473,11 +473,11 @@ namespace RhinoEmboss.Commands.Raster2Vector
                 uint id = RhinoDoc.ActiveDoc.BeginUndoRecord(global::Resources.StringResources.sRaster_to_vector);
 
                 // create curve geometry
-                if (_lo.Curves != null)
+                if (_tracer.Curves != null)
                 {
                     // Touching segments are merged, so the document gets fewer, longer curves than
                     // the preview shows.
-                    Curve[] joined = Curve.JoinCurves(_lo.Curves);
+                    Curve[] joined = Curve.JoinCurves(_tracer.Curves);
                     foreach (Curve curve in joined)
                     {
                         RhinoDoc.ActiveDoc.Objects.AddCurve(curve);
@@ -515,7 +515,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
             RotationImageLeft90();
             // This must come after the rotation, because the rotation replaces _imagen with the
             // new temp path.
-            _lo.FileImage = _imagen;
+            _tracer.FileImage = _imagen;
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
 
@@ -523,7 +523,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private void buttonRasterToVectorR90_Click(object sender, EventArgs e)
         {
             RotationImageRight90();
-            _lo.FileImage = _imagen;
+            _tracer.FileImage = _imagen;
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
 
@@ -531,7 +531,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private void buttonRasterToVectorFlipX_Click(object sender, EventArgs e)
         {
             RotationImageHorizontalMirror();
-            _lo.FileImage = _imagen;
+            _tracer.FileImage = _imagen;
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
 
@@ -539,7 +539,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private void buttonRasterToVectorFlipY_Click(object sender, EventArgs e)
         {
             RotationImageVerticalMirror();
-            _lo.FileImage = _imagen;
+            _tracer.FileImage = _imagen;
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
 
@@ -547,7 +547,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private void buttonRasterToVectorFiltreImage_Click(object sender, EventArgs e)
         {
             InvertImage();
-            _lo.FileImage = _imagen;
+            _tracer.FileImage = _imagen;
             RhinoDoc.ActiveDoc.Views.Redraw();
         }
 
@@ -584,10 +584,10 @@ namespace RhinoEmboss.Commands.Raster2Vector
             // Settings are read only at click time, so moving a slider has no effect until the
             // next preview. Tolerance comes from the numeric box, whose default is 0.25 (25 with
             // scale 2). CornerTolerance comes from the sharpness slider.
-            _lo.SmoothFactor = sliderSmoothing.Value;
-            _lo.CleaningPixel = sliderCleaning.Value;
-            _lo.Tolerance = (double)nudCornerTolerance.Value;
-            _lo.CornerTolerance = sliderSharpness.Value;
+            _tracer.SmoothFactor = sliderSmoothing.Value;
+            _tracer.CleaningPixel = sliderCleaning.Value;
+            _tracer.Tolerance = (double)nudCornerTolerance.Value;
+            _tracer.CornerTolerance = sliderSharpness.Value;
 
             // operation
             CalculateOperation();
@@ -599,7 +599,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private void progressBarTaskOperation_Click(object sender, EventArgs e)
         {
             // Clicking the progress bar is the other way to abort a running computation.
-            _lo.Cancel();
+            _tracer.Cancel();
         }
 
         // picture selected
@@ -620,7 +620,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
             {
                 // Loading can throw here. On failure the message is shown and the selector is
                 // cleared.
-                _lo.FileImage = selectGeometryPikcturePath.ImagePath;
+                _tracer.FileImage = selectGeometryPikcturePath.ImagePath;
             }
             catch (Exception ex)
             {
@@ -642,7 +642,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
             }
             else
             {
-                _lo.Cancel();
+                _tracer.Cancel();
             }
         }
 
@@ -738,8 +738,8 @@ namespace RhinoEmboss.Commands.Raster2Vector
 
         private void backgroundWorkerOperation_DoWork(object sender, DoWorkEventArgs e)
         {
-            // This runs off the UI thread. Only _lo is touched here, with no controls.
-            _lo.Compute();
+            // This runs off the UI thread. Only _tracer is touched here, with no controls.
+            _tracer.Compute();
         }
 
         private void backgroundWorkerOperation_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -751,7 +751,7 @@ namespace RhinoEmboss.Commands.Raster2Vector
             // A failed trace is told, and no stale curves are shown for it.
             if (e.Error != null)
             {
-                _lo.Curves.Clear();
+                _tracer.Curves.Clear();
                 MessageBox.Show(e.Error.Message, global::Resources.StringResources.sError);
             }
             RhinoDoc.ActiveDoc.Views.Redraw();
@@ -762,9 +762,9 @@ namespace RhinoEmboss.Commands.Raster2Vector
         private void DisplayPipelineCalculateBoundingBoxZoomExtents(object sender, CalculateBoundingBoxEventArgs e)
         {
             // Only the image mesh widens the zoom box. With no mesh loaded, nothing is added.
-            if (_lo.MeshImage != null)
+            if (_tracer.MeshImage != null)
             {
-                e.IncludeBoundingBox(_lo.MeshImage.GetBoundingBox(false));
+                e.IncludeBoundingBox(_tracer.MeshImage.GetBoundingBox(false));
             }
         }
 
@@ -773,26 +773,26 @@ namespace RhinoEmboss.Commands.Raster2Vector
             // The picture and the curves are toggled independently, and both start checked.
             if (buttonRasterToVectorColorPic.Checked)
             {
-                if (_lo.MeshImage != null)
+                if (_tracer.MeshImage != null)
                 {
                     DisplayMaterial m = new DisplayMaterial();
                     // The material is rebuilt on every draw from the current FileImage, so a
                     // rotated temp image shows at once.
-                    bool result = m.SetBitmapTexture(_lo.FileImage, true);
+                    bool result = m.SetBitmapTexture(_tracer.FileImage, true);
 
-                    e.Display.DrawMeshShaded(_lo.MeshImage, m);
+                    e.Display.DrawMeshShaded(_tracer.MeshImage, m);
                 }
             }
 
             if (buttonRasterToVectorTrace.Checked)
             {
-                if (_lo.Curves == null)
+                if (_tracer.Curves == null)
                 {
                     return;
                 }
 
                 // draw previews
-                foreach (Curve curve in _lo.Curves)
+                foreach (Curve curve in _tracer.Curves)
                 {
                     e.Display.DrawCurve(curve, Color.Red, 3);
                 }
@@ -801,11 +801,11 @@ namespace RhinoEmboss.Commands.Raster2Vector
 
         private void DisplayPipelineCalculateBoundingBox(object sender, CalculateBoundingBoxEventArgs e)
         {
-            if (_lo.MeshImage != null)
+            if (_tracer.MeshImage != null)
             {
                 // This is the same mesh box as for zoom extents, so the picture is not clipped in
                 // the viewport.
-                e.IncludeBoundingBox(_lo.MeshImage.GetBoundingBox(false));
+                e.IncludeBoundingBox(_tracer.MeshImage.GetBoundingBox(false));
             }
         }
 
