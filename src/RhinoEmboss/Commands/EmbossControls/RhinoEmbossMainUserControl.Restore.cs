@@ -69,14 +69,14 @@ namespace RhinoEmboss.Commands.EmbossControls
             //
             obj.Geometry.UserDictionary.TryGetBool(StringTable2.GetString(27443), out isFlipU);
             obj.Geometry.UserDictionary.TryGetBool(StringTable2.GetString(27480), out isFlipV);
-            bool isLinearAccelleration = obj.Geometry.UserDictionary.TryGetDouble(StringTable2.GetString(25947), out textureScaleU);
-            bool isRadialAccelleration = obj.Geometry.UserDictionary.TryGetDouble(StringTable2.GetString(25966), out textureScaleV);
+            obj.Geometry.UserDictionary.TryGetDouble(StringTable2.GetString(25947), out textureScaleU);
+            obj.Geometry.UserDictionary.TryGetDouble(StringTable2.GetString(25966), out textureScaleV);
             obj.Geometry.UserDictionary.TryGetInteger(StringTable2.GetString(25885), out textureDensity);
-            bool isCylindicalCircles = obj.Geometry.UserDictionary.TryGetInteger(StringTable2.GetString(25916), out textureDensityV);
+            obj.Geometry.UserDictionary.TryGetInteger(StringTable2.GetString(25916), out textureDensityV);
             bool isTextureType = obj.Geometry.UserDictionary.TryGetInteger(StringTable2.GetString(22876), out textureType);
             obj.Geometry.UserDictionary.TryGetBool(StringTable2.GetString(25985), out isDrawTop);
-            bool isDestroyInsideNestedCurves = obj.Geometry.UserDictionary.TryGetBool(StringTable2.GetString(26012), out isDrawBottom);
-            bool isConvertSubdivideMesh = obj.Geometry.UserDictionary.TryGetBool(StringTable2.GetString(26039), out isFlipVectors);
+            obj.Geometry.UserDictionary.TryGetBool(StringTable2.GetString(26012), out isDrawBottom);
+            obj.Geometry.UserDictionary.TryGetBool(StringTable2.GetString(26039), out isFlipVectors);
             bool isOriginSurfaceGUID = obj.Geometry.UserDictionary.TryGetGuid(StringTable2.GetString(26066), out originSurfaceGUID);
             bool isTargetSurfaceGUID = obj.Geometry.UserDictionary.TryGetGuid(StringTable2.GetString(26113), out targetSurfaceGUID);
             bool isMaxZ = obj.Geometry.UserDictionary.TryGetDouble(StringTable2.GetString(26160), out maxZ);
@@ -137,7 +137,7 @@ namespace RhinoEmboss.Commands.EmbossControls
                     // Shader-only heights are taken only when the stored value is a float[].
                     if (obj.Geometry.UserDictionary.TryGetValue(header4key + StringTable2.GetString(26797), out stored2) && stored2 is float[])
                     {
-                        operationSculpt.HeightsDataForShaderAlone = (float[])stored2 as float[];
+                        operationSculpt.HeightsDataForShaderAlone = (float[])stored2;
                     }
 
                     restoredOperation = operationSculpt;
@@ -150,7 +150,7 @@ namespace RhinoEmboss.Commands.EmbossControls
                     object stored2;
                     if (obj.Geometry.UserDictionary.TryGetValue(header4key + StringTable2.GetString(26797), out stored2) && stored2 is float[])
                     {
-                        operationSmooth.HeightsDataForShaderAlone = (float[])stored2 as float[];
+                        operationSmooth.HeightsDataForShaderAlone = (float[])stored2;
                     }
 
                     int stepFactor;
