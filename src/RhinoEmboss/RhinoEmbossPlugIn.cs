@@ -275,7 +275,7 @@ namespace RhinoEmboss
 
         string url = Register.LoadOnCu(@"UpdateUrl");
         if (string.IsNullOrEmpty(url)) url = @"https://updates.example/server/rh5/app/rhinoemboss.app";
-        bool bIsThereServer = IsServerAvalible(url);
+        bool bIsThereServer = IsServerAvailable(url);
         WriteLog(bIsThereServer ? "Sussecc: Conect to server." : "Failure: Can not connect to server.");
 
         if (!bIsThereServer)
@@ -305,8 +305,7 @@ namespace RhinoEmboss
 
         IsServerThere = true;
         // compare the version
-        string tmp = value;
-        string[] aux = tmp.Split(new[] { ';' });
+        string[] aux = value.Split(new[] { ';' });
 
         if (aux.Length != 2)
         {
@@ -358,7 +357,7 @@ namespace RhinoEmboss
       }
     }
 
-    private bool IsServerAvalible(string strServer)
+    private bool IsServerAvailable(string strServer)
     {
       try
       {
