@@ -78,7 +78,7 @@ namespace RhinoEmboss.Commands.TextureCreator
         public TextureCreatorUserControl()
         {
             InitializeComponent();
-            InitializeComponent2();
+            InitializeRhinoEmbossComponent();
         }
 
         #endregion
@@ -348,13 +348,13 @@ namespace RhinoEmboss.Commands.TextureCreator
         /// <summary>
         /// Inicia componentes parte 2
         /// </summary>
-        private void InitializeComponent2()
+        private void InitializeRhinoEmbossComponent()
         {
             // textos
             this.grp_parameters.Text = StringResources.sParameters;
         }
 
-        private void Refrescar_Cadena2()
+        private void RefreshTexts()
         {
             // textos
             this.grp_parameters.Text = StringResources.sParameters;
@@ -380,7 +380,7 @@ namespace RhinoEmboss.Commands.TextureCreator
             {
                 // All inputs, cancel included, stay disabled until RunWorkerCompleted re-enables
                 // them, so the size and region cannot change during a computation.
-                Desconectar(false);
+                SetControlsEnabled(false);
                 // The bar spins as a marquee until the first progress report switches it to a
                 // standard bar.
                 progressBar.ProgressType = DevComponents.DotNetBar.eProgressItemType.Marquee;
@@ -423,7 +423,7 @@ namespace RhinoEmboss.Commands.TextureCreator
 
             progressBar.Value = 0;
 
-            Desconectar(true);
+            SetControlsEnabled(true);
         }
 
         private void background_work_DoWork(object sender, DoWorkEventArgs e)
@@ -431,7 +431,7 @@ namespace RhinoEmboss.Commands.TextureCreator
             bool bRet = _mapp.Compute();
         }
 
-        private void Desconectar(bool bOn)
+        private void SetControlsEnabled(bool bOn)
         {
             button_ok.Enabled = bOn;
             button_cancel.Enabled = bOn;
@@ -452,7 +452,7 @@ namespace RhinoEmboss.Commands.TextureCreator
         /// </summary>
         private void RhinoEmboss_Load(object sender, EventArgs e)
         {
-            Refrescar_Cadena2();
+            RefreshTexts();
 
             // Ponemos ancho y alto
             _size = new Size() { Height = (int)numeric_height.Value, Width = (int)numeric_width.Value };
