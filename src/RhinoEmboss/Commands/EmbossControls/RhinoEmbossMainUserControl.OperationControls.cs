@@ -51,38 +51,38 @@
             ctrl.OnSculptSwitched += OnSwitchButtonSculptChanged;
             ctrl.OnDeleteClick += DeleteOperation;
             ctrl.OnVisibilityChanged += OnToggleOperationEnabled;
-            ctrl.OnMoveUpClick += OnMoveOperationDown;
-            ctrl.OnMoveDownClick += OnMoveOperationUp;
+            ctrl.OnMoveUpClick += OnMoveOperationUp;
+            ctrl.OnMoveDownClick += OnMoveOperationDown;
             ctrl.OnLabelNumClick += OnOperationRecalcRequested;
-            ctrl.OnShowSettings += OnProjectChanged;
+            ctrl.OnShowSettings += OnOperationSettingsShown;
             ctrl.OnOperationTypeChanged += UpdateCurvesForOperation;
-            ctrl.OnStartSelectingCurve += OnOperationMouseLeave;
-            ctrl.OnEndSelectingCurve += OnOperationMouseEnter;
+            ctrl.OnStartSelectingCurve += OnCurveSelectionStarted;
+            ctrl.OnEndSelectingCurve += OnCurveSelectionEnded;
             ctrl.OnDuplicateClick += DuplicateOperation;
             ctrl.OnSettingsChanged += SelectOperationControl;
             ctrl.OnShowGumballsShiftClick += SyncGumballsVisibility;
             ctrl.OnControlMouseEnter += DisableHighlightsExcept;
-            ctrl.OnPlaceImageRequired += ResetSculptState;
-            ctrl.OnUndoClick += OnSculptToolClicked;
+            ctrl.OnPlaceImageRequired += OnPlaceImageRequested;
+            ctrl.OnUndoClick += OnUndoClicked;
           }
           else
           {
             ctrl.OnSculptSwitched -= OnSwitchButtonSculptChanged;
             ctrl.OnDeleteClick -= DeleteOperation;
             ctrl.OnVisibilityChanged -= OnToggleOperationEnabled;
-            ctrl.OnMoveUpClick -= OnMoveOperationDown;
-            ctrl.OnMoveDownClick -= OnMoveOperationUp;
+            ctrl.OnMoveUpClick -= OnMoveOperationUp;
+            ctrl.OnMoveDownClick -= OnMoveOperationDown;
             ctrl.OnLabelNumClick -= OnOperationRecalcRequested;
-            ctrl.OnShowSettings -= OnProjectChanged;
+            ctrl.OnShowSettings -= OnOperationSettingsShown;
             ctrl.OnOperationTypeChanged -= UpdateCurvesForOperation;
-            ctrl.OnStartSelectingCurve -= OnOperationMouseLeave;
-            ctrl.OnEndSelectingCurve -= OnOperationMouseEnter;
+            ctrl.OnStartSelectingCurve -= OnCurveSelectionStarted;
+            ctrl.OnEndSelectingCurve -= OnCurveSelectionEnded;
             ctrl.OnDuplicateClick -= DuplicateOperation;
             ctrl.OnSettingsChanged -= SelectOperationControl;
             ctrl.OnShowGumballsShiftClick -= SyncGumballsVisibility;
             ctrl.OnControlMouseEnter -= DisableHighlightsExcept;
-            ctrl.OnPlaceImageRequired -= ResetSculptState;
-            ctrl.OnUndoClick -= OnSculptToolClicked;
+            ctrl.OnPlaceImageRequired -= OnPlaceImageRequested;
+            ctrl.OnUndoClick -= OnUndoClicked;
           }
         }
 
@@ -95,8 +95,8 @@
             VisibleToggleButton.Tooltip     = StringResources.sShow_or_Hide_Relief;
             SettingsButton.Tooltip = StringResources.sProject_Settings;
             placeImageButton.Tooltip   = StringResources.sPlace_Image;
-            FirstSettingsItem.Text = StringResources.sSave_heightfield_image;
-            SecondSettingsItem.Text     = StringResources.sSave_Project;
+            SaveHeightfieldItem.Text = StringResources.sSave_heightfield_image;
+            SaveProjectItem.Text     = StringResources.sSave_Project;
           }
 
           #region ::ProjectEvents::
@@ -111,7 +111,7 @@
 
               if (add)
               {
-                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange += OnResetClicked;
+                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange += OnProjectChanged;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnComputeFinish +=
                     RefreshOperationsView;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnProgressChanged +=
@@ -127,7 +127,7 @@
               }
               else
               {
-                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange -= OnResetClicked;
+                RhinoEmbossPlugIn.ThePlugIn.Project.OnChange -= OnProjectChanged;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnComputeFinish -=
                     RefreshOperationsView;
                 RhinoEmbossPlugIn.ThePlugIn.Project.OnProgressChanged -=
@@ -189,9 +189,9 @@
               RecomputeButton.Enabled = enabled;
               VisibleToggleButton.Enabled = enabled;
               SettingsButton.Enabled = enabled;
-              MoveBottomButton.Enabled = enabled;
-              MoveDownButton.Enabled = enabled;
-              MoveUpButton.Enabled = enabled;
+              OkButton.Enabled = enabled;
+              CloseButton.Enabled = enabled;
+              HelpButton.Enabled = enabled;
               // The cancel button is shown while the toolbar is disabled and hidden when it is
               // enabled; pass false to leave its visibility unchanged.
               if (disableRefreshButton)
