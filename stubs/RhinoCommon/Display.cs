@@ -61,7 +61,7 @@ namespace Rhino.Display
       {
         var c = o.Selected ? Color.Yellow : Color.Black;
         if (o.Geometry is Curve crv) dp.DrawCurve(crv, c, 1);
-        else foreach (var m in o.Geometry is Mesh mesh ? new[] { mesh } : o.GetMeshes(MeshType.Render)) dp.DrawMeshShaded(m, null, c);
+        else foreach (var m in o.Geometry is Mesh mesh ? new[] { mesh } : o.GetMeshes(MeshType.Render)) dp.DrawMeshShaded(m, c);
       }
       PostDrawObjects?.Invoke(null, new DrawEventArgs(dp, vp));
       DrawOverlay?.Invoke(null, new DrawEventArgs(dp, vp));
@@ -123,8 +123,8 @@ namespace Rhino.Display
       using (var b = new SolidBrush(color)) _g.FillRectangle(b, p.X - radius, p.Y - radius, 2 * radius, 2 * radius);
     }
     /// <summary>The mesh's edges.</summary>
-    public void DrawMeshShaded(Mesh mesh, DisplayMaterial material) => DrawMeshShaded(mesh, material, material?.Diffuse ?? Color.Gray);
-    void DrawMeshShaded(Mesh mesh, DisplayMaterial material, Color color)
+    public void DrawMeshShaded(Mesh mesh, DisplayMaterial material) => DrawMeshShaded(mesh, material?.Diffuse ?? Color.Gray);
+    void DrawMeshShaded(Mesh mesh, Color color)
     {
       if (_g == null) return;
       foreach (var f in mesh.F)
