@@ -169,7 +169,7 @@ namespace Rhino.Geometry.Collections
     public IEnumerator<Point3f> GetEnumerator() => _m.V.GetEnumerator();
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
-    /// <summary>Keeps the vertices listed by keep (old index to new index, or -1), renumbering the faces.</summary>
+    /// <summary>Keeps the vertices listed by map (old index to new index, or -1), renumbering the faces.</summary>
     void Remap(int[] map, int newCount)
     {
       var v = new Point3f[newCount];
