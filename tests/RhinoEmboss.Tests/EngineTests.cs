@@ -74,7 +74,7 @@ namespace RhinoEmboss.Tests
             Assert.Equal(0, At(heights, 19, 30));
 
             project.Operations.Remove(extrude);
-            var profile = Add(project, new EmbossOperationByProfile { Offset = 8, Height = 4 }, 20, 20, 80, 40);
+            Add(project, new EmbossOperationByProfile { Offset = 8, Height = 4 }, 20, 20, 80, 40);
             heights = Preview(project);
             // Pixel x lies x + 0.5 - 20 from the left edge; the brush is scaled to 8 wide and 4 high.
             foreach (int x in new[] { 20, 22, 24, 26 })

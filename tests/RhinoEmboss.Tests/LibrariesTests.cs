@@ -209,7 +209,7 @@ namespace RhinoEmboss.Tests
         {
             var modals = new List<Form>();
             using (var control = new TextureManagerControl())
-            using (Answer(modal => { modals.Add(modal); ((IButtonControl)modal.CancelButton ?? modal.AcceptButton).PerformClick(); }))
+            using (Answer(modal => { modals.Add(modal); (modal.CancelButton ?? modal.AcceptButton).PerformClick(); }))
             {
                 Field<Button>(control, "btnAddTexture").PerformClick();
             }

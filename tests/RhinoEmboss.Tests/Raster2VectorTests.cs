@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using Rhino.Geometry;
 using RhinoEmboss.Commands.Raster2Vector;
 using Xunit;
