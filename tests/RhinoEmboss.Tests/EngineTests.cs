@@ -167,6 +167,7 @@ namespace RhinoEmboss.Tests
             Assert.True(smoothed.Max() < raised.Max());
             Assert.Single(smooth.Steps);
         }
+
         [Fact]
         public void GeometryAndOutlineRaiseThePixelsUnderTheirMeshes()
         {

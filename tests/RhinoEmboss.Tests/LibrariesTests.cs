@@ -110,8 +110,8 @@ namespace RhinoEmboss.Tests
                 {
                     form.Controls.Add(control);
                     form.Show();
-                    ((Button)typeof(TextureCreatorUserControl).GetField("button_apply", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control)).PerformClick();
-                    var picture = (PictureBox)typeof(TextureCreatorUserControl).GetField("picture", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
+                    Field<Button>(control, "button_apply").PerformClick();
+                    var picture = Field<PictureBox>(control, "picture");
                     for (int i = 0; i < 500 && picture.Image == null; i++)
                     {
                         Application.DoEvents();
@@ -136,7 +136,7 @@ namespace RhinoEmboss.Tests
                 Point3f p = mesh.Vertices[k];
                 mesh.Vertices[k] = new Point3f(p.X, p.Y, p.X / 40 + (p.X >= 2 && p.X <= 10 && p.Y >= 12 && p.Y <= 18 ? 5 : 0));
             }
-            var maker = new Kernel.From3DtoBitmap(Plane.WorldXY, mesh.GetBoundingBox(true), mesh, new Size(200, 100));
+            var maker = new From3DtoBitmap(Plane.WorldXY, mesh.GetBoundingBox(true), mesh, new Size(200, 100));
             Assert.True(maker.Compute());
 
             Bitmap image = maker.Bitmap;
@@ -241,7 +241,7 @@ namespace RhinoEmboss.Tests
         [Fact]
         public void ABrushFileHoldingATypeThatNoBrushHoldsIsNotRead()
         {
-            var brush = new Kernel.BrushTemplate(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(2, 3, 0), new Point3d(0, 0, 0) }), "Foreign");
+            var brush = new BrushTemplate(new PolylineCurve(new[] { new Point3d(0, 0, 0), new Point3d(4, 0, 0), new Point3d(2, 3, 0), new Point3d(0, 0, 0) }), "Foreign");
             brush.Curve.UserDictionary.Set("Extra", new Mesh());
             Assert.True(brush.Save());
             try

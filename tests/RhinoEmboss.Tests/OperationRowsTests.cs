@@ -177,7 +177,7 @@ namespace RhinoEmboss.Tests
             row.HideSettings();
 
             row.buttonDuplicate.PerformClick();
-            Assert.Equal(RhinoEmboss.Kernel.Interfaces.Side.Down, ((Resources.OutlineOperation)Rows()[1].Operation).Side);
+            Assert.Equal(Kernel.Interfaces.Side.Down, ((Resources.OutlineOperation)Rows()[1].Operation).Side);
         }
 
         [Fact]
